@@ -1,0 +1,15 @@
+namespace NorbeNor.SynView
+{
+    public enum LvDeviceType : uint
+    {
+        Custom = 0x503a0000,
+        GEV = 0x503a0001,
+        U3V = 0x503a0002,
+        ICUBE = 0x503a0003,
+        SIM = 0x503a0004,
+        /// <summary>
+        /// Carries the 0x5038 prefix used by LvInterfaceType, while the others here use 0x503a.
+        /// </summary>
+        iAM = 0x50380005,
+    }
+}

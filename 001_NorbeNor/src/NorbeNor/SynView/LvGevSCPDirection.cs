@@ -1,0 +1,10 @@
+namespace NorbeNor.SynView
+{
+    public enum LvGevSCPDirection : uint
+    {
+        /// <summary>
+        /// Only one stream channel direction is defined.
+        /// </summary>
+        Transmitter = 0x50530000,
+    }
+}

@@ -1,0 +1,52 @@
+namespace NorbeNor.SynView
+{
+	/// <summary>
+	/// Trigger sources grouped by low word: lines at 0 to 15, Software at 16, actions at 17 to 24,
+	/// Quad at 25, counters at 26 to 29, timers at 30 to 33, and user outputs at 34 to 41.
+	/// </summary>
+	public enum LvTriggerSource : uint
+	{
+		UserOutput8 = 0x50090029,
+		UserOutput7 = 0x50090028,
+		UserOutput6 = 0x50090027,
+		UserOutput5 = 0x50090026,
+		UserOutput4 = 0x50090025,
+		UserOutput3 = 0x50090024,
+		UserOutput2 = 0x50090023,
+		UserOutput1 = 0x50090022,
+		Timer4 = 0x50090021,
+		Timer3 = 0x50090020,
+		Timer2 = 0x5009001F,
+		Timer1 = 0x5009001E,
+		Counter4 = 0x5009001D,
+		Counter3 = 0x5009001C,
+		Counter2 = 0x5009001B,
+		Counter1 = 0x5009001A,
+		Quad = 0x50090019,
+		Action8 = 0x50090018,
+		Action7 = 0x50090017,
+		Action6 = 0x50090016,
+		Action5 = 0x50090015,
+		Action4 = 0x50090014,
+		Action3 = 0x50090013,
+		Action2 = 0x50090012,
+		Action1 = 0x50090011,
+		Software = 0x50090010,
+		Line24 = 0x5009000F,
+		Line23 = 0x5009000E,
+		Line22 = 0x5009000D,
+		Line21 = 0x5009000C,
+		Line20 = 0x5009000B,
+		Line19 = 0x5009000A,
+		Line18 = 0x50090009,
+		Line17 = 0x50090008,
+		Line8 = 0x50090007,
+		Line7 = 0x50090006,
+		Line6 = 0x50090005,
+		Line5 = 0x50090004,
+		Line4 = 0x50090003,
+		Line3 = 0x50090002,
+		Line2 = 0x50090001,
+		Line1 = 0x50090000,
+	}
+}

@@ -1,0 +1,615 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace NorbeNor.SynView
+{
+    public unsafe partial class LvipImage : IDisposable
+    {
+        /// <summary>
+        /// Pointer to the native image descriptor that every call in this class passes to the
+        /// native library. Dispose and ReleaseImageInfo free it, so the object must not be used
+        /// after either runs.
+        /// </summary>
+        internal LvipImgInfo* m_pImgInfo;
+        internal uint m_dwReverseLineBufferSize;
+        /// <summary>
+        /// Line buffer that is freed together with the descriptor, but only when it is non-null.
+        /// </summary>
+        internal byte* m_pReverseLineBuffer;
+
+        // Standard destructor
+        private void ReleaseImageInfo()
+        {
+            // The pixel data is released before the descriptor itself is deleted, because the
+            // deallocation call still reads the descriptor to find that data.
+            LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
+            Module1.delete((void*)m_pImgInfo);
+            if (m_pReverseLineBuffer != null)
+            {
+                Module1.delete((void*)m_pReverseLineBuffer);
+            }
+        }
+
+        #region "** Public Methods"
+
+        // Base-functions for LvImgProc and LvImg
+        public int Initialize(uint Width, uint Height, LvPixelFormat PixelFormat, LvipImgAttr Attributes)
+        {
+            int i;
+
+            // The native library fills the existing descriptor in place. The enum values are cast
+            // to uint, so their numeric values must match what the native library expects.
+            i = LvImgProcDll.LvipInitImgInfo(m_pImgInfo, Width, Height, (uint)PixelFormat, (uint)Attributes);
+
+            // Errors throw only when the global switch is on. Otherwise the nonzero native code is
+            // returned and the caller must check it. Every wrapper below follows this same
+            // pattern.
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Initialize", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public uint ImageDataSize
+        {
+            get
+            {
+                return LvImgProcDll.LvipGetImageDataSize(m_pImgInfo);
+            }
+        }
+
+        /// <summary>
+        /// Raw address of the native descriptor. It is valid only while this object is alive and
+        /// not disposed.
+        /// </summary>
+        public IntPtr ImgInfo
+        {
+            get
+            {
+                return (IntPtr)(void*)m_pImgInfo;
+            }
+        }
+
+        /// <summary>
+        /// Allocates the buffer described by the current descriptor, so Initialize or a load should
+        /// run first for the sizes to mean anything.
+        /// </summary>
+        public int AllocateImageData()
+        {
+            int i;
+
+            i = LvImgProcDll.LvipAllocateImageData(m_pImgInfo);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::AllocateImageData", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int DeallocateImageData()
+        {
+            int i;
+
+            i = LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::DeallocateImageData", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        /// <summary>
+        /// pBmpInfo is handed straight to native code. The caller must supply a valid pointer that
+        /// stays valid for the call.
+        /// </summary>
+        public int CopyFromBmpInfo(IntPtr pBmpInfo)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBmpInfoToImgInfo(pBmpInfo, m_pImgInfo);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyFromBmpInfo", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int CopyToBmpInfo(IntPtr pBmpInfo)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipImgInfoToBmpInfo(m_pImgInfo, pBmpInfo);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyToBmpInfo", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        /// <summary>
+        /// Splits a packed 0xRRGGBB value into bytes. For example, 0x00FF8000 gives red 255, green
+        /// 128 and blue 0. The top byte is ignored.
+        /// </summary>
+        public int FillWithColor(uint ColorRGB)
+        {
+            return this.FillWithColor((byte)(ColorRGB >> 16), (byte)(ColorRGB >> 8), (byte)ColorRGB);
+        }
+
+        public int FillWithColor(byte Red, byte Green, byte Blue)
+        {
+            int i;
+
+            // The trailing option argument is always 0 here.
+            i = LvImgProcDll.LvipFillWithColor(m_pImgInfo, Red, Green, Blue, 0U);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::FillWithColor", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int ApplyLut(LvipLut Lut)
+        {
+            return this.ApplyLut(null, LvipOption.None, Lut);
+        }
+
+        /// <summary>
+        /// A null DstImage or Lut is passed to native code as a null pointer or handle. The Options
+        /// argument is accepted here, but 0 is always passed in its place.
+        /// </summary>
+        public int ApplyLut(LvipImage DstImage, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            // Options is not forwarded to the native call.
+            i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (Lut != null ? Lut.m_hLut : new IntPtr(0)), 0U);
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyLut", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int CalcWbFactors(ref uint FactorRed, ref uint FactorGreen, ref uint FactorBlue)
+        {
+            return this.CalcWbFactors(ref FactorRed, ref FactorGreen, ref FactorBlue, LvipOption.None);
+        }
+
+        public int Deinterlace(LvipImage DstImage, LvipOption Options)
+        {
+            int i;
+
+            // A null DstImage is sent as a null pointer, and the native side decides how to treat
+            // it.
+            i = LvImgProcDll.LvipDeinterlace(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Deinterlace", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int Rotate90(LvipImage DstImage, bool ClockWise, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            // The bools are converted to 1 or 0 for the native int parameters.
+            i = LvImgProcDll.LvipRotate90(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Rotate90", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int Mirror(LvipImage DstImage, bool TopBottomMirror, bool LeftRightMirror, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Mirror", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int Rotate90AndMirror(LvipImage DstImage, bool ClockWise, bool TopBottomMirror, bool LeftRightMirror, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipRotate90AndMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Rotate90AndMirror", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int ReverseLines()
+        {
+            return this.ReverseLines(null, LvipOption.None);
+        }
+
+        public int CopyArea(LvipImage DstImage, int DstXOffset, int DstYOffset, int DstWidth, int DstHeight, LvipOption Options)
+        {
+            int i;
+
+            // The width and height are cast from int to uint without a check, so a negative value
+            // becomes a very large unsigned number.
+            i = LvImgProcDll.LvipCopyArea(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), DstXOffset, DstYOffset, (uint)DstWidth, (uint)DstHeight, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyArea", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int SaveToTiff(string FileName, LvipOption Options)
+        {
+            int i;
+
+            // FileName is marshalled as given, and the native side reports failures through the
+            // return code.
+            i = LvImgProcDll.LvipSaveToTiff(FileName, m_pImgInfo, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToTiff", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int LoadFromTiff(string FileName, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipLoadFromTiff(FileName, m_pImgInfo, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromTiff", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int SaveToBmp(string FileName, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipSaveToBmp(FileName, m_pImgInfo, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToBmp", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int LoadFromBmp(string FileName, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipLoadFromBmp(FileName, m_pImgInfo, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromBmp", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int SaveToJpeg(string FileName, uint QualityFactor)
+        {
+            int i;
+
+            // QualityFactor is forwarded unchanged, and no range is checked here.
+            i = LvImgProcDll.LvipSaveToJpeg(FileName, m_pImgInfo, QualityFactor);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToJpeg", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int LoadFromJpeg(string FileName, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipLoadFromJpeg(FileName, m_pImgInfo, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromJpeg", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int ConvertToPixelFormat(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipConvertToPixelFormat(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ConvertToPixelFormat", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        /// <summary>
+        /// This overload always works in place, with no destination, options 0 and a null LUT.
+        /// </summary>
+        public int ApplyRgbColorCorrection(LvipColorCorrectionMatrix Matrix)
+        {
+            int i;
+            var Lut = new System.IntPtr(0);
+
+            // Matrix is dereferenced without a null check, so passing null throws
+            // NullReferenceException before any native call is made.
+            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, null, Matrix.m_piMatrix, 0U, Lut);
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int ApplyRgbColorCorrection(LvipColorCorrectionMatrix Matrix, LvipLut Lut)
+        {
+            return this.ApplyRgbColorCorrection(null, Matrix, LvipOption.None, Lut);
+        }
+
+        public int ApplyRgbColorCorrection(LvipImage DstImage, LvipColorCorrectionMatrix Matrix, LvipOption Options)
+        {
+            return this.ApplyRgbColorCorrection(DstImage, Matrix, Options, null);
+        }
+
+        public int ApplyRgbColorCorrection(LvipImage DstImage, LvipColorCorrectionMatrix Matrix, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            // Matrix must be non-null. DstImage and Lut may be null.
+            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int Apply3x3Convolution(LvipImage DstImage, LvipConvolutionMatrix Matrix, LvipOption Options)
+        {
+            return this.Apply3x3Convolution(DstImage, Matrix, Options, null);
+        }
+
+        public int Apply3x3Convolution(LvipImage DstImage, LvipConvolutionMatrix Matrix, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            // Matrix must be non-null, because its field is read directly.
+            i = LvImgProcDll.LvipApply3x3Convolution(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Apply3x3Convolution", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int ApplyShadingCorrection(LvipImage DstImage, LvipImage BlackRefImage, LvipImage WhiteRefImage, LvipOption Options)
+        {
+            return this.ApplyShadingCorrection(DstImage, BlackRefImage, WhiteRefImage, Options, null);
+        }
+
+        public int ApplyShadingCorrection(LvipImage DstImage, LvipImage BlackRefImage, LvipImage WhiteRefImage, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            // Each null reference image is sent as a null pointer, and the native side decides
+            // whether that is acceptable.
+            i = LvImgProcDll.LvipApplyShadingCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (BlackRefImage != null ? BlackRefImage.m_pImgInfo : (LvipImgInfo*)0), (WhiteRefImage != null ? WhiteRefImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyShadingCorrection", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdShowMosaic(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            // The Bd* methods take a target pixel format as well as an optional destination image.
+            // The format is cast to uint for the native call.
+            i = LvImgProcDll.LvipBdShowMosaic(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdShowMosaic", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdGreenToGreyscale(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdGreenToGreyscale(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdGreenToGreyscale", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdNearestNeighbour(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            return this.BdNearestNeighbour(DstImage, DstPixelFormat, Options, null);
+        }
+
+        public int BdNearestNeighbour(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdNearestNeighbour(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdNearestNeighbour", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdBilinearInterpolation(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdBilinearInterpolation(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdBilinearInterpolation", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdBilinearColorCorrection(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdBilinearColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdBilinearColorCorrection", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdVariableGradients(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdVariableGradients(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdVariableGradients", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdVariableGradients(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            return this.BdVariableGradients(DstImage, DstPixelFormat, Options, null);
+        }
+
+        public int BdPixelGrouping(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdPixelGrouping(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdPixelGrouping", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        public int BdEncodeToBayer(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
+        {
+            int i;
+
+            i = LvImgProcDll.LvipBdEncodeToBayer(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdEncodeToBayer", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        #endregion "** Public Methods"
+
+        public System.Drawing.Bitmap CreateGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
+        {
+            // Copies into a managed Bitmap through the Bitmap(Image) constructor. The intermediate
+            // bitmap returned by CreateUnsafeGdiPlusBitmap is not disposed here.
+            return new Bitmap(CreateUnsafeGdiPlusBitmap(ConvImage, Options));
+        }
+
+        #region " Public Dispose (finalize method) "
+
+        /// <summary>
+        /// Native memory is freed only on the explicit Dispose path. A second call would free the
+        /// same pointers again, because they are not cleared afterwards.
+        /// </summary>
+        protected virtual void Dispose(bool Disposing)
+        {
+            if (Disposing)
+            {
+                LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
+                Module1.delete((void*)m_pImgInfo);
+                if (m_pReverseLineBuffer != null)
+                {
+                    Module1.delete((void*)m_pReverseLineBuffer);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            // Suppresses finalization once the native resources have been released.
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion // " Public Dispose (finalize method) "
+    }
+}

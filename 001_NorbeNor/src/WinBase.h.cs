@@ -1,0 +1,15 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.VisualC;
+
+/// <summary>
+/// Opaque 24-byte placeholder.
+/// </summary>
+[NativeCppClass]
+[MiscellaneousBits(65)]
+[DebugInfoInPDB]
+[StructLayout(LayoutKind.Sequential, Size = 24)]
+internal struct _SECURITY_ATTRIBUTES
+{
+    private long value;
+}

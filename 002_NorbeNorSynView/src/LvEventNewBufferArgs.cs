@@ -1,0 +1,40 @@
+using System;
+
+namespace NorbeNor.SynView
+{
+    /// <summary>
+    /// The new buffer arrives as a uint handle, not as a pointer to the data.
+    /// </summary>
+    internal delegate void LvEventCallbackNewBufferFunct(uint hBuffer, IntPtr pUserPointer, IntPtr pUserParam);
+
+    public delegate void LvEventNewBufferHandler(object Sender, LvNewBufferEventArgs E);
+
+    /// <summary>
+    /// This adds a wrapped buffer on top of the base fields.
+    /// </summary>
+    public class LvNewBufferEventArgs : LvEventArgs
+    {
+        LvBuffer m_Buffer;
+
+        public LvNewBufferEventArgs() : base(LvEventType.NewBuffer)
+        {
+        }
+
+        /// <summary>
+        /// The keyword new hides the byte[] Buffer of the base class. A reference typed as
+        /// LvEventArgs still returns the byte array, not this LvBuffer.
+        /// </summary>
+        new public LvBuffer Buffer
+        {
+            get { return m_Buffer; }
+        }
+
+        internal void Init(LvEvent Event, uint _hBuffer)
+        {
+            // The base fields are filled first, and the handle is then wrapped on the event's
+            // device.
+            base.Init(Event.Device, IntPtr.Zero, 0);
+            m_Buffer = new LvBuffer(Event.Device, _hBuffer);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeNor.SynView
+{
+    /// <summary>
+    /// Same dual layout as the colour matrix, but SetMatrixValue stores the integer copy in
+    /// hundredths.
+    /// </summary>
+    unsafe public class LvipConvolutionMatrix : IDisposable
+    {
+        internal Int32* m_piMatrix;
+        internal Double* m_pdMatrix;
+
+        public LvipConvolutionMatrix()
+        {
+            m_pdMatrix = (Double*)Module1.@new(3 * 3 * 8);
+            m_piMatrix = (Int32*)Module1.@new(3 * 3 * 4);
+        }
+
+        public int Set3x3Sharpening(double Factor, [MarshalAs(UnmanagedType.U1)] Boolean Full)
+        {
+            int iTmpValue;
+
+            if (Full == false) iTmpValue = 0; else iTmpValue = 1;
+            
+            int iReturn;
+            uint uiIndex;
+
+            // Factor is passed in hundredths, for example 0.8 becomes 80. Full is converted to 0
+            // or 1 for the native flag.
+            iReturn = LvImgProcDll.LvipSet3x3MatrixSharpening((int)(Factor * 100), m_piMatrix, (uint)iTmpValue);
+
+            Double* pdElement;
+            Int32* piElement;
+
+            pdElement = m_pdMatrix;
+            piElement = m_piMatrix;
+
+            // The native result is still divided by 1000 here, while SetMatrixValue scales by 100.
+            // Values read back after Set3x3Sharpening and after SetMatrixValue therefore use
+            // different scales.
+            for (uiIndex = (3 * 3); uiIndex > 0; uiIndex--)
+            {
+                pdElement[0] = ((double)(piElement[0])) / 1000;
+
+                pdElement = (Double*)((byte*)pdElement + 8);
+
+                piElement = (Int32*)((byte*)piElement + 4);
+            }
+
+            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            {
+                throw new LvException("NorbeNor::SynView::LvipConvolutionMatrix::Set3x3Sharpening" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
+            }
+
+            return iReturn;
+        }
+
+        public double GetMatrixValue(int i, int j)
+        {
+            if ((((uint)i) <= 2) && (((uint)j) <= 2))
+            {
+                return *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8));
+            }
+            else
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Stores Value, and (int)(Value * 100) in the integer copy, so 1.5 is stored as 150.
+        /// Out-of-range indices are ignored.
+        /// </summary>
+        public void SetMatrixValue(int i, int j, double Value)
+        {
+            if ((((uint)i) <= 2) && (((uint)j) <= 2))
+            {
+                *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8)) = Value;
+                *(Int32*)((byte*)m_piMatrix + ((j + (i * 3)) * 4)) = (int)(Value * 100);
+            }
+        }
+
+        /// <summary>
+        /// Both buffers are freed only on an explicit Dispose, and the pointers are not cleared
+        /// afterwards.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean IsDisposing)
+        {
+            if (IsDisposing == true)
+            {
+                Module1.delete(m_piMatrix);
+                Module1.delete(m_pdMatrix);
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
