@@ -3,14 +3,6 @@ using System;
 namespace NorbeNor.SynView
 {
     /// <summary>
-    /// This is the native event callback shape, where Size is the byte count behind pBuffer.
-    /// </summary>
-    internal delegate void LvEventCallbackFunct(IntPtr pBuffer, uint Size, IntPtr pUserParam);
-
-    public delegate void LvEventHandler(object Sender, LvEventArgs E);
-
-
-    /// <summary>
     /// These are the arguments for generic events. Buffer stays null and NumItems stays zero until
     /// Init runs.
     /// </summary>
@@ -34,6 +26,15 @@ namespace NorbeNor.SynView
         {
             get { return m_Type; }
         }
+
+        /// <summary>
+        /// The event's data as the native callback passed it: valid only during the handler.
+        /// </summary>
+        public IntPtr pBuffer { get; internal set; }
+
+        public UInt64 Size { get; internal set; }
+
+        public IntPtr pUserParam { get; internal set; }
 
         /// <summary>
         /// With no argument, the type defaults to NewBuffer.

@@ -3,13 +3,6 @@ using System;
 namespace NorbeNor.SynView
 {
     /// <summary>
-    /// The new buffer arrives as a uint handle, not as a pointer to the data.
-    /// </summary>
-    internal delegate void LvEventCallbackNewBufferFunct(uint hBuffer, IntPtr pUserPointer, IntPtr pUserParam);
-
-    public delegate void LvEventNewBufferHandler(object Sender, LvNewBufferEventArgs E);
-
-    /// <summary>
     /// This adds a wrapped buffer on top of the base fields.
     /// </summary>
     public class LvNewBufferEventArgs : LvEventArgs
@@ -27,7 +20,13 @@ namespace NorbeNor.SynView
         new public LvBuffer Buffer
         {
             get { return m_Buffer; }
+            internal set { m_Buffer = value; }
         }
+
+        /// <summary>
+        /// The user pointer the buffer was opened with.
+        /// </summary>
+        public IntPtr pUserPointer { get; internal set; }
 
         internal void Init(LvEvent Event, uint _hBuffer)
         {

@@ -7,19 +7,8 @@ namespace NorbeNor.SynView
     /// Keeps the 3x3 matrix twice: as doubles for callers, and as Int32 values in thousandths for
     /// the native library. Both copies must be kept in step.
     /// </summary>
-    unsafe public class LvipColorCorrectionMatrix : IDisposable
+    unsafe public partial class LvipColorCorrectionMatrix : IDisposable
     {
-        internal Double* m_pdMatrix;
-        internal Int32* m_piMatrix;
-
-        public LvipColorCorrectionMatrix()
-        {
-            // Both buffers are row-major with 9 entries: 9 * 8 bytes for the doubles and 9 * 4
-            // bytes for the ints.
-            m_pdMatrix = (Double*)Module1.@new(3 * 3 * 8);
-            m_piMatrix = (Int32*)Module1.@new(3 * 3 * 4);
-        }
-
         public int SetSaturation(double Saturation)
         {
             int iReturn;
@@ -79,21 +68,6 @@ namespace NorbeNor.SynView
                 *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8)) = Value;
                 *(Int32*)((byte*)m_piMatrix + ((j + (i * 3)) * 4)) = (int)(Value * 1000);
             }
-        }
-
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean IsDisposing)
-        {
-            if (IsDisposing == true)
-            {
-                Module1.delete(m_piMatrix);
-                Module1.delete(m_pdMatrix);
-            }
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
     }
 }

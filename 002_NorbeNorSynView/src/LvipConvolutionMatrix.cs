@@ -4,20 +4,11 @@ using System.Runtime.InteropServices;
 namespace NorbeNor.SynView
 {
     /// <summary>
-    /// Same dual layout as the colour matrix, but SetMatrixValue stores the integer copy in
-    /// hundredths.
+    /// Same dual layout as the colour matrix: doubles for callers, and Int32 values in thousandths
+    /// for the native library.
     /// </summary>
-    unsafe public class LvipConvolutionMatrix : IDisposable
+    unsafe public partial class LvipConvolutionMatrix : IDisposable
     {
-        internal Int32* m_piMatrix;
-        internal Double* m_pdMatrix;
-
-        public LvipConvolutionMatrix()
-        {
-            m_pdMatrix = (Double*)Module1.@new(3 * 3 * 8);
-            m_piMatrix = (Int32*)Module1.@new(3 * 3 * 4);
-        }
-
         public int Set3x3Sharpening(double Factor, [MarshalAs(UnmanagedType.U1)] Boolean Full)
         {
             int iTmpValue;
@@ -37,9 +28,7 @@ namespace NorbeNor.SynView
             pdElement = m_pdMatrix;
             piElement = m_piMatrix;
 
-            // The native result is still divided by 1000 here, while SetMatrixValue scales by 100.
-            // Values read back after Set3x3Sharpening and after SetMatrixValue therefore use
-            // different scales.
+            // The native result comes back in thousandths, the scale SetMatrixValue also writes.
             for (uiIndex = (3 * 3); uiIndex > 0; uiIndex--)
             {
                 pdElement[0] = ((double)(piElement[0])) / 1000;
@@ -70,7 +59,7 @@ namespace NorbeNor.SynView
         }
 
         /// <summary>
-        /// Stores Value, and (int)(Value * 100) in the integer copy, so 1.5 is stored as 150.
+        /// Stores Value, and (int)(Value * 1000) in the integer copy, so 1.5 is stored as 1500.
         /// Out-of-range indices are ignored.
         /// </summary>
         public void SetMatrixValue(int i, int j, double Value)
@@ -78,27 +67,8 @@ namespace NorbeNor.SynView
             if ((((uint)i) <= 2) && (((uint)j) <= 2))
             {
                 *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8)) = Value;
-                *(Int32*)((byte*)m_piMatrix + ((j + (i * 3)) * 4)) = (int)(Value * 100);
+                *(Int32*)((byte*)m_piMatrix + ((j + (i * 3)) * 4)) = (int)(Value * 1000);
             }
-        }
-
-        /// <summary>
-        /// Both buffers are freed only on an explicit Dispose, and the pointers are not cleared
-        /// afterwards.
-        /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean IsDisposing)
-        {
-            if (IsDisposing == true)
-            {
-                Module1.delete(m_piMatrix);
-                Module1.delete(m_pdMatrix);
-            }
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
     }
 }

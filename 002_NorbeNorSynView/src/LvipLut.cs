@@ -4,38 +4,11 @@ using System.Runtime.InteropServices;
 namespace NorbeNor.SynView
 {
     /// <summary>
-    /// Owns one native LUT handle, allocated in the constructor and freed by Dispose. The table is
-    /// only freed when Dispose is called.
+    /// Reads the tables of the native LUT back; the handle is allocated and freed in the other part
+    /// of the class.
     /// </summary>
-    public class LvipLut : IDisposable
+    public partial class LvipLut : IDisposable
     {
-        internal IntPtr m_hLut;
-
-        public LvipLut(LvipLutType LutType)
-        {
-            IntPtr hLut;
-
-            // The handle is stored without checking it. If allocation fails, every later call
-            // passes that value to the native library.
-            hLut = LvImgProcDll.LvipAllocateLut((uint)LutType);
-
-            m_hLut = hLut;
-        }
-
-        public int ResetLut()
-        {
-            int iReturn;
-
-            iReturn = LvImgProcDll.LvipResetLut(m_hLut);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::ResetLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
         /// <summary>
         /// Copies the 256-entry red, green and blue tables into the caller's arrays. A null array
         /// skips that channel. A non-null array shorter than 256 throws IndexOutOfRangeException,
@@ -203,133 +176,6 @@ namespace NorbeNor.SynView
             }
 
             return iReturn;
-        }
-
-        /// <summary>
-        /// LutSelector and Index are forwarded unchecked; range checks are left to the native side.
-        /// </summary>
-        public int Set8BitLutValue(uint LutSelector, uint Index, Byte Value)
-        {
-            int iReturn;
-
-            iReturn = LvImgProcDll.LvipSet8BitLutValue(m_hLut, LutSelector, Index, Value);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::Set8BitLutValue" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int Set10BitLutValue(uint LutSelector, uint Index, UInt16 Value)
-        {
-            int iReturn;
-
-            iReturn = LvImgProcDll.LvipSet10BitLutValue(m_hLut, LutSelector, Index, Value);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::Set10BitLutValue" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int Set12BitLutValue(uint LutSelector, uint Index, UInt16 Value)
-        {
-            int iReturn;
-
-            iReturn = LvImgProcDll.LvipSet12BitLutValue(m_hLut, LutSelector, Index, Value);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::Set12BitLutValue" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int AddGammaToLut(double Gamma)
-        {
-            int iReturn;
-
-            // Gamma is passed in thousandths and truncated, for example 2.2 becomes 2200 and
-            // 0.4567 becomes 456. A negative value has no defined result in the unsigned cast.
-            iReturn = LvImgProcDll.LvipAddGammaToLut((uint)(Gamma * 1000), m_hLut);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::AddGammaToLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int AddWbToLut(double FactorRed, double FactorGreen, double FactorBlue)
-        {
-            int iReturn;
-
-            // Each factor is scaled by 1000 and truncated, for example 1.25 becomes 1250. The cast
-            // is unsigned, so negative factors are not meaningful.
-            iReturn = LvImgProcDll.LvipAddWbToLut((uint)(FactorRed * 1000), (uint)(FactorGreen * 1000), (uint)(FactorBlue * 1000), m_hLut);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::AddWbToLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int AddOffsetAndGainToLut(double Offset, double Gain)
-        {
-            int iReturn;
-
-            // A signed cast is used here, so a negative offset or gain is preserved, for example
-            // -0.5 becomes -500.
-            iReturn = LvImgProcDll.LvipAddOffsetAndGainToLut((int)(Offset * 1000), (int)(Gain * 1000), m_hLut);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::AddOffsetAndGainToLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        public int AddBrightnessAndContrastToLut(double Brightness, double Contrast)
-        {
-            int iReturn;
-
-            // Both values are passed in signed thousandths, for example a contrast of 1.5 becomes
-            // 1500.
-            iReturn = LvImgProcDll.LvipAddBrightnessAndContrastToLut((int)(Brightness * 1000), (int)(Contrast * 1000), m_hLut);
-
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
-            {
-                throw new LvException("NorbeNor::SynView::LvipLut::AddBrightnessAndContrastToLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
-            }
-
-            return iReturn;
-        }
-
-        /// <summary>
-        /// The native LUT is freed only on an explicit Dispose. There is no finalizer, and m_hLut
-        /// is not cleared afterwards, so a second Dispose passes the same handle again.
-        /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean IsDisposing)
-        {
-            if (IsDisposing == true)
-            {
-                LvImgProcDll.LvipFreeLut(m_hLut);
-            }
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
     }
 }

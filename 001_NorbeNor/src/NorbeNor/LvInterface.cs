@@ -114,6 +114,45 @@ namespace NorbeNor
 			}
 			#endregion
 			
+			/// <summary>Opens an interface of the system and creates its object.</summary>
+			/// <param name="System">The system that opens the interface.</param>
+			/// <param name="InterfaceId">Interface ID of the interface to be opened.</param>
+			/// <param name="Interface">Receives the opened interface.</param>
+			internal static unsafe int Open(LvSystem System, string InterfaceId, ref LvInterface Interface)
+			{
+				uint i_hInterface = 0;
+				int i_nRes = SynViewDll.LvInterfaceOpen(System.m_hModule, InterfaceId, &i_hInterface);
+				if(i_nRes == LvErrorCode.LVERR_NO_ERROR)
+				{
+					Interface = new LvInterface();
+					Interface.m_hModule = i_hInterface;
+					Interface.m_pParentSystem = System;
+				}
+				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				{
+					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::Open", LvLibrary.GetLastErrorMessage()), i_nRes);
+				}
+				return i_nRes;
+			}
+
+			/// <summary>Closes an interface; on success the reference is cleared.</summary>
+			/// <param name="Interface">The interface to close.</param>
+			internal static unsafe int Close(ref LvInterface Interface)
+			{
+				uint i_hInterface = Interface.m_hModule;
+				int i_nRes = SynViewDll.LvInterfaceClose(&i_hInterface);
+				if(i_nRes == LvErrorCode.LVERR_NO_ERROR)
+				{
+					Interface.m_hModule = i_hInterface;
+					Interface = null;
+				}
+				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				{
+					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::Close", LvLibrary.GetLastErrorMessage()), i_nRes);
+				}
+				return i_nRes;
+			}
+
 			/// <summary>Returns the system object that originally opened this interface object.</summary>
 			public LvSystem GetParentSystem()
 			{

@@ -16,6 +16,70 @@ namespace NorbeNor.SynView
 
 		internal LvStream m_pParentStream;
 
+		public LvBuffer()
+		{
+		}
+
+		/// <summary>
+		/// Wraps a native buffer handle of the device that no stream slot holds.
+		/// </summary>
+		internal LvBuffer(LvDevice Device, uint hBuffer)
+		{
+			base.m_hModule = hBuffer;
+		}
+
+		/// <summary>
+		/// Opens a buffer in a free slot of the stream. The slot index goes to the native side as
+		/// the buffer's user pointer, because LvEvent.CallbackNewBuffer maps it back to this object;
+		/// the caller's pUserPointer is kept here and handed to the event handlers.
+		/// </summary>
+		internal unsafe static int Open(LvStream Stream, IntPtr pDataPointer, ulong DataSize, IntPtr pUserPointer, uint Options, ref LvBuffer Buffer)
+		{
+			LvBuffer buffer = new LvBuffer();
+			int index = Stream.AddBufferToList(buffer);
+			uint hBuffer = 0u;
+			int num = SynViewDll.LvBufferOpen(Stream.m_hModule, pDataPointer, DataSize, new IntPtr(index), Options, &hBuffer);
+			if (num == 0)
+			{
+				buffer.m_hModule = hBuffer;
+				buffer.m_pParentStream = Stream;
+				buffer.m_pUserPointer = pUserPointer;
+				Buffer = buffer;
+			}
+			else
+			{
+				Stream.RemoveBufferFromList(index);
+			}
+			if (Module1.g_bThrowErrorEnabled && num != 0)
+			{
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Open", LvLibrary.GetLastErrorMessage()), num);
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Closes the buffer and frees its stream slot; on success the reference is cleared.
+		/// </summary>
+		internal unsafe static int Close(ref LvBuffer Buffer)
+		{
+			uint hBuffer = Buffer.m_hModule;
+			int num = SynViewDll.LvBufferClose(&hBuffer);
+			if (num == 0)
+			{
+				if (Buffer.m_pParentStream != null)
+				{
+					Buffer.m_pParentStream.RemoveBufferFromList(Buffer);
+				}
+				Buffer.m_hModule = hBuffer;
+				Buffer = null;
+			}
+			if (Module1.g_bThrowErrorEnabled && num != 0)
+			{
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Close", LvLibrary.GetLastErrorMessage()), num);
+			}
+			return num;
+		}
+
 		/// <summary>
 		/// The caller keeps ownership of pDataPointer. The memory must hold at least DataSize bytes
 		/// and stay valid while the native side can still write to this buffer.

@@ -190,6 +190,115 @@ namespace NorbeNor.SynView
 		}
 
 		/// <summary>
+		/// <para>Uploads a user defined LUT of 1024 or 4096 16-bit entries; another Size is logged and rejected with 1280.</para>
+		/// </summary>
+		public unsafe int UniSetLut(LvLUTSelector Selector, UInt16[] UInt16Array, ulong Size, uint Options)
+		{
+			switch (Size)
+			{
+				case 1024:
+				case 4096:
+					// Allocated as Size * 2 bytes because each entry is a 16-bit value, so 1024
+					// entries take 2048 bytes and 4096 entries take 8192 bytes. Only these two sizes
+					// get here; any other Size falls through to the invalid-parameter path below.
+					UInt16* pLUT = (UInt16*)Marshal.AllocHGlobal((int)(Size * 2)).ToPointer();
+					// pData stays null when no array is given, so the native call gets a null pointer
+					// and no table data, while the unmanaged block is still allocated and later freed.
+					UInt16* pData = null;
+					if (UInt16Array != null)
+					{
+						// The loop reads exactly Size elements, so UInt16Array must hold at least Size
+						// entries, or the indexer throws an IndexOutOfRangeException before the native
+						// call is made.
+						for (int i = 0; i < (int)Size; i++)
+						{
+							*(pLUT + i) = UInt16Array[i];
+						}
+						pData = pLUT;
+					}
+
+					// The length passed is in bytes (Size * 2), not in entries, unlike the IntPtr
+					// overload, which passes Size through unchanged.
+					int buffer = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, Size * 2, Options);
+
+					// Freed right after the call and before the status check, so the block is released
+					// whether or not an exception is thrown next. The native side must not keep this
+					// pointer past the call.
+					Marshal.FreeHGlobal((IntPtr)pLUT);
+
+					if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+					{
+						throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
+					}
+
+					return buffer;
+			}
+
+			// Reached for any Size other than 1024 or 4096. The failure is written to the log before
+			// it is returned or thrown.
+			string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
+			LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+
+			if (Module1.g_bThrowErrorEnabled)
+			{
+				// 1280 is the status code used here for a rejected Size. It is returned or thrown
+				// without calling into the device, so the message text comes from whatever error the
+				// library last recorded.
+				throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), 1280);
+			}
+
+			return 1280;
+		}
+
+		/// <summary>
+		/// <para>Uploads a user defined LUT of 256 byte entries; another Size is logged and rejected with 1280.</para>
+		/// </summary>
+		public unsafe int UniSetLut(LvLUTSelector Selector, Byte[] ByteArray, ulong Size, uint Options)
+		{
+			// The byte overload accepts only 256 entries, one byte each, so the length in bytes and
+			// the entry count are the same.
+			if (Size != 256)
+			{
+				string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
+				LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+
+				if (Module1.g_bThrowErrorEnabled)
+				{
+					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), 1280);
+				}
+
+				return 1280;
+			}
+			else
+			{
+				Byte* pLUT = (Byte*)Marshal.AllocHGlobal(256).ToPointer();
+				Byte* pData = null;
+				if (ByteArray != null)
+				{
+					// ByteArray must hold at least 256 entries, or the indexer throws before the
+					// native call.
+					for (int i = 0; i < 256; i++)
+					{
+						*(pLUT + i) = ByteArray[i];
+					}
+					pData = pLUT;
+				}
+
+				int buffer = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, 256, Options);
+
+				// The buffer is freed before any throw, just as in the 16-bit overload.
+				Marshal.FreeHGlobal((IntPtr)pLUT);
+
+				if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+				{
+					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
+				}
+
+				return buffer;
+			}
+		}
+
+		/// <summary>
 		/// <para>Uploads a user defined LUT to the device driver from the given memory pointer.</para>
 		/// </summary>
 		public unsafe int UniSetLut(NorbeNor.SynView.LvLUTSelector Selector, System.IntPtr pLUT, ulong Size, uint Options)
@@ -229,6 +338,54 @@ namespace NorbeNor.SynView
 		public int UniGetLut(NorbeNor.SynView.LvLUTSelector Selector, System.IntPtr pLUT, ulong Size)
 		{
 			return UniGetLut(Selector, pLUT, Size, 0x0);
+		}
+
+		/// <summary>
+		/// <para>Upload the LUT from camera memory into an array of Size 16-bit entries.</para>
+		/// </summary>
+		public unsafe int UniGetLut(NorbeNor.SynView.LvLUTSelector Selector, UInt16[] UInt16Array, ulong Size, uint Options)
+		{
+			// Read into unmanaged memory of Size * 2 bytes, then copied into the array, which must
+			// hold at least Size entries.
+			UInt16* pLUT = (UInt16*)Marshal.AllocHGlobal((int)(Size * 2)).ToPointer();
+			int nRet = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT, Size * 2, Options);
+			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				for (int i = 0; i < (int)Size; i++)
+				{
+					UInt16Array[i] = *(pLUT + i);
+				}
+			}
+			Marshal.FreeHGlobal((IntPtr)pLUT);
+			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
+				throw new NorbeNor.SynView.LvException(strMessage, nRet);
+			}
+			return nRet;
+		}
+
+		/// <summary>
+		/// <para>Upload the LUT from camera memory into an array of Size bytes.</para>
+		/// </summary>
+		public unsafe int UniGetLut(NorbeNor.SynView.LvLUTSelector Selector, byte[] ByteArray, ulong Size, uint Options)
+		{
+			Byte* pLUT = (Byte*)Marshal.AllocHGlobal((int)Size).ToPointer();
+			int nRet = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT, Size, Options);
+			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				for (int i = 0; i < (int)Size; i++)
+				{
+					ByteArray[i] = *(pLUT + i);
+				}
+			}
+			Marshal.FreeHGlobal((IntPtr)pLUT);
+			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
+				throw new NorbeNor.SynView.LvException(strMessage, nRet);
+			}
+			return nRet;
 		}
 
 		/// <summary>
@@ -323,6 +480,55 @@ namespace NorbeNor.SynView
 		public int CloseEvent(ref NorbeNor.SynView.LvEvent Event)
 		{
 			return NorbeNor.SynView.LvEvent.Close(ref Event);
+		}
+
+		/// <summary>
+		/// <para>Opens a device of the interface with the given access and creates its object.</para>
+		/// </summary>
+		internal static unsafe int Open(NorbeNor.SynView.LvInterface Interface, string DeviceId, ref NorbeNor.SynView.LvDevice Device, NorbeNor.SynView.LvDeviceAccess DeviceAccess)
+		{
+			UInt32 hDevice = 0;
+			int nRet = SynViewDll.LvDeviceOpen(Interface.m_hModule, DeviceId, &hDevice, (uint)DeviceAccess);
+			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				Device = new NorbeNor.SynView.LvDevice();
+				Device.m_hModule = hDevice;
+				Device.m_pParentInterface = Interface;
+			}
+			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::Open", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
+				throw new NorbeNor.SynView.LvException(strMessage, nRet);
+			}
+			return nRet;
+		}
+
+		/// <summary>
+		/// <para>Opens a device with exclusive access.</para>
+		/// </summary>
+		internal static int Open(NorbeNor.SynView.LvInterface Interface, string DeviceId, ref NorbeNor.SynView.LvDevice Device)
+		{
+			return Open(Interface, DeviceId, ref Device, NorbeNor.SynView.LvDeviceAccess.Exclusive);
+		}
+
+		/// <summary>
+		/// <para>Closes a device; on success the reference is cleared.</para>
+		/// </summary>
+		internal static unsafe int Close(ref NorbeNor.SynView.LvDevice Device)
+		{
+			UInt32 hDevice = Device.m_hModule;
+			int nRet = SynViewDll.LvDeviceClose(&hDevice);
+			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				Device.m_hModule = hDevice;
+				Device = null;
+			}
+			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			{
+				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::Close", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
+				throw new NorbeNor.SynView.LvException(strMessage, nRet);
+			}
+			return nRet;
 		}
 
 		/// <summary>

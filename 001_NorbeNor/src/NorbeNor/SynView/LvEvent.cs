@@ -27,6 +27,91 @@ namespace NorbeNor.SynView
 
         #endregion
 
+        /// <summary>
+        /// The callback delegates live in fields as long as this event, because the native side
+        /// keeps calling them.
+        /// </summary>
+        public LvEvent()
+        {
+            m_pEventCallbackFunct = new LvEventCallbackFunct(Callback);
+            m_pEventCallbackNewBufferFunct = new LvEventCallbackNewBufferFunct(CallbackNewBuffer);
+            m_pNewBufferEventArgs = new LvNewBufferEventArgs();
+        }
+
+        /// <summary>
+        /// The device of the event, or of the stream it was opened on.
+        /// </summary>
+        internal LvDevice Device
+        {
+            get { return (m_pParentStream != null) ? m_pParentStream.m_pParentDevice : m_pParentDevice; }
+        }
+
+        internal static int Open(LvSystem System, LvEventType EventType, ref LvEvent Event)
+        {
+            LvEvent NewEvent = new LvEvent();
+            NewEvent.m_pParentSystem = System;
+            return Open(NewEvent, System.m_hModule, EventType, ref Event);
+        }
+
+        internal static int Open(LvDevice Device, LvEventType EventType, ref LvEvent Event)
+        {
+            LvEvent NewEvent = new LvEvent();
+            NewEvent.m_pParentDevice = Device;
+            return Open(NewEvent, Device.m_hModule, EventType, ref Event);
+        }
+
+        internal static int Open(LvStream Stream, LvEventType EventType, ref LvEvent Event)
+        {
+            LvEvent NewEvent = new LvEvent();
+            NewEvent.m_pParentStream = Stream;
+            return Open(NewEvent, Stream.m_hModule, EventType, ref Event);
+        }
+
+        /// <summary>
+        /// Opens the native event on the parent's module and hands NewEvent to the caller.
+        /// </summary>
+        private static unsafe int Open(LvEvent NewEvent, UInt32 hModule, LvEventType EventType, ref LvEvent Event)
+        {
+            UInt32 hEvent = 0;
+            int retVal = SynViewDll.LvEventOpen(hModule, (UInt32)EventType, &hEvent);
+
+            if (retVal == SynViewDll.LVSTATUS_OK)
+            {
+                NewEvent.m_hModule = hEvent;
+                NewEvent.m_pEventArgs = new LvEventArgs(EventType);
+                Event = NewEvent;
+            }
+
+            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            {
+                throw new LvException("NorbeNor::SynView::LvEvent::Open" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
+            }
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// Closes the event; on success the reference is cleared.
+        /// </summary>
+        internal static unsafe int Close(ref LvEvent Event)
+        {
+            UInt32 hEvent = Event.m_hModule;
+            int retVal = SynViewDll.LvEventClose(&hEvent);
+
+            if (retVal == SynViewDll.LVSTATUS_OK)
+            {
+                Event.m_hModule = hEvent;
+                Event = null;
+            }
+
+            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            {
+                throw new LvException("NorbeNor::SynView::LvEvent::Close" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
+            }
+
+            return retVal;
+        }
+
         #region events...
 
         public event LvEventHandler OnEvent;
@@ -73,6 +158,42 @@ namespace NorbeNor.SynView
         public int WaitAndGetNewBuffer(ref LvBuffer Buffer)
         {
             return WaitAndGetNewBuffer(ref Buffer, uint.MaxValue);
+        }
+
+        /// <summary>
+        /// Waits up to Timeout ms for the next filled buffer and returns the stream's LvBuffer that
+        /// holds its handle.
+        /// </summary>
+        public unsafe int WaitAndGetNewBuffer(ref LvBuffer Buffer, uint Timeout)
+        {
+            UInt32 hBuffer = 0;
+            int retVal = SynViewDll.LvEventWaitAndGetNewBuffer(m_hModule, &hBuffer, Timeout);
+
+            if (retVal == SynViewDll.LVSTATUS_OK)
+            {
+                Buffer = null;
+                if (m_pParentStream != null)
+                {
+                    foreach (LvBuffer StreamBuffer in m_pParentStream.m_Buffers)
+                    {
+                        if (StreamBuffer != null && StreamBuffer.m_hModule == hBuffer)
+                        {
+                            Buffer = StreamBuffer;
+                        }
+                    }
+                }
+                if (Buffer == null)
+                {
+                    Buffer = new LvBuffer(Device, hBuffer);
+                }
+            }
+
+            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            {
+                throw new LvException("NorbeNor::SynView::LvEvent::WaitAndGetNewBuffer" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
+            }
+
+            return retVal;
         }
 
         public int PutData(IntPtr pBuffer, UInt64 Size)

@@ -17,6 +17,47 @@ public class LvRenderer : LvModule, IDisposable
 	internal LvStream m_pParentStream;
 
 	/// <summary>
+	/// Opens the renderer of a stream and creates its object.
+	/// </summary>
+	internal unsafe static int Open(LvStream Stream, ref LvRenderer Renderer)
+	{
+		uint hRenderer = 0u;
+		int num = SynViewDll.LvRendererOpen(Stream.m_hModule, &hRenderer);
+		if (num == 0)
+		{
+			Renderer = new LvRenderer();
+			Renderer.m_hModule = hRenderer;
+			Renderer.m_pParentStream = Stream;
+		}
+		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		{
+			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Open", LvLibrary.GetLastErrorMessage());
+			throw new LvException(pMessage, num);
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// Closes the renderer; on success the reference is cleared.
+	/// </summary>
+	internal unsafe static int Close(ref LvRenderer Renderer)
+	{
+		uint hRenderer = Renderer.m_hModule;
+		int num = SynViewDll.LvRendererClose(&hRenderer);
+		if (num == 0)
+		{
+			Renderer.m_hModule = hRenderer;
+			Renderer = null;
+		}
+		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		{
+			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Close", LvLibrary.GetLastErrorMessage());
+			throw new LvException(pMessage, num);
+		}
+		return num;
+	}
+
+	/// <summary>
 	/// Binds the renderer to a native window handle; images shown later by DisplayImage or Repaint
 	/// are drawn there.
 	/// </summary>

@@ -128,6 +128,53 @@ namespace NorbeNor.SynView
             return LvRenderer.Close(ref Renderer);
         }
 
+        /// <summary>
+        /// Opens a stream of the device and creates its object with free buffer slots, because
+        /// AddBufferToList needs at least one.
+        /// </summary>
+        internal static unsafe int Open(LvDevice Device, string StreamId, ref LvStream Stream)
+        {
+            uint hStream = 0;
+            int Result = SynViewDll.LvStreamOpen(Device.m_hModule, StreamId, &hStream);
+
+            if (Result == 0)
+            {
+                Stream = new LvStream();
+                Stream.m_hModule = hStream;
+                Stream.m_pParentDevice = Device;
+                Stream.m_Buffers = new LvBuffer[8];
+            }
+
+            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            {
+                throw new LvException("NorbeNor::SynView::LvStream::Open" + ": " + LvLibrary.GetLastErrorMessage(), Result);
+            }
+
+            return Result;
+        }
+
+        /// <summary>
+        /// Closes the stream; on success the reference is cleared.
+        /// </summary>
+        internal static unsafe int Close(ref LvStream Stream)
+        {
+            uint hStream = Stream.m_hModule;
+            int Result = SynViewDll.LvStreamClose(&hStream);
+
+            if (Result == 0)
+            {
+                Stream.m_hModule = hStream;
+                Stream = null;
+            }
+
+            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            {
+                throw new LvException("NorbeNor::SynView::LvStream::Close" + ": " + LvLibrary.GetLastErrorMessage(), Result);
+            }
+
+            return Result;
+        }
+
         public LvDevice GetParentDevice()
         {
             return m_pParentDevice;

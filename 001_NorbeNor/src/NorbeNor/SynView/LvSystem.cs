@@ -54,6 +54,41 @@ namespace NorbeNor.SynView
         {
 
         }
+        /// <summary>
+        /// Opens the system named by SystemId (the empty id opens the one system); the native
+        /// library must have been opened by LvLibrary.OpenLibrary.
+        /// </summary>
+        public static unsafe Int32 Open(string SystemId, ref LvSystem System)
+        {
+            int Result;
+            UInt32 hSystem = 0;
+            Result = SynViewDll.LvSystemOpen(SystemId, &hSystem);
+            if (Result == 0)
+            {
+                System = new LvSystem();
+                System.m_hModule = hSystem;
+            }
+            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+                throw new LvException(("NorbeNor::SynView::LvSystem::Open" + ": " + LvLibrary.GetLastErrorMessage()), Result);
+            return Result;
+        }
+        /// <summary>
+        /// Closes the system's handle; on success the ref parameter is cleared.
+        /// </summary>
+        public static unsafe Int32 Close(ref LvSystem System)
+        {
+            int Result;
+            UInt32 hSystem = System.m_hModule;
+            Result = SynViewDll.LvSystemClose(&hSystem);
+            if (Result == 0)
+            {
+                System.m_hModule = hSystem;
+                System = null;
+            }
+            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+                throw new LvException(("NorbeNor::SynView::LvSystem::Close" + ": " + LvLibrary.GetLastErrorMessage()), Result);
+            return Result;
+        }
 
         #region LvSystem
         /// <summary>

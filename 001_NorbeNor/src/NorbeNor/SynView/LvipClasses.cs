@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Owns one native lookup table, allocated for the given type in the constructor.
 /// </summary>
-public class LvipLut : IDisposable
+public partial class LvipLut : IDisposable
 {
 	internal IntPtr m_hLut;
 
@@ -147,7 +147,7 @@ public class LvipLut : IDisposable
 /// <summary>
 /// Holds two unmanaged 3×3 matrix buffers: a double copy and an int copy.
 /// </summary>
-public class LvipColorCorrectionMatrix : IDisposable
+public partial class LvipColorCorrectionMatrix : IDisposable
 {
 	internal unsafe double* m_pdMatrix;
 
@@ -186,7 +186,7 @@ public class LvipColorCorrectionMatrix : IDisposable
 /// <summary>
 /// Holds the same 3×3 layout for convolution kernels: 9 ints and 9 doubles.
 /// </summary>
-public class LvipConvolutionMatrix : IDisposable
+public partial class LvipConvolutionMatrix : IDisposable
 {
 	internal unsafe int* m_piMatrix;
 

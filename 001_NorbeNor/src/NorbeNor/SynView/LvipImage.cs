@@ -18,6 +18,19 @@ namespace NorbeNor.SynView
         /// </summary>
         internal byte* m_pReverseLineBuffer;
 
+        public LvipImage()
+        {
+            // The info block starts with its own size; the other fields and the four data pointers
+            // start out zero, so Dispose has no data to free when nothing was ever allocated.
+            m_pImgInfo = (LvipImgInfo*)Module1.@new((ulong)sizeof(LvipImgInfo));
+            *m_pImgInfo = new LvipImgInfo();
+            m_pImgInfo->StructSize = (uint)sizeof(LvipImgInfo);
+            // The reverse-line scratch buffer is created lazily by ReverseLines; size zero with a
+            // null pointer marks "not yet allocated".
+            m_dwReverseLineBufferSize = 0;
+            m_pReverseLineBuffer = null;
+        }
+
         // Standard destructor
         private void ReleaseImageInfo()
         {
@@ -70,6 +83,90 @@ namespace NorbeNor.SynView
             get
             {
                 return (IntPtr)(void*)m_pImgInfo;
+            }
+        }
+
+        public uint Width
+        {
+            get
+            {
+                return m_pImgInfo->Width;
+            }
+        }
+
+        public uint Height
+        {
+            get
+            {
+                return m_pImgInfo->Height;
+            }
+        }
+
+        public LvPixelFormat PixelFormat
+        {
+            get
+            {
+                return (LvPixelFormat)m_pImgInfo->PixelFormat;
+            }
+        }
+
+        /// <summary>
+        /// Setting the attributes rewrites the field only and does not reallocate or convert pixel
+        /// data.
+        /// </summary>
+        public LvipImgAttr Attributes
+        {
+            get
+            {
+                return (LvipImgAttr)m_pImgInfo->Attributes;
+            }
+            set
+            {
+                m_pImgInfo->Attributes = (uint)value;
+            }
+        }
+
+        public uint BytesPerPixel
+        {
+            get
+            {
+                return m_pImgInfo->BytesPerPixel;
+            }
+        }
+
+        /// <summary>
+        /// Line pitch in bytes. When it changes, the pixel data is freed first, because its size was
+        /// computed for the old pitch; AllocateImageData has to be called again.
+        /// </summary>
+        public uint LinePitch
+        {
+            get
+            {
+                return m_pImgInfo->LinePitch;
+            }
+            set
+            {
+                if (m_pImgInfo->LinePitch != value)
+                {
+                    LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
+                }
+                m_pImgInfo->LinePitch = value;
+            }
+        }
+
+        /// <summary>
+        /// The pixel data pointer. A pointer assigned here is later passed to
+        /// LvipDeallocateImageData by Dispose, DeallocateImageData or a LinePitch change.
+        /// </summary>
+        public IntPtr Data
+        {
+            get
+            {
+                return m_pImgInfo->pData;
+            }
+            set
+            {
+                m_pImgInfo->pData = value;
             }
         }
 
@@ -189,6 +286,27 @@ namespace NorbeNor.SynView
             return this.CalcWbFactors(ref FactorRed, ref FactorGreen, ref FactorBlue, LvipOption.None);
         }
 
+        public int CalcWbFactors(ref uint FactorRed, ref uint FactorGreen, ref uint FactorBlue, LvipOption Options)
+        {
+            int i;
+            uint Red = FactorRed;
+            uint Green = FactorGreen;
+            uint Blue = FactorBlue;
+
+            // The factors come back in thousandths, for example 1250 for 1.25.
+            i = LvImgProcDll.LvipCalcWbFactors(m_pImgInfo, &Red, &Green, &Blue, (uint)Options);
+            FactorRed = Red;
+            FactorGreen = Green;
+            FactorBlue = Blue;
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CalcWbFactors", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
         public int Deinterlace(LvipImage DstImage, LvipOption Options)
         {
             int i;
@@ -250,6 +368,34 @@ namespace NorbeNor.SynView
         public int ReverseLines()
         {
             return this.ReverseLines(null, LvipOption.None);
+        }
+
+        /// <summary>
+        /// The scratch buffer only grows: it is resized to the current line pitch whenever it is
+        /// too small, and is kept and reused when it is already big enough.
+        /// </summary>
+        public int ReverseLines(LvipImage DstImage, LvipOption Options)
+        {
+            int i;
+
+            if (m_dwReverseLineBufferSize < m_pImgInfo->LinePitch)
+            {
+                m_dwReverseLineBufferSize = m_pImgInfo->LinePitch;
+                if (m_pReverseLineBuffer != null)
+                {
+                    Module1.delete((void*)m_pReverseLineBuffer);
+                }
+                m_pReverseLineBuffer = (byte*)Module1.@new(m_dwReverseLineBufferSize);
+            }
+
+            i = LvImgProcDll.LvipReverseLinesFast(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (void*)m_pReverseLineBuffer, (uint)Options);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ReverseLines", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
         }
 
         public int CopyArea(LvipImage DstImage, int DstXOffset, int DstYOffset, int DstWidth, int DstHeight, LvipOption Options)
@@ -576,6 +722,68 @@ namespace NorbeNor.SynView
         }
 
         #endregion "** Public Methods"
+
+        /// <summary>
+        /// Converts into ConvImage when this image's format has no Windows bitmap counterpart (Mono8,
+        /// BGR8 and BGRA8 have one); a null ConvImage converts this image itself.
+        /// </summary>
+        public int ConvertToWinBmpCompatibleFormat(LvipImage ConvImage, LvipOption Options, ref bool ConversionNeeded)
+        {
+            int i;
+            int Needed = 0;
+
+            i = LvImgProcDll.LvipConvertToWinBmpCompatibleFormat(m_pImgInfo, (ConvImage != null ? ConvImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, &Needed);
+            ConversionNeeded = (Needed != 0);
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ConvertToWinBmpCompatibleFormat", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
+        /// <summary>
+        /// A Bitmap over the pixel data of this image, or of ConvImage when a conversion was needed:
+        /// it shares that memory, so it is valid only while the image and its data live.
+        /// </summary>
+        public System.Drawing.Bitmap CreateUnsafeGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
+        {
+            bool ConversionNeeded = false;
+            System.Drawing.Imaging.PixelFormat Format;
+            Bitmap Bmp;
+
+            this.ConvertToWinBmpCompatibleFormat(ConvImage, Options, ref ConversionNeeded);
+            LvipImage Image = (ConversionNeeded && ConvImage != null) ? ConvImage : this;
+
+            if (Image.BytesPerPixel == 4)
+            {
+                Format = System.Drawing.Imaging.PixelFormat.Format32bppRgb;
+            }
+            else if (Image.BytesPerPixel == 3)
+            {
+                Format = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+            }
+            else
+            {
+                Format = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;
+            }
+
+            Bmp = new Bitmap((int)Image.Width, (int)Image.Height, (int)Image.LinePitch, Format, Image.Data);
+
+            // An 8-bit image is shown through a grey palette.
+            if (Format == System.Drawing.Imaging.PixelFormat.Format8bppIndexed)
+            {
+                ColorPalette Palette = Bmp.Palette;
+                for (int Index = 0; Index < 256; Index++)
+                {
+                    Palette.Entries[Index] = Color.FromArgb(Index, Index, Index);
+                }
+                Bmp.Palette = Palette;
+            }
+
+            return Bmp;
+        }
 
         public System.Drawing.Bitmap CreateGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
         {

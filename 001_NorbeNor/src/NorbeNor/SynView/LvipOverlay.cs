@@ -151,6 +151,40 @@ namespace NorbeNor.SynView
             return i;
         }
 
+        /// <summary>
+        /// Draws an image onto the overlay, first converting it to a Windows bitmap compatible
+        /// format when needed; Image must not be null.
+        /// </summary>
+        public int PutBitmap(LvipImage Image, int XOffset, int YOffset)
+        {
+            int i;
+            bool bImgWasConverted = false;
+            LvipImage Img = new LvipImage();
+
+            // ReallocateDst lets the conversion size Img itself; bImgWasConverted then decides
+            // whether Img or the caller's Image supplies the pixels.
+            Image.ConvertToWinBmpCompatibleFormat(Img, LvipOption.ReallocateDst, ref bImgWasConverted);
+            LvipImage Source = bImgWasConverted ? Img : Image;
+
+            // Native buffer of 1200 bytes that CopyToBmpInfo fills with the bitmap header; it must
+            // outlive the native put call.
+            void* pBitmapInfo = Module1.@new(1200u);
+            Source.CopyToBmpInfo(new IntPtr(pBitmapInfo));
+            i = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, new IntPtr(pBitmapInfo), (byte*)Source.m_pImgInfo->pData, XOffset, YOffset);
+
+            // The header buffer and Img are freed before the error check, so a thrown LvException
+            // does not leak them.
+            Module1.delete(pBitmapInfo);
+            Img.Dispose();
+
+            if (Module1.g_bThrowErrorEnabled && i != 0)
+            {
+                throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmap", LvLibrary.GetLastErrorMessage()), i);
+            }
+
+            return i;
+        }
+
         public int PutBitmapFromBmpFile(string FileName, int XOffset, int YOffset)
         {
             int i;
