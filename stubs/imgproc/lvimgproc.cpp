@@ -205,7 +205,12 @@ cv::Mat toBgr(const LvipImgInfo* p)
     case LVPIXELFORMAT_RGB8: cv::cvtColor(m, d, cv::COLOR_RGB2BGR); break;
     case LVPIXELFORMAT_BGRA8: cv::cvtColor(m, d, cv::COLOR_BGRA2BGR); break;
     case LVPIXELFORMAT_RGBA8: cv::cvtColor(m, d, cv::COLOR_RGBA2BGR); break;
-    default: cv::cvtColor(m, d, cvBayerCode(p->PixelFormat, 0)); break;
+    default: { // decoded with a mirrored border: OpenCV gives black for images 2 pixels wide or high
+        cv::Mat pad;
+        cv::copyMakeBorder(m, pad, 2, 2, 2, 2, cv::BORDER_REFLECT_101);
+        cv::cvtColor(pad, d, cvBayerCode(p->PixelFormat, 0));
+        d = d(cv::Rect(2, 2, m.cols, m.rows)).clone();
+    } break;
     }
     return d;
 }

@@ -745,7 +745,8 @@ namespace NorbeNor.SynView
 
         /// <summary>
         /// A Bitmap over the pixel data of this image, or of ConvImage when a conversion was needed:
-        /// it shares that memory, so it is valid only while the image and its data live.
+        /// it shares that memory (but for 24-bit pixels), so it is valid only while the image and
+        /// its data live.
         /// </summary>
         public System.Drawing.Bitmap CreateUnsafeGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
         {
@@ -769,7 +770,22 @@ namespace NorbeNor.SynView
                 Format = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;
             }
 
-            Bmp = new Bitmap((int)Image.Width, (int)Image.Height, (int)Image.LinePitch, Format, Image.Data);
+            if (Format == System.Drawing.Imaging.PixelFormat.Format24bppRgb)
+            {
+                // libgdiplus cannot wrap 24-bit pixel memory (it reads it as 32-bit), so these
+                // lines are copied into a bitmap of its own.
+                Bmp = new Bitmap((int)Image.Width, (int)Image.Height, Format);
+                BitmapData Lines = Bmp.LockBits(new Rectangle(0, 0, (int)Image.Width, (int)Image.Height), ImageLockMode.WriteOnly, Format);
+                for (int Line = 0; Line < (int)Image.Height; Line++)
+                {
+                    Buffer.MemoryCopy((byte*)Image.Data + Line * Image.LinePitch, (byte*)Lines.Scan0 + Line * Lines.Stride, Lines.Stride, Image.Width * 3);
+                }
+                Bmp.UnlockBits(Lines);
+            }
+            else
+            {
+                Bmp = new Bitmap((int)Image.Width, (int)Image.Height, (int)Image.LinePitch, Format, Image.Data);
+            }
 
             // An 8-bit image is shown through a grey palette.
             if (Format == System.Drawing.Imaging.PixelFormat.Format8bppIndexed)
