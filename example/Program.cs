@@ -8,8 +8,12 @@ using NorbeNor.SynView;
 // everything, printing what each call returned.
 class Program
 {
+    static int Failures;
+
     static int Step(string Name, int Status)
     {
+        if (Status != 0)
+            Failures++;
         Console.WriteLine("{0,-44} {1}{2}", Name, Status, Status != 0 ? "  (" + LvLibrary.GetLastErrorMessage() + ")" : "");
         return Status;
     }
@@ -119,6 +123,6 @@ class Program
         Step("LvSystem.Close", LvSystem.Close(ref System));
         Step("LvLibrary.CloseLibrary", LvLibrary.CloseLibrary());
         Console.WriteLine("Files in {0}", OutDir);
-        return 0;
+        return Failures == 0 ? 0 : 1;
     }
 }
