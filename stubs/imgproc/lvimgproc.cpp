@@ -396,11 +396,17 @@ cv::Mat toWritable(const LvipImgInfo* p)
     if (p->Attributes & LVIP_IMGATTR_BOTTOMUP) cv::flip(out, out, 0);
     return out;
 }
-int writeFile(const char* fn, const cv::Mat& m, const std::vector<int>& params)
+// Encodes in the format the entry names (ext), whatever the file name's extension.
+int writeFile(const char* fn, const char* ext, const cv::Mat& m, const std::vector<int>& params)
 {
     if (!fn || !*fn) return ST_PARAM;
-    try { return cv::imwrite(fn, m, params) ? ST_OK : ST_FILE; }
+    std::vector<uchar> bytes;
+    try { if (!cv::imencode(ext, m, bytes, params)) return ST_FILE; }
     catch (const cv::Exception&) { return ST_FILE; }
+    FILE* f = std::fopen(fn, "wb");
+    if (!f) return ST_FILE;
+    bool ok = std::fwrite(bytes.data(), 1, bytes.size(), f) == bytes.size();
+    return (std::fclose(f) == 0 && ok) ? ST_OK : ST_FILE;
 }
 bool canOpen(const char* fn) // checked first so that OpenCV logs no warning for a missing file
 {
@@ -781,7 +787,7 @@ LVIP_EXPORT int LvipSaveToBmp(const char* pFileName, LvipImgInfo* pImgInfo, uint
     if (int st = checkSrc(pImgInfo)) return st;
     cv::Mat m = toWritable(pImgInfo);
     if (m.depth() == CV_16U) m = mono16To8(m);
-    return writeFile(pFileName, m, {});
+    return writeFile(pFileName, ".bmp", m, {});
 }
 
 // With BmpForceBottomUp the lines are stored bottom-up and the BottomUp attribute is set.
@@ -803,7 +809,7 @@ LVIP_EXPORT int LvipSaveToJpeg(const char* pFileName, LvipImgInfo* pImgInfo, uin
     cv::Mat m = toWritable(pImgInfo);
     if (m.depth() == CV_16U) m = mono16To8(m);
     if (m.channels() == 4) cv::cvtColor(m, m, cv::COLOR_BGRA2BGR);
-    return writeFile(pFileName, m, { cv::IMWRITE_JPEG_QUALITY, (int)QualityFactor });
+    return writeFile(pFileName, ".jpg", m, { cv::IMWRITE_JPEG_QUALITY, (int)QualityFactor });
 }
 
 // Grey JPEGs load as Mono8 (BGR8 with JpegConvertToBgr), colour ones as BGR8. JpegReadHeaderOnly
@@ -819,7 +825,7 @@ LVIP_EXPORT int LvipSaveToTiff(const char* pFileName, LvipImgInfo* pImgInfo, uin
     if (int st = checkSrc(pImgInfo)) return st;
     cv::Mat m = toWritable(pImgInfo);
     if ((Options & OPT_TIFF_16BIT) && m.depth() == CV_8U) m.convertTo(m, CV_16U, 257);
-    return writeFile(pFileName, m, {});
+    return writeFile(pFileName, ".tif", m, {});
 }
 
 // 16-bit grey loads as Mono16; 16-bit colour is reduced to 8 bits; TiffConvertTo16Bit turns a
