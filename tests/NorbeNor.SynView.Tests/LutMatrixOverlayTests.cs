@@ -93,6 +93,12 @@ namespace NorbeNor.SynView.Tests
                 Assert.Equal(0, Mono.ApplyLut(Dst, LvipOption.None, Lut8));
                 Assert.Equal(new byte[] { 200, 20 }, Read(Dst));
                 Assert.Equal(new byte[] { 10, 20 }, Read(Mono));
+                // Options reach the native call: ReallocateDst fills a fresh destination.
+                using (var Fresh = new LvipImage())
+                {
+                    Assert.Equal(0, Mono.ApplyLut(Fresh, LvipOption.ReallocateDst, Lut8));
+                    Assert.Equal(new byte[] { 200, 20 }, Read(Fresh));
+                }
                 Assert.Equal(0, Bgr.ApplyLut(Lut8));
                 Assert.Equal(new byte[] { 20, 20, 30 }, Read(Bgr));
 

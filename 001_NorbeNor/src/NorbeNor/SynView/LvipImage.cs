@@ -265,14 +265,13 @@ namespace NorbeNor.SynView
 
         /// <summary>
         /// A null DstImage or Lut is passed to native code as a null pointer or handle. The Options
-        /// argument is accepted here, but 0 is always passed in its place.
+        /// argument is passed on to the native call.
         /// </summary>
         public int ApplyLut(LvipImage DstImage, LvipOption Options, LvipLut Lut)
         {
             int i;
 
-            // Options is not forwarded to the native call.
-            i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (Lut != null ? Lut.m_hLut : new IntPtr(0)), 0U);
+            i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (Lut != null ? Lut.m_hLut : new IntPtr(0)), (uint)Options);
             if (Module1.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyLut", LvLibrary.GetLastErrorMessage()), i);
