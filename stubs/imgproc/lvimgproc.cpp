@@ -189,11 +189,21 @@ cv::Mat mono16To8(const cv::Mat& m)
     return d;
 }
 // OpenCV names a Bayer pattern by the second row's 2nd and 3rd pixels, GenICam by the first row.
-int cvBayerCode(uint32_t pf, int kind) // kind 0 = bilinear to BGR, 1 = VNG to BGR
+int cvBayerCode(uint32_t pf, int kind) // kind 0 = bilinear to BGR, 1 = VNG to BGR, 2 = edge-aware to BGR
 {
-    static const int bil[4] = { cv::COLOR_BayerGB2BGR, cv::COLOR_BayerBG2BGR, cv::COLOR_BayerGR2BGR, cv::COLOR_BayerRG2BGR };
-    static const int vng[4] = { cv::COLOR_BayerGB2BGR_VNG, cv::COLOR_BayerBG2BGR_VNG, cv::COLOR_BayerGR2BGR_VNG, cv::COLOR_BayerRG2BGR_VNG };
-    return (kind ? vng : bil)[pf - LVPIXELFORMAT_BAYERGR8];
+    static const int codes[3][4] = {
+        { cv::COLOR_BayerGB2BGR, cv::COLOR_BayerBG2BGR, cv::COLOR_BayerGR2BGR, cv::COLOR_BayerRG2BGR },
+        { cv::COLOR_BayerGB2BGR_VNG, cv::COLOR_BayerBG2BGR_VNG, cv::COLOR_BayerGR2BGR_VNG, cv::COLOR_BayerRG2BGR_VNG },
+        { cv::COLOR_BayerGB2BGR_EA, cv::COLOR_BayerBG2BGR_EA, cv::COLOR_BayerGR2BGR_EA, cv::COLOR_BayerRG2BGR_EA } };
+    return codes[kind][pf - LVPIXELFORMAT_BAYERGR8];
+}
+// Decoded with a mirrored border: OpenCV gives black for images 2 pixels wide or high.
+cv::Mat bayerToBgr(const LvipImgInfo* p, int kind)
+{
+    cv::Mat pad, d;
+    cv::copyMakeBorder(wrap(p), pad, 2, 2, 2, 2, cv::BORDER_REFLECT_101);
+    cv::cvtColor(pad, d, cvBayerCode(p->PixelFormat, kind));
+    return d(cv::Rect(2, 2, (int)p->Width, (int)p->Height)).clone();
 }
 cv::Mat toBgr(const LvipImgInfo* p)
 {
@@ -205,12 +215,7 @@ cv::Mat toBgr(const LvipImgInfo* p)
     case LVPIXELFORMAT_RGB8: cv::cvtColor(m, d, cv::COLOR_RGB2BGR); break;
     case LVPIXELFORMAT_BGRA8: cv::cvtColor(m, d, cv::COLOR_BGRA2BGR); break;
     case LVPIXELFORMAT_RGBA8: cv::cvtColor(m, d, cv::COLOR_RGBA2BGR); break;
-    default: { // decoded with a mirrored border: OpenCV gives black for images 2 pixels wide or high
-        cv::Mat pad;
-        cv::copyMakeBorder(m, pad, 2, 2, 2, 2, cv::BORDER_REFLECT_101);
-        cv::cvtColor(pad, d, cvBayerCode(p->PixelFormat, 0));
-        d = d(cv::Rect(2, 2, m.cols, m.rows)).clone();
-    } break;
+    default: d = bayerToBgr(p, 0); break;
     }
     return d;
 }
@@ -1000,17 +1005,11 @@ LVIP_EXPORT int LvipBdBilinearInterpolation(LvipImgInfo* pSrcImgInfo, LvipImgInf
     return bdRun(pSrcImgInfo, pDstImgInfo, DstPixelFormat, Options, hLut, false, [](const LvipImgInfo* p) { return toBgr(p); });
 }
 
-// Bilinear decoding followed by a grey-world balance measured on the image itself (the red and
-// blue means are brought to the green mean).
+// Bilinear decoding with the colour fringes that interpolation leaves at edges corrected
+// (OpenCV's edge-aware decoding); not a white balance: a flat colour comes back as it was.
 LVIP_EXPORT int LvipBdBilinearColorCorrection(LvipImgInfo* pSrcImgInfo, LvipImgInfo* pDstImgInfo, uint32_t DstPixelFormat, uint32_t Options)
 {
-    return bdRun(pSrcImgInfo, pDstImgInfo, DstPixelFormat, Options, nullptr, false, [](const LvipImgInfo* p) {
-        cv::Mat bgr = toBgr(p), res;
-        cv::Scalar m = cv::mean(bgr);
-        cv::Scalar gain(m[1] / std::max(m[0], 1e-3), 1.0, m[1] / std::max(m[2], 1e-3));
-        cv::multiply(bgr, gain, res);
-        return res;
-    });
+    return bdRun(pSrcImgInfo, pDstImgInfo, DstPixelFormat, Options, nullptr, false, [](const LvipImgInfo* p) { return bayerToBgr(p, 2); });
 }
 
 LVIP_EXPORT int LvipBdVariableGradients(LvipImgInfo* pSrcImgInfo, LvipImgInfo* pDstImgInfo, uint32_t DstPixelFormat, uint32_t Options, void* hLut)

@@ -359,6 +359,8 @@ namespace NorbeNor.SynView.Tests
                 Assert.Equal(Flat, Read(Dst));
                 Assert.Equal(0, Bayer.BdVariableGradients(Dst, LvPixelFormat.BGR8, LvipOption.None));
                 Assert.Equal(Flat, Read(Dst));
+                Assert.Equal(0, Bayer.BdBilinearColorCorrection(Dst, LvPixelFormat.BGR8, LvipOption.None));
+                Assert.Equal(Flat, Read(Dst));
                 // Into the image itself.
                 Assert.Equal(0, Bayer.BdPixelGrouping(null, LvPixelFormat.BGR8, LvipOption.None));
                 Assert.Equal(LvPixelFormat.BGR8, Bayer.PixelFormat);
@@ -370,7 +372,7 @@ namespace NorbeNor.SynView.Tests
         }
 
         [Fact]
-        public void BayerMosaicGreenAndBalancedDecodingShowTheirChannels()
+        public void BayerMosaicAndGreenShowTheirChannels()
         {
             // RG layout 2x2: R=200, G=100, G=100, B=50.
             using (var Bayer = Make(2, 2, LvPixelFormat.BayerRG8, 200, 100, 100, 50))
@@ -380,9 +382,6 @@ namespace NorbeNor.SynView.Tests
                 Assert.Equal(new byte[] { 0, 0, 200, 0, 100, 0, 0, 100, 0, 50, 0, 0 }, Read(Dst));
                 Assert.Equal(0, Bayer.BdGreenToGreyscale(Dst, LvPixelFormat.Mono8, LvipOption.ReallocateDst));
                 Assert.Equal(new byte[] { 100, 100, 100, 100 }, Read(Dst));
-                // Bilinear decoding, then the red and blue means brought to the green mean.
-                Assert.Equal(0, Bayer.BdBilinearColorCorrection(Dst, LvPixelFormat.RGB8, LvipOption.ReallocateDst));
-                Assert.All(Read(Dst), Value => Assert.Equal(100, Value));
             }
         }
 
