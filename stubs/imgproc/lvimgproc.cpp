@@ -8,7 +8,8 @@
 //    not match (size/format) and ReallocateDst was not given, 1285 = no device context.
 //  - Formats: Mono8, Mono16, BGR8, RGB8, BGRA8, RGBA8, BayerGR8/RG8/GB8/BG8; others fail (1281).
 //  - LvipInitImgInfo (and LvipBmpInfoToImgInfo) describe a fresh image: they set pData = null
-//    and never free; deallocate first. LinePitch = Width * BytesPerPixel.
+//    and never free; deallocate first. LinePitch = Width * BytesPerPixel, rounded up to 4, 8 or
+//    16 bytes with the DWordAligned, QWordAligned or SSEAligned attribute.
 //  - Destination convention: pDst == null -> the result replaces the source (its data is reused
 //    when size and format stay, else reallocated); pDst with ReallocateDst -> dst is
 //    reinitialised/reallocated when it does not match; otherwise dst must already match (1284).
@@ -136,7 +137,8 @@ void initInfo(LvipImgInfo* p, uint32_t w, uint32_t h, uint32_t pf, uint32_t attr
     p->StructSize = sizeof(LvipImgInfo);
     p->Width = w; p->Height = h; p->PixelFormat = pf; p->Attributes = attr;
     p->BytesPerPixel = bppOf(pf);
-    p->LinePitch = w * p->BytesPerPixel;
+    uint32_t align = attr & LVIP_IMGATTR_SSEALIGNED ? 16 : attr & LVIP_IMGATTR_QWORDALIGNED ? 8 : attr & LVIP_IMGATTR_DWORDALIGNED ? 4 : 1;
+    p->LinePitch = (w * p->BytesPerPixel + align - 1) / align * align;
     p->pData = p->pDataR = p->pDataG = p->pDataB = nullptr;
 }
 void freeData(LvipImgInfo* p)
@@ -156,7 +158,8 @@ int allocData(LvipImgInfo* p)
 int storeMat(LvipImgInfo* p, const cv::Mat& m, uint32_t pf)
 {
     freeData(p);
-    initInfo(p, (uint32_t)m.cols, (uint32_t)m.rows, pf, p->Attributes & LVIP_IMGATTR_BOTTOMUP);
+    initInfo(p, (uint32_t)m.cols, (uint32_t)m.rows, pf, p->Attributes & (LVIP_IMGATTR_BOTTOMUP | LVIP_IMGATTR_DWORDALIGNED |
+                                                                          LVIP_IMGATTR_QWORDALIGNED | LVIP_IMGATTR_SSEALIGNED));
     if (int st = allocData(p)) return st;
     cv::Mat d = wrap(p);
     m.copyTo(d);
@@ -849,20 +852,29 @@ LVIP_EXPORT int LvipConvertToPixelFormat(LvipImgInfo* pSrcImgInfo, LvipImgInfo* 
     return deliver(pSrcImgInfo, pDstImgInfo, convertMat(pSrcImgInfo, DstPixelFormat), DstPixelFormat, Options);
 }
 
-// Mono8, BGR8 and BGRA8 need nothing; Mono16 -> Mono8, RGB8 -> BGR8, RGBA8 -> BGRA8, Bayer -> BGR8.
+// Mono8, BGR8 and BGRA8 with DWORD-aligned lines need nothing; Mono16 -> Mono8, RGB8 -> BGR8,
+// RGBA8 -> BGRA8, Bayer -> BGR8. The converted image has DWORD-aligned lines in the source's order.
 LVIP_EXPORT int LvipConvertToWinBmpCompatibleFormat(LvipImgInfo* pImgInfo, LvipImgInfo* pConvImgInfo, uint32_t Options, int32_t* pConversionNeeded)
 {
     if (int st = checkSrc(pImgInfo)) return st;
-    uint32_t pf = pImgInfo->PixelFormat, to;
+    uint32_t pf = pImgInfo->PixelFormat, to = pf;
     switch (pf) {
     case LVPIXELFORMAT_MONO8: case LVPIXELFORMAT_BGR8: case LVPIXELFORMAT_BGRA8:
-        if (pConversionNeeded) *pConversionNeeded = 0;
-        return ST_OK;
+        if (pImgInfo->LinePitch % 4 == 0) {
+            if (pConversionNeeded) *pConversionNeeded = 0;
+            return ST_OK;
+        }
+        break;
     case LVPIXELFORMAT_MONO16: to = LVPIXELFORMAT_MONO8; break;
     case LVPIXELFORMAT_RGBA8: to = LVPIXELFORMAT_BGRA8; break;
     default: to = LVPIXELFORMAT_BGR8; break; // RGB8, Bayer
     }
-    int st = deliver(pImgInfo, pConvImgInfo, convertMat(pImgInfo, to), to, Options);
+    cv::Mat res = convertMat(pImgInfo, to);
+    LvipImgInfo* t = pConvImgInfo ? pConvImgInfo : pImgInfo;
+    t->Attributes = (t->Attributes & ~LVIP_IMGATTR_BOTTOMUP) | (pImgInfo->Attributes & LVIP_IMGATTR_BOTTOMUP) | LVIP_IMGATTR_DWORDALIGNED;
+    if (t->LinePitch % 4 && pConvImgInfo && !(Options & LVIP_OPTION_REALLOCATEDST)) return ST_MISMATCH;
+    if (t->LinePitch % 4) freeData(t); // lines a Windows bitmap cannot take are reallocated
+    int st = deliver(pImgInfo, pConvImgInfo, res, to, Options);
     if (pConversionNeeded) *pConversionNeeded = st == ST_OK;
     return st;
 }

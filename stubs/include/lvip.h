@@ -38,6 +38,9 @@ typedef struct LvipImgInfo
 
 // LvipImgAttr values.
 #define LVIP_IMGATTR_BOTTOMUP       0x00000002u
+#define LVIP_IMGATTR_DWORDALIGNED   0x00000004u
+#define LVIP_IMGATTR_QWORDALIGNED   0x00000008u
+#define LVIP_IMGATTR_SSEALIGNED     0x00000010u
 #define LVIP_IMGATTR_NOTDATAOWNER   0x00000800u
 
 // LvipOption values.

@@ -56,6 +56,16 @@ namespace NorbeNor.SynView.Tests
 
                 Assert.Equal(0, Image.DeallocateImageData());
                 Assert.Equal(IntPtr.Zero, Image.Data);
+
+                // Aligned lines are rounded up to 4, 8 and 16 bytes.
+                var Pitches = new uint[3];
+                var Alignments = new[] { LvipImgAttr.DWordAligned, LvipImgAttr.QWordAligned, LvipImgAttr.SSEAligned };
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(0, Image.Initialize(5, 1, LvPixelFormat.Mono8, Alignments[i]));
+                    Pitches[i] = Image.LinePitch;
+                }
+                Assert.Equal(new uint[] { 8, 8, 16 }, Pitches);
             }
         }
 
@@ -221,7 +231,7 @@ namespace NorbeNor.SynView.Tests
         public void ConvertToWinBmpCompatibleFormatConvertsOnlyWhatWindowsCannotShow()
         {
             using (var Rgb = Make(1, 1, LvPixelFormat.RGB8, 200, 100, 50))
-            using (var Mono = Make(1, 1, LvPixelFormat.Mono8, 7))
+            using (var Mono = Make(4, 1, LvPixelFormat.Mono8, 7, 7, 7, 7))
             using (var Conv = new LvipImage())
             {
                 bool Needed = false;
@@ -277,6 +287,8 @@ namespace NorbeNor.SynView.Tests
             using (var Mono = Make(4, 1, LvPixelFormat.Mono8, 0, 90, 180, 255))
             using (var Rgba = Make(1, 1, LvPixelFormat.RGBA8, 200, 100, 50, 255))
             using (var Bgr = Make(4, 1, LvPixelFormat.BGR8, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12))
+            using (var Narrow = Make(5, 2, LvPixelFormat.Mono8, 0, 0, 0, 0, 0, 0, 9, 0, 0, 0))
+            using (var BottomUp = new LvipImage())
             using (var Conv = new LvipImage())
             {
                 using (Bitmap FromMono = Mono.CreateGdiPlusBitmap(null, LvipOption.None))
@@ -295,6 +307,25 @@ namespace NorbeNor.SynView.Tests
                 {
                     Assert.Equal(Color.FromArgb(3, 2, 1).ToArgb(), FromBgr.GetPixel(0, 0).ToArgb());
                     Assert.Equal(Color.FromArgb(12, 11, 10).ToArgb(), FromBgr.GetPixel(3, 0).ToArgb());
+                }
+                // Lines of 5 bytes are converted into Conv with DWORD-aligned lines.
+                using (Bitmap FromNarrow = Narrow.CreateGdiPlusBitmap(Conv, LvipOption.ReallocateDst))
+                {
+                    Assert.Equal(8u, Conv.LinePitch);
+                    Assert.Equal(Color.FromArgb(9, 9, 9).ToArgb(), FromNarrow.GetPixel(1, 1).ToArgb());
+                }
+                // A BottomUp image's last line in memory is the top of the bitmap, with 24 or 32 bits.
+                Assert.Equal(0, BottomUp.Initialize(1, 2, LvPixelFormat.BGR8, LvipImgAttr.BottomUp));
+                Assert.Equal(0, BottomUp.AllocateImageData());
+                Marshal.Copy(new byte[] { 0, 0, 0, 0, 0, 255 }, 0, BottomUp.Data, 6);
+                using (Bitmap FromBottomUp = BottomUp.CreateGdiPlusBitmap(null, LvipOption.None))
+                {
+                    Assert.Equal(Color.Red.ToArgb(), FromBottomUp.GetPixel(0, 0).ToArgb());
+                }
+                Assert.Equal(0, BottomUp.ConvertToPixelFormat(null, LvPixelFormat.BGRA8, LvipOption.None));
+                using (Bitmap FromBottomUp = BottomUp.CreateGdiPlusBitmap(null, LvipOption.None))
+                {
+                    Assert.Equal(Color.Red.ToArgb(), FromBottomUp.GetPixel(0, 0).ToArgb());
                 }
             }
         }

@@ -755,6 +755,8 @@ namespace NorbeNor.SynView
 
             this.ConvertToWinBmpCompatibleFormat(ConvImage, Options, ref ConversionNeeded);
             LvipImage Image = (ConversionNeeded && ConvImage != null) ? ConvImage : this;
+            // A BottomUp image holds its top line last in memory.
+            bool BottomUp = (Image.Attributes & LvipImgAttr.BottomUp) != 0;
 
             if (Image.BytesPerPixel == 4)
             {
@@ -777,9 +779,14 @@ namespace NorbeNor.SynView
                 BitmapData Lines = Bmp.LockBits(new Rectangle(0, 0, (int)Image.Width, (int)Image.Height), ImageLockMode.WriteOnly, Format);
                 for (int Line = 0; Line < (int)Image.Height; Line++)
                 {
-                    Buffer.MemoryCopy((byte*)Image.Data + Line * Image.LinePitch, (byte*)Lines.Scan0 + Line * Lines.Stride, Lines.Stride, Image.Width * 3);
+                    int SrcLine = BottomUp ? (int)Image.Height - 1 - Line : Line;
+                    Buffer.MemoryCopy((byte*)Image.Data + SrcLine * Image.LinePitch, (byte*)Lines.Scan0 + Line * Lines.Stride, Lines.Stride, Image.Width * 3);
                 }
                 Bmp.UnlockBits(Lines);
+            }
+            else if (BottomUp)
+            {
+                Bmp = new Bitmap((int)Image.Width, (int)Image.Height, -(int)Image.LinePitch, Format, Image.Data + ((int)Image.Height - 1) * (int)Image.LinePitch);
             }
             else
             {
