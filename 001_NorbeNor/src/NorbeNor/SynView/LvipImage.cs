@@ -724,7 +724,8 @@ namespace NorbeNor.SynView
 
         /// <summary>
         /// Converts into ConvImage when this image's format has no Windows bitmap counterpart (Mono8,
-        /// BGR8 and BGRA8 have one); a null ConvImage converts this image itself.
+        /// BGR8 and BGRA8 have one) or its lines are not DWORD-aligned; a null ConvImage converts
+        /// this image itself.
         /// </summary>
         public int ConvertToWinBmpCompatibleFormat(LvipImage ConvImage, LvipOption Options, ref bool ConversionNeeded)
         {
