@@ -13,6 +13,7 @@
 //  - Destination convention: pDst == null -> the result replaces the source (its data is reused
 //    when size and format stay, else reallocated); pDst with ReallocateDst -> dst is
 //    reinitialised/reallocated when it does not match; otherwise dst must already match (1284).
+//    Lines that miss the alignment the destination's attributes ask for do not match.
 //  - Mono images use the green LUT table. A LUT of an 8/10/12-bit type is applied through that
 //    depth's table; Uni types use the 8-bit table (12-bit for Mono16).
 //  - Luminance everywhere = (77 R + 150 G + 29 B + 128) >> 8; Mono16 <-> Mono8 is >> 8 / * 257.
@@ -132,12 +133,18 @@ void putRGB(uint8_t* row, uint32_t pf, int x, int y, int r, int g, int b)
     }
 }
 
+const uint32_t ATTR_ALIGNED = LVIP_IMGATTR_DWORDALIGNED | LVIP_IMGATTR_QWORDALIGNED | LVIP_IMGATTR_SSEALIGNED;
+// The line alignment in bytes that the attributes ask for.
+uint32_t alignOf(uint32_t attr)
+{
+    return attr & LVIP_IMGATTR_SSEALIGNED ? 16 : attr & LVIP_IMGATTR_QWORDALIGNED ? 8 : attr & LVIP_IMGATTR_DWORDALIGNED ? 4 : 1;
+}
 void initInfo(LvipImgInfo* p, uint32_t w, uint32_t h, uint32_t pf, uint32_t attr)
 {
     p->StructSize = sizeof(LvipImgInfo);
     p->Width = w; p->Height = h; p->PixelFormat = pf; p->Attributes = attr;
     p->BytesPerPixel = bppOf(pf);
-    uint32_t align = attr & LVIP_IMGATTR_SSEALIGNED ? 16 : attr & LVIP_IMGATTR_QWORDALIGNED ? 8 : attr & LVIP_IMGATTR_DWORDALIGNED ? 4 : 1;
+    uint32_t align = alignOf(attr);
     p->LinePitch = (w * p->BytesPerPixel + align - 1) / align * align;
     p->pData = p->pDataR = p->pDataG = p->pDataB = nullptr;
 }
@@ -158,8 +165,7 @@ int allocData(LvipImgInfo* p)
 int storeMat(LvipImgInfo* p, const cv::Mat& m, uint32_t pf)
 {
     freeData(p);
-    initInfo(p, (uint32_t)m.cols, (uint32_t)m.rows, pf, p->Attributes & (LVIP_IMGATTR_BOTTOMUP | LVIP_IMGATTR_DWORDALIGNED |
-                                                                          LVIP_IMGATTR_QWORDALIGNED | LVIP_IMGATTR_SSEALIGNED));
+    initInfo(p, (uint32_t)m.cols, (uint32_t)m.rows, pf, p->Attributes & (LVIP_IMGATTR_BOTTOMUP | ATTR_ALIGNED));
     if (int st = allocData(p)) return st;
     cv::Mat d = wrap(p);
     m.copyTo(d);
@@ -170,7 +176,7 @@ int deliver(LvipImgInfo* pSrc, LvipImgInfo* pDst, const cv::Mat& res, uint32_t p
 {
     LvipImgInfo* t = pDst ? pDst : pSrc;
     if (t->pData && t->PixelFormat == pf && t->Width == (uint32_t)res.cols && t->Height == (uint32_t)res.rows &&
-        t->LinePitch >= t->Width * bppOf(pf)) {
+        t->LinePitch >= t->Width * bppOf(pf) && t->LinePitch % alignOf(t->Attributes) == 0) {
         cv::Mat d = wrap(t);
         res.copyTo(d);
         return ST_OK;
@@ -869,12 +875,10 @@ LVIP_EXPORT int LvipConvertToWinBmpCompatibleFormat(LvipImgInfo* pImgInfo, LvipI
     case LVPIXELFORMAT_RGBA8: to = LVPIXELFORMAT_BGRA8; break;
     default: to = LVPIXELFORMAT_BGR8; break; // RGB8, Bayer
     }
-    cv::Mat res = convertMat(pImgInfo, to);
+    // The destination asks for DWORD-aligned lines, so deliver does not reuse data with other lines.
     LvipImgInfo* t = pConvImgInfo ? pConvImgInfo : pImgInfo;
     t->Attributes = (t->Attributes & ~LVIP_IMGATTR_BOTTOMUP) | (pImgInfo->Attributes & LVIP_IMGATTR_BOTTOMUP) | LVIP_IMGATTR_DWORDALIGNED;
-    if (t->LinePitch % 4 && pConvImgInfo && !(Options & LVIP_OPTION_REALLOCATEDST)) return ST_MISMATCH;
-    if (t->LinePitch % 4) freeData(t); // lines a Windows bitmap cannot take are reallocated
-    int st = deliver(pImgInfo, pConvImgInfo, res, to, Options);
+    int st = deliver(pImgInfo, pConvImgInfo, convertMat(pImgInfo, to), to, Options);
     if (pConversionNeeded) *pConversionNeeded = st == ST_OK;
     return st;
 }
