@@ -1,11 +1,11 @@
 namespace NorbeNor.SynView
 {
 /// <summary>
-/// iAM uses the high word 0x5038, like LvInterfaceType, while every other entry here uses 0x503A.
+/// Every entry here uses the high word 0x503A, while LvInterfaceType uses 0x5038.
 /// </summary>
 public enum LvDeviceType : uint
 {
-	iAM = 0x50380005,
+	iAM = 0x503A0005,
 	SIM = 0x503A0004,
 	ICUBE = 0x503A0003,
 	U3V = 0x503A0002,

@@ -3,7 +3,7 @@ namespace NorbeNor.SynView
 public enum LvInterfaceType : uint
 {
 	/// <summary>
-	/// The high word is 0x5038 for every entry here. LvDeviceType uses 0x503A except for iAM.
+	/// The high word is 0x5038 for every entry here. LvDeviceType uses 0x503A.
 	/// </summary>
 	iAM = 0x50380005,
 	SIM = 0x50380004,

@@ -95,7 +95,7 @@ std::vector<Entry> pixelEntries(bool color)
 
 static std::vector<Entry> typeEntries(uint32_t base)  // LvTLType / LvDeviceType / LvStreamType ...
 {
-    return {{base, "Custom", true}, {base + 1, "GEV", true}, {base + 2, "U3V", true}, {base + 3, "ICUBE", true}, {base + 4, "SIM", true}};
+    return {{base, "Custom", true}, {base + 1, "GEV", true}, {base + 2, "U3V", true}, {base + 3, "ICUBE", true}, {base + 4, "SIM", true}, {base + 5, "iAM", true}};
 }
 
 static std::vector<Entry> accessEntries()  // LvDeviceAccessStatus

@@ -167,6 +167,8 @@ namespace NorbeNor.SynView.Tests
                 Ok(Device.SetEnum(LvDeviceFtr.PixelFormat, (uint)LvPixelFormat.Mono16));
                 Ok(Device.GetEnumStr(LvDeviceFtr.PixelFormat, ref Value));
                 Assert.Equal("Mono16", Value);
+                Ok(Device.GetEnumStrByVal(LvDeviceFtr.DeviceType, (uint)LvDeviceType.iAM, ref Value));
+                Assert.Equal("iAM", Value);
                 Ok(Device.SetInt(LvDeviceFtr.Width, 64));
                 Ok(Device.SetInt32(LvDeviceFtr.Height, 32));
                 Ok(Device.SetInt64(LvDeviceFtr.OffsetX, 8));

@@ -7,9 +7,6 @@ namespace NorbeNor.SynView
         U3V = 0x503a0002,
         ICUBE = 0x503a0003,
         SIM = 0x503a0004,
-        /// <summary>
-        /// Carries the 0x5038 prefix used by LvInterfaceType, while the others here use 0x503a.
-        /// </summary>
-        iAM = 0x50380005,
+        iAM = 0x503a0005,
     }
 }
