@@ -49,7 +49,7 @@ namespace NorbeNor.SynView
         /// </summary>
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (disposing)
+            if (disposing && this.m_pImgInfo != null)
             {
                 LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
                 Module1.delete(this.m_pImgInfo);
@@ -59,6 +59,9 @@ namespace NorbeNor.SynView
                 {
                     Module1.delete(mPReverseLineBuffer);
                 }
+                // Cleared, so a second Dispose frees nothing.
+                this.m_pImgInfo = null;
+                this.m_pReverseLineBuffer = null;
             }
         }
 
@@ -94,7 +97,7 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipApplyLut(this.m_pImgInfo, ptr2, ptr, 0);
+            off = LvImgProcDll.LvipApplyLut(this.m_pImgInfo, ptr2, ptr, (uint) Options);
             // A non-short-circuit & is used, but both operands are plain values, so it behaves
             // like && here.
             if (Module1.g_bThrowErrorEnabled & (off != 0))
@@ -637,11 +640,14 @@ namespace NorbeNor.SynView
 
         /// <summary>
         /// The unsafe bitmap is copied into a new GDI+ Bitmap, so the returned bitmap does not
-        /// share memory with this image or ConvImage. The intermediate bitmap is not disposed here.
+        /// share memory with this image or ConvImage. The intermediate bitmap is disposed once copied.
         /// </summary>
         public Bitmap CreateGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
         {
-            return new Bitmap(this.CreateUnsafeGdiPlusBitmap(ConvImage, Options));
+            using (Bitmap Unsafe = this.CreateUnsafeGdiPlusBitmap(ConvImage, Options))
+            {
+                return new Bitmap(Unsafe);
+            }
         }
 
         /// <summary>

@@ -212,9 +212,10 @@ namespace NorbeNor.SynView
 		/// </summary>
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (disposing)
+			if (disposing && m_hOverlay != IntPtr.Zero)
 			{
 				LvImgProcDll.LvipDeleteOverlay(m_hOverlay);
+				m_hOverlay = IntPtr.Zero;
 			}
 		}
 

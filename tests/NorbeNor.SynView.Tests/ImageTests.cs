@@ -66,6 +66,9 @@ namespace NorbeNor.SynView.Tests
                     Pitches[i] = Image.LinePitch;
                 }
                 Assert.Equal(new uint[] { 8, 8, 16 }, Pitches);
+                // Disposed twice with the using: the descriptor and data are freed once.
+                Assert.Equal(0, Image.AllocateImageData());
+                Image.Dispose();
             }
         }
 

@@ -142,6 +142,8 @@ namespace NorbeNor.SynView.Tests
                 Assert.Equal(0, Image.ApplyRgbColorCorrection(Matrix));
                 Assert.Equal(new byte[] { 200, 100, 50 }, Read(Image));
                 Assert.Equal(1281, Mono.ApplyRgbColorCorrection(Matrix));
+                // Disposed twice with the using below: the buffers are freed once.
+                Matrix.Dispose();
             }
         }
 
@@ -175,6 +177,7 @@ namespace NorbeNor.SynView.Tests
                 Assert.Equal(0, Row.Apply3x3Convolution(null, Kernel, LvipOption.None));
                 Assert.Equal(new byte[] { 10, 10, 20 }, Read(Row));
                 Assert.Equal(1281, Bayer.Apply3x3Convolution(Dst, Kernel, LvipOption.ReallocateDst));
+                Kernel.Dispose();
             }
         }
 

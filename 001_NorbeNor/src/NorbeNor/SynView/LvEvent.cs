@@ -613,9 +613,10 @@ namespace NorbeNor.SynView
 
             // With no subscribers the args are still filled in and the event is simply dropped.
             // The native side gets no indication of this.
-            if (OnEvent != null)
+            LvEventHandler Handler = OnEvent;
+            if (Handler != null)
             {
-                OnEvent(this, m_pEventArgs);
+                Handler(this, m_pEventArgs);
             }
         }
 
@@ -660,9 +661,10 @@ namespace NorbeNor.SynView
 
             m_pNewBufferEventArgs.pUserParam = pUserParam;
 
-            if (OnEventNewBuffer != null)
+            LvEventNewBufferHandler Handler = OnEventNewBuffer;
+            if (Handler != null)
             {
-                OnEventNewBuffer(this, m_pNewBufferEventArgs);
+                Handler(this, m_pNewBufferEventArgs);
             }
         }
         #endregion

@@ -131,10 +131,11 @@ public partial class LvipLut : IDisposable
 
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
 	{
-		// The table is freed only on an explicit Dispose call.
-		if (i)
+		// The table is freed only on an explicit Dispose call, and only once.
+		if (i && m_hLut != IntPtr.Zero)
 		{
 			LvImgProcDll.LvipFreeLut(m_hLut);
+			m_hLut = IntPtr.Zero;
 		}
 	}
 
@@ -174,6 +175,9 @@ public partial class LvipColorCorrectionMatrix : IDisposable
 		{
 			Marshal.FreeHGlobal(new IntPtr(m_piMatrix));
 			Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
+			// Cleared, so a second Dispose frees nothing.
+			m_piMatrix = null;
+			m_pdMatrix = null;
 		}
 	}
 
@@ -212,6 +216,9 @@ public partial class LvipConvolutionMatrix : IDisposable
 		{
 			Marshal.FreeHGlobal(new IntPtr(m_piMatrix));
 			Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
+			// Cleared, so a second Dispose frees nothing.
+			m_piMatrix = null;
+			m_pdMatrix = null;
 		}
 	}
 

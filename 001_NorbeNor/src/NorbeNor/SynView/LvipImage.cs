@@ -42,6 +42,8 @@ namespace NorbeNor.SynView
             {
                 Module1.delete((void*)m_pReverseLineBuffer);
             }
+            m_pImgInfo = null;
+            m_pReverseLineBuffer = null;
         }
 
         #region "** Public Methods"
@@ -811,19 +813,22 @@ namespace NorbeNor.SynView
         public System.Drawing.Bitmap CreateGdiPlusBitmap(LvipImage ConvImage, LvipOption Options)
         {
             // Copies into a managed Bitmap through the Bitmap(Image) constructor. The intermediate
-            // bitmap returned by CreateUnsafeGdiPlusBitmap is not disposed here.
-            return new Bitmap(CreateUnsafeGdiPlusBitmap(ConvImage, Options));
+            // bitmap returned by CreateUnsafeGdiPlusBitmap is disposed once copied.
+            using (Bitmap Unsafe = CreateUnsafeGdiPlusBitmap(ConvImage, Options))
+            {
+                return new Bitmap(Unsafe);
+            }
         }
 
         #region " Public Dispose (finalize method) "
 
         /// <summary>
-        /// Native memory is freed only on the explicit Dispose path. A second call would free the
-        /// same pointers again, because they are not cleared afterwards.
+        /// Native memory is freed only on the explicit Dispose path. The pointers are cleared
+        /// afterwards, so a second call, or one after ReleaseImageInfo, frees nothing.
         /// </summary>
         protected virtual void Dispose(bool Disposing)
         {
-            if (Disposing)
+            if (Disposing && m_pImgInfo != null)
             {
                 LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
                 Module1.delete((void*)m_pImgInfo);
@@ -831,6 +836,8 @@ namespace NorbeNor.SynView
                 {
                     Module1.delete((void*)m_pReverseLineBuffer);
                 }
+                m_pImgInfo = null;
+                m_pReverseLineBuffer = null;
             }
         }
 

@@ -205,11 +205,12 @@ namespace NorbeNor.SynView
 
         protected virtual void Dispose(bool Disposing)
         {
-            if (Disposing)
+            if (Disposing && m_hOverlay != IntPtr.Zero)
             {
-                // The handle is deleted only on explicit Dispose, and it is not reset, so
-                // disposing twice deletes the same handle again.
+                // The handle is deleted only on explicit Dispose, and it is reset, so disposing
+                // twice deletes nothing again.
                 LvImgProcDll.LvipDeleteOverlay(m_hOverlay);
+                m_hOverlay = IntPtr.Zero;
             }
         }
 
