@@ -7,7 +7,7 @@ namespace NorbeNor.SynView
 {
 	/// <summary>
 	/// Managed view of one native buffer handle. Every wrapper returns the native status as an int,
-	/// where 0 means success. When Module1.g_bThrowErrorEnabled is set, a nonzero status throws
+	/// where 0 means success. When LvGlobals.g_bThrowErrorEnabled is set, a nonzero status throws
 	/// LvException instead, carrying the same code and the library's last error text.
 	/// </summary>
 	public class LvBuffer : LvModule, IDisposable
@@ -50,7 +50,7 @@ namespace NorbeNor.SynView
 			{
 				Stream.RemoveBufferFromList(index);
 			}
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Open", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -73,7 +73,7 @@ namespace NorbeNor.SynView
 				Buffer.m_hModule = hBuffer;
 				Buffer = null;
 			}
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Close", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -87,7 +87,7 @@ namespace NorbeNor.SynView
 		public int AttachProcessBuffer(IntPtr pDataPointer, ulong DataSize)
 		{
 			int num = (int)SynViewDll.LvBufferAttachProcessBuffer(base.m_hModule, pDataPointer, DataSize);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::AttachProcessBuffer", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -97,7 +97,7 @@ namespace NorbeNor.SynView
 		public int Queue()
 		{
 			int num = (int)SynViewDll.LvBufferQueue(base.m_hModule);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Queue", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -111,7 +111,7 @@ namespace NorbeNor.SynView
 		public int ParseChunkData([MarshalAs(UnmanagedType.U1)] bool UpdateLayout)
 		{
 			int num = (int)SynViewDll.LvBufferParseChunkData(base.m_hModule, (!UpdateLayout) ? 0u : 1u);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -121,7 +121,7 @@ namespace NorbeNor.SynView
 		public int ParseChunkData()
 		{
 			int num = (int)SynViewDll.LvBufferParseChunkData(base.m_hModule, 0u);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -131,7 +131,7 @@ namespace NorbeNor.SynView
 		public int SaveImageToBmpFile(string FileName)
 		{
 			int num = (int)SynViewDll.LvBufferSaveImageToBmpFile(base.m_hModule, FileName);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToBmpFile", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -145,7 +145,7 @@ namespace NorbeNor.SynView
 		public int SaveImageToJpgFile(string FileName, uint Quality)
 		{
 			int num = (int)SynViewDll.LvBufferSaveImageToJpgFile(base.m_hModule, FileName, Quality);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToJpgFile", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -155,7 +155,7 @@ namespace NorbeNor.SynView
 		public int SaveImageToTifFile(string FileName, uint Options)
 		{
 			int num = (int)SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, Options);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -168,7 +168,7 @@ namespace NorbeNor.SynView
 		public int SaveImageToTifFile(string FileName)
 		{
 			int num = (int)SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, 0u);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -182,7 +182,7 @@ namespace NorbeNor.SynView
 		public unsafe int GetLvipImage(ref LvipImage Image)
 		{
 			int num = (int)SynViewDll.LvBufferGetImgInfo(base.m_hModule, Image.m_pImgInfo, 0u);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetLvipImage", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -192,7 +192,7 @@ namespace NorbeNor.SynView
 		public int UniCalculateWhiteBalance()
 		{
 			int num = (int)SynViewDll.LvBufferUniCalculateWhiteBalance(base.m_hModule);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::UniCalculateWhiteBalance", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -273,7 +273,7 @@ namespace NorbeNor.SynView
 		{
 			// The bool is sent to native code as 1 or 0.
 			int num = (int)SynViewDll.LvSetBool(m_hModule, (uint)Feature, (!Value) ? 0 : 1);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBool", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -283,7 +283,7 @@ namespace NorbeNor.SynView
 		public int SetInt32(LvBufferFtr Feature, int Value)
 		{
 			int num = (int)SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt32", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -293,7 +293,7 @@ namespace NorbeNor.SynView
 		public int SetInt64(LvBufferFtr Feature, long Value)
 		{
 			int num = (int)SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt64", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -306,7 +306,7 @@ namespace NorbeNor.SynView
 		public int SetInt(LvBufferFtr Feature, long Value)
 		{
 			int num = (int)SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -316,7 +316,7 @@ namespace NorbeNor.SynView
 		public int SetFloat(LvBufferFtr Feature, double Value)
 		{
 			int num = (int)SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetFloat", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -326,7 +326,7 @@ namespace NorbeNor.SynView
 		public int SetString(LvBufferFtr Feature, string Value)
 		{
 			int num = (int)SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetString", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -340,7 +340,7 @@ namespace NorbeNor.SynView
 		public int GetBuffer(LvBufferFtr Feature, IntPtr pBuffer, ulong Size)
 		{
 			int num = (int)SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetBuffer", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -353,7 +353,7 @@ namespace NorbeNor.SynView
 		public int SetBuffer(LvBufferFtr Feature, IntPtr pBuffer, ulong Size)
 		{
 			int num = (int)SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBuffer", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -363,7 +363,7 @@ namespace NorbeNor.SynView
 		public int SetPtr(LvBufferFtr Feature, IntPtr pValue)
 		{
 			int num = (int)SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetPtr", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -373,7 +373,7 @@ namespace NorbeNor.SynView
 		public int SetEnum(LvBufferFtr Feature, uint Value)
 		{
 			int num = (int)SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnum", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -390,7 +390,7 @@ namespace NorbeNor.SynView
 			// SymbolicName is assigned before the status check. On failure with throwing enabled,
 			// the ref argument has already been overwritten with whatever the builder holds.
 			SymbolicName = stringBuilder.ToString();
-			if (Module1.g_bThrowErrorEnabled && result != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetEnumStr", LvLibrary.GetLastErrorMessage()), result);
 			}
@@ -400,7 +400,7 @@ namespace NorbeNor.SynView
 		public int SetEnumStr(LvBufferFtr Feature, string SymbolicName)
 		{
 			int num = (int)SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnumStr", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -413,10 +413,10 @@ namespace NorbeNor.SynView
 			StringBuilder stringBuilder = new StringBuilder(2048);
 			// The trailing 0 is passed as a fixed last argument. The output is bounded by the same
 			// 2048-character capacity as GetEnumStr.
-			result = (int)SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, 0L);
+			result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
 			// As in GetEnumStr, the out string is written even when the call fails.
 			SymbolicName = stringBuilder.ToString();
-			if (Module1.g_bThrowErrorEnabled && result != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetEnumStrByVal", LvLibrary.GetLastErrorMessage()), result);
 			}
@@ -426,7 +426,7 @@ namespace NorbeNor.SynView
 		public int CmdExecute(LvBufferFtr Feature, uint Timeout)
 		{
 			int num = (int)SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -439,7 +439,7 @@ namespace NorbeNor.SynView
 		public int CmdExecute(LvBufferFtr Feature)
 		{
 			int num = (int)SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
 			}
@@ -452,7 +452,7 @@ namespace NorbeNor.SynView
 			// delegate must stay referenced for as long as native code can call it, or the
 			// collector may free it while it is still registered.
 			int num = ((!Register) ? ((int)SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam)) : ((int)SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam)));
-			if (Module1.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), num);
 			}

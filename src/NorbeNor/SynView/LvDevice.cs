@@ -18,10 +18,10 @@ namespace NorbeNor.SynView
 		{
 			int nRet = SynViewDll.LvDeviceAcquisitionStart(m_hModule, Options);
 			// Failure is reported only by the status code unless the global throw switch is on.
-			// With the switch off, callers must compare the returned value with LV_OK themselves.
-			// With it on, any status other than LV_OK throws, and the message pairs this method's
-			// name with the library's last error text.
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			// With the switch off, callers must compare the returned value with LVSTATUS_OK
+			// themselves. With it on, any status other than LVSTATUS_OK throws, and the message
+			// pairs this method's name with the library's last error text.
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStart", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -37,7 +37,7 @@ namespace NorbeNor.SynView
 			// This overload always passes 0 as the options value, so it behaves like
 			// AcquisitionStart(0).
 			int nRet = SynViewDll.LvDeviceAcquisitionStart(m_hModule, 0x0);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStart", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -51,7 +51,7 @@ namespace NorbeNor.SynView
 		public int AcquisitionStop(uint Options)
 		{
 			int nRet = SynViewDll.LvDeviceAcquisitionStop(m_hModule, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStop", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -66,7 +66,7 @@ namespace NorbeNor.SynView
 		{
 			// Same as AcquisitionStop(0), and it follows the same throw rule.
 			int nRet = SynViewDll.LvDeviceAcquisitionStop(m_hModule, 0x0);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStop", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -80,7 +80,7 @@ namespace NorbeNor.SynView
 		public int AcquisitionAbort(uint Options)
 		{
 			int nRet = SynViewDll.LvDeviceAcquisitionAbort(m_hModule, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionAbort", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -95,7 +95,7 @@ namespace NorbeNor.SynView
 		{
 			// Same as AcquisitionAbort(0).
 			int nRet = SynViewDll.LvDeviceAcquisitionAbort(m_hModule, 0x0);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionAbort", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -109,7 +109,7 @@ namespace NorbeNor.SynView
 		public int AcquisitionArm(uint Options)
 		{
 			int nRet = SynViewDll.LvDeviceAcquisitionArm(m_hModule, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionArm", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -124,7 +124,7 @@ namespace NorbeNor.SynView
 		{
 			// Same as AcquisitionArm(0).
 			int nRet = SynViewDll.LvDeviceAcquisitionArm(m_hModule, 0x0);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionArm", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -140,7 +140,7 @@ namespace NorbeNor.SynView
 			// Id and FileName are forwarded as given. The path is resolved by the native library,
 			// so relative names depend on the process's current directory.
 			int nRet = SynViewDll.LvDeviceSaveSettings(m_hModule, Id, FileName, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SaveSettings", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -156,7 +156,7 @@ namespace NorbeNor.SynView
 			// Loading applies settings to the device through the native library. On failure, part
 			// of the settings may already have been applied.
 			int nRet = SynViewDll.LvDeviceLoadSettings(m_hModule, Id, FileName, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::LoadSettings", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -226,7 +226,7 @@ namespace NorbeNor.SynView
 					// pointer past the call.
 					Marshal.FreeHGlobal((IntPtr)pLUT);
 
-					if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+					if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
 					{
 						throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
 					}
@@ -237,9 +237,9 @@ namespace NorbeNor.SynView
 			// Reached for any Size other than 1024 or 4096. The failure is written to the log before
 			// it is returned or thrown.
 			string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
-			LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+			LvLogger.lvlog_WriteString(LvGlobals.g_dwLogId, 2, "", FunctionStr);
 
-			if (Module1.g_bThrowErrorEnabled)
+			if (LvGlobals.g_bThrowErrorEnabled)
 			{
 				// 1280 is the status code used here for a rejected Size. It is returned or thrown
 				// without calling into the device, so the message text comes from whatever error the
@@ -260,9 +260,9 @@ namespace NorbeNor.SynView
 			if (Size != 256)
 			{
 				string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
-				LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+				LvLogger.lvlog_WriteString(LvGlobals.g_dwLogId, 2, "", FunctionStr);
 
-				if (Module1.g_bThrowErrorEnabled)
+				if (LvGlobals.g_bThrowErrorEnabled)
 				{
 					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), 1280);
 				}
@@ -289,7 +289,7 @@ namespace NorbeNor.SynView
 				// The buffer is freed before any throw, just as in the 16-bit overload.
 				Marshal.FreeHGlobal((IntPtr)pLUT);
 
-				if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+				if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
 				{
 					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
 				}
@@ -307,7 +307,7 @@ namespace NorbeNor.SynView
 			// must stay valid, and must not be moved by the garbage collector, until this call
 			// returns, and it must cover the Size passed. The library cannot detect a wrong Size.
 			int nRet = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pLUT.ToPointer(), Size, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -349,7 +349,7 @@ namespace NorbeNor.SynView
 			// hold at least Size entries.
 			UInt16* pLUT = (UInt16*)Marshal.AllocHGlobal((int)(Size * 2)).ToPointer();
 			int nRet = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT, Size * 2, Options);
-			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (nRet == NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				for (int i = 0; i < (int)Size; i++)
 				{
@@ -357,7 +357,7 @@ namespace NorbeNor.SynView
 				}
 			}
 			Marshal.FreeHGlobal((IntPtr)pLUT);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -372,7 +372,7 @@ namespace NorbeNor.SynView
 		{
 			Byte* pLUT = (Byte*)Marshal.AllocHGlobal((int)Size).ToPointer();
 			int nRet = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT, Size, Options);
-			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (nRet == NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				for (int i = 0; i < (int)Size; i++)
 				{
@@ -380,7 +380,7 @@ namespace NorbeNor.SynView
 				}
 			}
 			Marshal.FreeHGlobal((IntPtr)pLUT);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -397,7 +397,7 @@ namespace NorbeNor.SynView
 			// writable, stay fixed during the call and cover Size. Otherwise the native side
 			// writes outside the caller's block.
 			int nRet = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT.ToPointer(), Size, Options);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -421,7 +421,7 @@ namespace NorbeNor.SynView
 			// even when the call fails, whether the failure is only returned or also thrown, and
 			// on failure it may be empty or hold partial text.
 			FilePattern = FilePatternTmp.ToString();
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::FwGetFilePattern", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -434,10 +434,10 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int FwLoad(uint Which, string FilePath)
 		{
-			// Which and FilePath go to the native loader unchanged. Any status other than LV_OK
+			// Which and FilePath go to the native loader unchanged. Any status other than LVSTATUS_OK
 			// follows the same throw rule as the other calls.
 			int nRet = SynViewDll.LvFwLoad(m_hModule, Which, FilePath);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::FwLoad", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -489,13 +489,13 @@ namespace NorbeNor.SynView
 		{
 			UInt32 hDevice = 0;
 			int nRet = SynViewDll.LvDeviceOpen(Interface.m_hModule, DeviceId, &hDevice, (uint)DeviceAccess);
-			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (nRet == NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				Device = new NorbeNor.SynView.LvDevice();
 				Device.m_hModule = hDevice;
 				Device.m_pParentInterface = Interface;
 			}
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::Open", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -518,12 +518,12 @@ namespace NorbeNor.SynView
 		{
 			UInt32 hDevice = Device.m_hModule;
 			int nRet = SynViewDll.LvDeviceClose(&hDevice);
-			if (nRet == (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (nRet == NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				Device.m_hModule = hDevice;
 				Device = null;
 			}
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::Close", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -700,7 +700,7 @@ namespace NorbeNor.SynView
 		{
 			// Convert.ToInt32 turns the bool into exactly 1 or 0 before it crosses to native code.
 			int nRet = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Convert.ToInt32(Value));
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetBool", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -714,7 +714,7 @@ namespace NorbeNor.SynView
 		public int SetInt32(NorbeNor.SynView.LvDeviceFtr Feature, Int32 Value)
 		{
 			int nRet = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt32", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -728,7 +728,7 @@ namespace NorbeNor.SynView
 		public int SetInt64(NorbeNor.SynView.LvDeviceFtr Feature, Int64 Value)
 		{
 			int nRet = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt64", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -745,7 +745,7 @@ namespace NorbeNor.SynView
 			// beyond the 32-bit range sent to a 32-bit feature is judged by the library, not by
 			// this wrapper.
 			int nRet = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -759,7 +759,7 @@ namespace NorbeNor.SynView
 		public int SetFloat(NorbeNor.SynView.LvDeviceFtr Feature, double Value)
 		{
 			int nRet = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetFloat", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -773,7 +773,7 @@ namespace NorbeNor.SynView
 		public int SetString(NorbeNor.SynView.LvDeviceFtr Feature, string Value)
 		{
 			int nRet = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetString", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -789,7 +789,7 @@ namespace NorbeNor.SynView
 			// pBuffer is passed straight to native code, which fills it. The caller owns that
 			// memory and must size it to at least Size.
 			int nRet = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetBuffer", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -805,7 +805,7 @@ namespace NorbeNor.SynView
 			// The buffer is read by the native call. The caller keeps ownership and must keep the
 			// memory valid until the call returns.
 			int nRet = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetBuffer", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -821,7 +821,7 @@ namespace NorbeNor.SynView
 			// Only the pointer value is stored by the native side. Whatever it points to must
 			// outlive any use the library makes of it.
 			int nRet = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetPtr", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -835,7 +835,7 @@ namespace NorbeNor.SynView
 		public int SetEnum(NorbeNor.SynView.LvDeviceFtr Feature, UInt32 Value)
 		{
 			int nRet = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetEnum", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -857,7 +857,7 @@ namespace NorbeNor.SynView
 			// As in FwGetFilePattern, SymbolicName is overwritten before the status is checked, so
 			// a failed lookup still replaces the caller's string.
 			SymbolicName = SymbolicNameTmp.ToString();
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetEnumStr", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -871,7 +871,7 @@ namespace NorbeNor.SynView
 		public int SetEnumStr(NorbeNor.SynView.LvDeviceFtr Feature, string SymbolicName)
 		{
 			int nRet = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetEnumStr", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -888,9 +888,9 @@ namespace NorbeNor.SynView
 			System.Text.StringBuilder SymbolicNameTmp = new System.Text.StringBuilder(2048);
 			// The trailing 0L is a fixed value for the last native parameter, which this overload
 			// does not expose to callers.
-			nRet = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, SymbolicNameTmp, (ulong)SymbolicNameTmp.Capacity, 0L);
+			nRet = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, SymbolicNameTmp, (ulong)SymbolicNameTmp.Capacity, IntPtr.Zero);
 			SymbolicName = SymbolicNameTmp.ToString();
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetEnumStrByVal", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -905,7 +905,7 @@ namespace NorbeNor.SynView
 		{
 			// Timeout is forwarded unchanged to the native command call.
 			int nRet = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::CmdExecute", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -920,7 +920,7 @@ namespace NorbeNor.SynView
 		{
 			// This overload always passes a timeout of 0 to the native call.
 			int nRet = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0x0);
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::CmdExecute", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);
@@ -945,7 +945,7 @@ namespace NorbeNor.SynView
 				// same user and feature parameters are still forwarded.
 				nRet = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
 			}
-			if (Module1.g_bThrowErrorEnabled && nRet != (int)NorbeNor.SynView.LvStatus.LV_OK)
+			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)
 			{
 				string strMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::RegisterFeatureCallback", NorbeNor.SynView.LvLibrary.GetLastErrorMessage());
 				throw new NorbeNor.SynView.LvException(strMessage, nRet);

@@ -75,14 +75,14 @@ namespace NorbeNor.SynView
             UInt32 hEvent = 0;
             int retVal = SynViewDll.LvEventOpen(hModule, (UInt32)EventType, &hEvent);
 
-            if (retVal == SynViewDll.LVSTATUS_OK)
+            if (retVal == LvStatus.LVSTATUS_OK)
             {
                 NewEvent.m_hModule = hEvent;
                 NewEvent.m_pEventArgs = new LvEventArgs(EventType);
                 Event = NewEvent;
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::Open" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -98,13 +98,13 @@ namespace NorbeNor.SynView
             UInt32 hEvent = Event.m_hModule;
             int retVal = SynViewDll.LvEventClose(&hEvent);
 
-            if (retVal == SynViewDll.LVSTATUS_OK)
+            if (retVal == LvStatus.LVSTATUS_OK)
             {
                 Event.m_hModule = hEvent;
                 Event = null;
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::Close" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -131,7 +131,7 @@ namespace NorbeNor.SynView
             // must compare it with LVSTATUS_OK themselves. The message reads the library's last
             // error, so nothing should call into the library between the failing call and this
             // line.
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::Kill" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -143,7 +143,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvEventFlush(m_hModule);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::Flush" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -169,7 +169,7 @@ namespace NorbeNor.SynView
             UInt32 hBuffer = 0;
             int retVal = SynViewDll.LvEventWaitAndGetNewBuffer(m_hModule, &hBuffer, Timeout);
 
-            if (retVal == SynViewDll.LVSTATUS_OK)
+            if (retVal == LvStatus.LVSTATUS_OK)
             {
                 Buffer = null;
                 if (m_pParentStream != null)
@@ -188,7 +188,7 @@ namespace NorbeNor.SynView
                 }
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::WaitAndGetNewBuffer" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -200,7 +200,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvEventPutData(m_hModule, pBuffer, Size);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::PutData" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -227,7 +227,7 @@ namespace NorbeNor.SynView
                 retVal = SynViewDll.LvEventSetCallback(m_hModule, null, pUserParam);
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetCallback" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -253,7 +253,7 @@ namespace NorbeNor.SynView
                 retVal = SynViewDll.LvEventSetCallbackNewBuffer(m_hModule, null, pUserParam);
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetCallbackNewBuffer" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -269,7 +269,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvEventStartThread(m_hModule);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::StartThread" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -281,7 +281,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvEventStopThread(m_hModule);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::StopThread" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -372,7 +372,7 @@ namespace NorbeNor.SynView
             // The bool is passed to the native side as 0 or 1.
             int retVal = SynViewDll.LvSetBool(m_hModule, (UInt32)Feature, ((Value == false) ? 0 : 1));
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetBool" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -384,7 +384,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetInt32(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetInt32" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -396,7 +396,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetInt64(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetInt64" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -408,7 +408,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetInt(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetInt" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -420,7 +420,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetFloat(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetFloat" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -432,7 +432,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetString(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetString" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -444,7 +444,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvGetBuffer(m_hModule, (UInt32)Feature, pBuffer, Size);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::GetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -456,7 +456,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetBuffer(m_hModule, (UInt32)Feature, pBuffer, Size);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -468,7 +468,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetPtr(m_hModule, (UInt32)Feature, pValue);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetPtr" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -480,7 +480,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetEnum(m_hModule, (UInt32)Feature, Value);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetEnum" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -503,7 +503,7 @@ namespace NorbeNor.SynView
 
             SymbolicName = _SymbolicName.ToString();
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::GetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -515,7 +515,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvSetEnumStr(m_hModule, (UInt32)Feature, SymbolicName);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -531,11 +531,11 @@ namespace NorbeNor.SynView
 
             // The trailing 0 is a fixed extra argument. Only the 2048-character capacity bounds
             // the result.
-            retVal = SynViewDll.LvGetEnumStrByVal(m_hModule, (UInt32)Feature, Value, _SymbolicName, (UInt64)_SymbolicName.Capacity, 0);
+            retVal = SynViewDll.LvGetEnumStrByVal(m_hModule, (UInt32)Feature, Value, _SymbolicName, (UInt64)_SymbolicName.Capacity, IntPtr.Zero);
 
             SymbolicName = _SymbolicName.ToString();
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::GetEnumStrByVal" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -547,7 +547,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvCmdExecute(m_hModule, (UInt32)Feature, Timeout);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -562,7 +562,7 @@ namespace NorbeNor.SynView
         {
             int retVal = SynViewDll.LvCmdExecute(m_hModule, (UInt32)Feature, 0);
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }
@@ -587,7 +587,7 @@ namespace NorbeNor.SynView
                 retVal = SynViewDll.LvRegisterFeatureCallback(m_hModule, (UInt32)Feature, null, pUserParam, pFeatureParam);
             }
 
-            if (Module1.g_bThrowErrorEnabled == true && retVal != SynViewDll.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled == true && retVal != LvStatus.LVSTATUS_OK)
             {
                 throw new LvException("NorbeNor::SynView::LvEvent::RegisterFeatureCallback" + ": " + LvLibrary.GetLastErrorMessage(), retVal);
             }

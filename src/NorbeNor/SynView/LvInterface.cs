@@ -27,7 +27,7 @@ namespace NorbeNor
 				// native code is returned and the caller must check it. GetLastErrorMessage is
 				// read right after the failing call, so no other native call may be placed in
 				// between.
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::UpdateDeviceList", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -41,7 +41,7 @@ namespace NorbeNor
 				// This overload is the same as UpdateDeviceList(0); keep both bodies in step if
 				// the error handling changes.
 				int i_nRes = SynViewDll.LvInterfaceUpdateDeviceList(m_hModule, 0);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::UpdateDeviceList", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -69,7 +69,7 @@ namespace NorbeNor
 				// overwritten even when the call fails or an exception is thrown afterwards.
 				DeviceId = i_cDeviceId.ToString();
 				
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::FindDevice", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -122,13 +122,13 @@ namespace NorbeNor
 			{
 				uint i_hInterface = 0;
 				int i_nRes = SynViewDll.LvInterfaceOpen(System.m_hModule, InterfaceId, &i_hInterface);
-				if(i_nRes == LvErrorCode.LVERR_NO_ERROR)
+				if(i_nRes == LvStatus.LVSTATUS_OK)
 				{
 					Interface = new LvInterface();
 					Interface.m_hModule = i_hInterface;
 					Interface.m_pParentSystem = System;
 				}
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::Open", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -141,12 +141,12 @@ namespace NorbeNor
 			{
 				uint i_hInterface = Interface.m_hModule;
 				int i_nRes = SynViewDll.LvInterfaceClose(&i_hInterface);
-				if(i_nRes == LvErrorCode.LVERR_NO_ERROR)
+				if(i_nRes == LvStatus.LVSTATUS_OK)
 				{
 					Interface.m_hModule = i_hInterface;
 					Interface = null;
 				}
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::Close", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -238,7 +238,7 @@ namespace NorbeNor
 				int i_iValue = (Value == false) ? 0 : 1;
 				
 				int i_nRes = SynViewDll.LvSetBool(m_hModule, (uint)Feature, i_iValue);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetBool", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -249,7 +249,7 @@ namespace NorbeNor
 			public int SetInt32(LvInterfaceFtr Feature, int Value)
 			{
 				int i_nRes = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetInt32", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -260,7 +260,7 @@ namespace NorbeNor
 			public int SetInt64(LvInterfaceFtr Feature, long Value)
 			{
 				int i_nRes = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetInt64", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -271,7 +271,7 @@ namespace NorbeNor
 			public int SetInt(LvInterfaceFtr Feature, long Value)
 			{
 				int i_nRes = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetInt", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -282,7 +282,7 @@ namespace NorbeNor
 			public int SetFloat(LvInterfaceFtr Feature, double Value)
 			{
 				int i_nRes = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetFloat", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -293,7 +293,7 @@ namespace NorbeNor
 			public int SetString(LvInterfaceFtr Feature, string Value)
 			{
 				int i_nRes = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetString", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -306,7 +306,7 @@ namespace NorbeNor
 				// pBuffer must point to at least Size writable bytes; the native call fills it in
 				// place and the wrapper does no bounds checking.
 				int i_nRes = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::GetBuffer", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -319,7 +319,7 @@ namespace NorbeNor
 				// pBuffer must point to at least Size readable bytes; only the pointer and size
 				// cross the boundary.
 				int i_nRes = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetBuffer", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -332,7 +332,7 @@ namespace NorbeNor
 				// The pointer value itself is stored as the feature value; nothing it points to is
 				// copied here.
 				int i_nRes = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetPtr", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -345,7 +345,7 @@ namespace NorbeNor
 				// The numeric enum value is sent as is; use SetEnumStr to set the value by its
 				// symbolic name.
 				int i_nRes = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetEnum", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -365,7 +365,7 @@ namespace NorbeNor
 				// replaced even on failure.
 				SymbolicName = i_cSymbolicName.ToString();
 				
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::GetEnumStr", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -377,7 +377,7 @@ namespace NorbeNor
 			public int SetEnumStr(LvInterfaceFtr Feature, string SymbolicName)
 			{
 				int i_nRes = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetEnumStr", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -394,14 +394,14 @@ namespace NorbeNor
 				{
 					// Capacity is passed as the buffer size so the native side is bounded by the
 					// 2048 characters allocated above.
-					i_nRes = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, i_cSymbolicName, (ulong)i_cSymbolicName.Capacity, (ulong)0);
+					i_nRes = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, i_cSymbolicName, (ulong)i_cSymbolicName.Capacity, IntPtr.Zero);
 				}
 				
 				// As in GetEnumStr, the output is assigned before the error check and is therefore
 				// replaced even when the call fails.
 				SymbolicName = i_cSymbolicName.ToString();
 				
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::GetEnumStrByVal", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -417,7 +417,7 @@ namespace NorbeNor
 				// With a Timeout of 0 the command is executed unsynchronously, per the parameter
 				// documentation; a nonzero value is passed through as milliseconds.
 				int i_nRes = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::CmdExecute", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -431,7 +431,7 @@ namespace NorbeNor
 				// This overload is the same as CmdExecute(Feature, 0), which the parameter
 				// documentation above describes as unsynchronous execution.
 				int i_nRes = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0);
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::CmdExecute", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}
@@ -464,7 +464,7 @@ namespace NorbeNor
 					i_nRes = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
 				}
 				
-				if(LvLibrary.g_bThrowErrorEnabled && (i_nRes != LvErrorCode.LVERR_NO_ERROR))
+				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), i_nRes);
 				}

@@ -10,13 +10,12 @@ namespace NorbeNor.SynView
     public static class LvLibrary
     {
         /// <summary>
-        /// The one throw flag of the library, also read as Module1 and LvGlobals
-        /// g_bThrowErrorEnabled.
+        /// The one throw flag of the library, read by the wrappers as LvGlobals.g_bThrowErrorEnabled.
         /// </summary>
         public static bool g_bThrowErrorEnabled
         {
-            get { return Module1.g_bThrowErrorEnabled; }
-            set { Module1.g_bThrowErrorEnabled = value; }
+            get { return LvGlobals.g_bThrowErrorEnabled; }
+            set { LvGlobals.g_bThrowErrorEnabled = value; }
         }
 
         /// <summary>
@@ -27,8 +26,8 @@ namespace NorbeNor.SynView
         {
             Int32 Result = SynViewDll.LvOpenLibrary();
             if (Result == LvStatus.LVSTATUS_OK)
-                Module1.g_dwLogId = LvLogger.lvlog_Register("NorbeNor.SynView", "", 1);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+                LvGlobals.g_dwLogId = LvLogger.lvlog_Register("NorbeNor.SynView", "", 1);
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvLibrary::OpenLibrary" + ": " + GetLastErrorMessage()), Result);
             return Result;
         }
@@ -36,7 +35,7 @@ namespace NorbeNor.SynView
         public static Int32 CloseLibrary()
         {
             Int32 Result = SynViewDll.LvCloseLibrary();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvLibrary::CloseLibrary" + ": " + GetLastErrorMessage()), Result);
             return Result;
         }

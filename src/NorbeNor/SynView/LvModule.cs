@@ -85,7 +85,7 @@ namespace NorbeNor.SynView
             // With g_bThrowErrorEnabled off, failures are reported only through the non-zero
             // return code, and callers must check it; the same rule holds for every setter and
             // command below.
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetBool" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -93,7 +93,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt32(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetInt32" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -101,7 +101,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt64(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetInt64" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -109,7 +109,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetInt" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -117,7 +117,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetFloat(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetFloat" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -125,7 +125,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetString(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetString" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -137,7 +137,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvGetBuffer(m_hModule, Feature, pBuffer, Size);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::GetBuffer" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -145,7 +145,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetBuffer(m_hModule, Feature, pBuffer, Size);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetBuffer" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -153,7 +153,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetPtr(m_hModule, Feature, pValue);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetPtr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -161,7 +161,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetEnum(m_hModule, Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetEnum" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -175,7 +175,7 @@ namespace NorbeNor.SynView
             // The output string is assigned before the error check, so on failure it holds
             // whatever the buffer held, and that may be empty.
             SymbolicName = Value.ToString();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::GetEnumStr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -183,7 +183,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetEnumStr(m_hModule, Feature, SymbolicName);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -192,9 +192,9 @@ namespace NorbeNor.SynView
             Int32 Result;
             StringBuilder SymbolicName_ = new StringBuilder(2048);
             // The trailing 0 is an extra native argument that this wrapper always passes as zero.
-            Result = SynViewDll.LvGetEnumStrByVal(m_hModule, Feature, Value, SymbolicName_, (UInt64)SymbolicName_.Capacity, 0);
+            Result = SynViewDll.LvGetEnumStrByVal(m_hModule, Feature, Value, SymbolicName_, (UInt64)SymbolicName_.Capacity, IntPtr.Zero);
             SymbolicName = SymbolicName_.ToString();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::GetEnumStrByVal" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -202,7 +202,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvCmdExecute(m_hModule, Feature, Timeout);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -213,7 +213,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvCmdExecute(m_hModule, Feature, 0u);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -228,7 +228,7 @@ namespace NorbeNor.SynView
                 Result = SynViewDll.LvRegisterFeatureCallback(m_hModule, Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam);
             else
                 Result = SynViewDll.LvRegisterFeatureCallback(m_hModule, Feature, null, pUserParam, pFeatureParam);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::RegisterFeatureCallback" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -244,7 +244,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvStartPollingThread(m_hModule, PollingTime, (PollChildren == true) ? 1 : 0);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::StartPollingThread" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -255,7 +255,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvStartPollingThread(m_hModule, PollingTime, 0);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::StartPollingThread" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -263,7 +263,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvStopPollingThread(m_hModule);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::StopPollingThread" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -271,7 +271,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvPoll(m_hModule);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvModule::Poll" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }

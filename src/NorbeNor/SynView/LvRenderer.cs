@@ -476,7 +476,7 @@ public class LvRenderer : LvModule, IDisposable
 		int num;
 		StringBuilder stringBuilder = new StringBuilder(2048);
 		// The final argument is always passed as 0 by this wrapper.
-		num = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, 0L);
+		num = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
 		SymbolicName = stringBuilder.ToString();
 		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 		{

@@ -17,7 +17,7 @@ namespace NorbeNor.SynView
             // The native result code is returned as is. An exception is raised only when the
             // global throw flag is on and the result is nonzero, so with the flag off every caller
             // must check the return value itself.
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::FlushQueue" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -29,7 +29,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvStreamStart(m_hModule, (uint)StartFlags, ImagesToAcquire);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Start" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -42,7 +42,7 @@ namespace NorbeNor.SynView
             // uint.MaxValue is passed as the image count whenever the caller does not give one.
             int Result = SynViewDll.LvStreamStart(m_hModule, (uint)StartFlags, uint.MaxValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Start" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -56,7 +56,7 @@ namespace NorbeNor.SynView
             // above.
             int Result = SynViewDll.LvStreamStart(m_hModule, 0u, uint.MaxValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Start" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -68,7 +68,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvStreamStop(m_hModule, (uint)StopFlags);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Stop" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -81,7 +81,7 @@ namespace NorbeNor.SynView
             // Passes no stop flags (0).
             int Result = SynViewDll.LvStreamStop(m_hModule, 0u);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Stop" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -145,7 +145,7 @@ namespace NorbeNor.SynView
                 Stream.m_Buffers = new LvBuffer[8];
             }
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Open" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -167,7 +167,7 @@ namespace NorbeNor.SynView
                 Stream = null;
             }
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::Close" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -232,7 +232,7 @@ namespace NorbeNor.SynView
 
             Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, pValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetBool" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -244,7 +244,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetInt32" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -256,7 +256,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetInt64" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -268,7 +268,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetInt" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -280,7 +280,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetFloat" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -292,7 +292,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetString(m_hModule, (uint)Feature, (String)Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetString" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -304,7 +304,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::GetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -316,7 +316,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -328,7 +328,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetPtr" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -340,7 +340,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetEnum" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -361,7 +361,7 @@ namespace NorbeNor.SynView
             // fails or the method throws.
             SymbolicName = sbSymbolicName.ToString();
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::GetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -373,7 +373,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, (String)SymbolicName);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -391,7 +391,7 @@ namespace NorbeNor.SynView
             // As in GetEnumStr, the output string is set before a failure can throw.
             SymbolicName = sbSymbolicName.ToString();
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::GetEnumStrByVal" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -403,7 +403,7 @@ namespace NorbeNor.SynView
         {
             int Result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -416,7 +416,7 @@ namespace NorbeNor.SynView
             // Passes a timeout of 0 when the caller does not give one.
             int Result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }
@@ -440,7 +440,7 @@ namespace NorbeNor.SynView
             }
 
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (Result != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvStream::RegisterFeatureCallback" + ": " + LvLibrary.GetLastErrorMessage(), Result);
             }

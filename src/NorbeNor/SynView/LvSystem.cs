@@ -17,7 +17,7 @@ namespace NorbeNor.SynView
         {
             int Result;
             Result = SynViewDll.LvSystemUpdateInterfaceList(m_hModule, Timeout);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::UpdateInterfaceList" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -28,7 +28,7 @@ namespace NorbeNor.SynView
         {
             int Result;
             Result = SynViewDll.LvSystemUpdateInterfaceList(m_hModule, 0xFFFFFFFF);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::UpdateInterfaceList" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -42,7 +42,7 @@ namespace NorbeNor.SynView
             System.Text.StringBuilder InterfaceId_ = new System.Text.StringBuilder(2048);
             Result = SynViewDll.LvSystemFindInterface(m_hModule, (uint)FindBy, FindStr, InterfaceId_, (UInt64)InterfaceId_.Capacity);
             InterfaceId = InterfaceId_.ToString();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::FindInterface" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -68,7 +68,7 @@ namespace NorbeNor.SynView
                 System = new LvSystem();
                 System.m_hModule = hSystem;
             }
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::Open" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -85,7 +85,7 @@ namespace NorbeNor.SynView
                 System.m_hModule = hSystem;
                 System = null;
             }
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::Close" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -163,7 +163,7 @@ namespace NorbeNor.SynView
             // True is sent as 1, false as 0.
             Int32 Value1 = (Value == false) ? 0 : 1;
             Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value1);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetBool" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -171,7 +171,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetInt32" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -179,7 +179,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetInt64" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -187,7 +187,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetInt" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -195,7 +195,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetFloat" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -203,7 +203,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetString" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -211,7 +211,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::GetBuffer" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -219,7 +219,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetBuffer" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -227,7 +227,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetPtr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -235,7 +235,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetEnum" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -245,7 +245,7 @@ namespace NorbeNor.SynView
             System.Text.StringBuilder Value = new StringBuilder(2048);
             Result = SynViewDll.LvGetEnumStr(m_hModule, (uint)Feature, Value, (UInt64)Value.Capacity);
             SymbolicName = Value.ToString();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::GetEnumStr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -253,7 +253,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -264,9 +264,9 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             System.Text.StringBuilder SymbolicName_ = new StringBuilder(2048);
-            Result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, SymbolicName_, (UInt64)SymbolicName_.Capacity, 0);
+            Result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, SymbolicName_, (UInt64)SymbolicName_.Capacity, IntPtr.Zero);
             SymbolicName = SymbolicName_.ToString();
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::GetEnumStrByVal" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -274,7 +274,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -285,7 +285,7 @@ namespace NorbeNor.SynView
         {
             Int32 Result;
             Result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
@@ -300,7 +300,7 @@ namespace NorbeNor.SynView
                 Result = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam);
             else
                 Result = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
-            if (Module1.g_bThrowErrorEnabled == true && Result != 0)
+            if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::RegisterFeatureCallback" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }

@@ -35,7 +35,7 @@ namespace NorbeNor.SynView
                 piElement = (Int32*)((byte*)piElement + 4);
             }
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvipColorCorrectionMatrix::SetSaturation" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }

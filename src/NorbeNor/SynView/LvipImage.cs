@@ -22,7 +22,7 @@ namespace NorbeNor.SynView
         {
             // The info block starts with its own size; the other fields and the four data pointers
             // start out zero, so Dispose has no data to free when nothing was ever allocated.
-            m_pImgInfo = (LvipImgInfo*)Module1.@new((ulong)sizeof(LvipImgInfo));
+            m_pImgInfo = (LvipImgInfo*)LvGlobals.@new((ulong)sizeof(LvipImgInfo));
             *m_pImgInfo = new LvipImgInfo();
             m_pImgInfo->StructSize = (uint)sizeof(LvipImgInfo);
             // The reverse-line scratch buffer is created lazily by ReverseLines; size zero with a
@@ -37,10 +37,10 @@ namespace NorbeNor.SynView
             // The pixel data is released before the descriptor itself is deleted, because the
             // deallocation call still reads the descriptor to find that data.
             LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
-            Module1.delete((void*)m_pImgInfo);
+            LvGlobals.delete((void*)m_pImgInfo);
             if (m_pReverseLineBuffer != null)
             {
-                Module1.delete((void*)m_pReverseLineBuffer);
+                LvGlobals.delete((void*)m_pReverseLineBuffer);
             }
             m_pImgInfo = null;
             m_pReverseLineBuffer = null;
@@ -60,7 +60,7 @@ namespace NorbeNor.SynView
             // Errors throw only when the global switch is on. Otherwise the nonzero native code is
             // returned and the caller must check it. Every wrapper below follows this same
             // pattern.
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Initialize", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -182,7 +182,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipAllocateImageData(m_pImgInfo);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::AllocateImageData", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -196,7 +196,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::DeallocateImageData", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -214,7 +214,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBmpInfoToImgInfo(pBmpInfo, m_pImgInfo);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyFromBmpInfo", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -228,7 +228,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipImgInfoToBmpInfo(m_pImgInfo, pBmpInfo);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyToBmpInfo", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -252,7 +252,7 @@ namespace NorbeNor.SynView
             // The trailing option argument is always 0 here.
             i = LvImgProcDll.LvipFillWithColor(m_pImgInfo, Red, Green, Blue, 0U);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::FillWithColor", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -274,7 +274,7 @@ namespace NorbeNor.SynView
             int i;
 
             i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (Lut != null ? Lut.m_hLut : new IntPtr(0)), (uint)Options);
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyLut", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -300,7 +300,7 @@ namespace NorbeNor.SynView
             FactorGreen = Green;
             FactorBlue = Blue;
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CalcWbFactors", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -316,7 +316,7 @@ namespace NorbeNor.SynView
             // it.
             i = LvImgProcDll.LvipDeinterlace(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Deinterlace", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -331,7 +331,7 @@ namespace NorbeNor.SynView
             // The bools are converted to 1 or 0 for the native int parameters.
             i = LvImgProcDll.LvipRotate90(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Rotate90", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -345,7 +345,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Mirror", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -358,7 +358,7 @@ namespace NorbeNor.SynView
             int i;
 
             i = LvImgProcDll.LvipRotate90AndMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Rotate90AndMirror", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -384,14 +384,14 @@ namespace NorbeNor.SynView
                 m_dwReverseLineBufferSize = m_pImgInfo->LinePitch;
                 if (m_pReverseLineBuffer != null)
                 {
-                    Module1.delete((void*)m_pReverseLineBuffer);
+                    LvGlobals.delete((void*)m_pReverseLineBuffer);
                 }
-                m_pReverseLineBuffer = (byte*)Module1.@new(m_dwReverseLineBufferSize);
+                m_pReverseLineBuffer = (byte*)LvGlobals.@new(m_dwReverseLineBufferSize);
             }
 
             i = LvImgProcDll.LvipReverseLinesFast(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (void*)m_pReverseLineBuffer, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ReverseLines", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -407,7 +407,7 @@ namespace NorbeNor.SynView
             // becomes a very large unsigned number.
             i = LvImgProcDll.LvipCopyArea(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), DstXOffset, DstYOffset, (uint)DstWidth, (uint)DstHeight, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::CopyArea", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -423,7 +423,7 @@ namespace NorbeNor.SynView
             // return code.
             i = LvImgProcDll.LvipSaveToTiff(FileName, m_pImgInfo, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToTiff", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -437,7 +437,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipLoadFromTiff(FileName, m_pImgInfo, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromTiff", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -451,7 +451,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipSaveToBmp(FileName, m_pImgInfo, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToBmp", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -465,7 +465,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipLoadFromBmp(FileName, m_pImgInfo, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromBmp", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -480,7 +480,7 @@ namespace NorbeNor.SynView
             // QualityFactor is forwarded unchanged, and no range is checked here.
             i = LvImgProcDll.LvipSaveToJpeg(FileName, m_pImgInfo, QualityFactor);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::SaveToJpeg", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -494,7 +494,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipLoadFromJpeg(FileName, m_pImgInfo, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::LoadFromJpeg", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -508,7 +508,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipConvertToPixelFormat(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ConvertToPixelFormat", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -527,7 +527,7 @@ namespace NorbeNor.SynView
             // Matrix is dereferenced without a null check, so passing null throws
             // NullReferenceException before any native call is made.
             i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, null, Matrix.m_piMatrix, 0U, Lut);
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -552,7 +552,7 @@ namespace NorbeNor.SynView
             // Matrix must be non-null. DstImage and Lut may be null.
             i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -571,7 +571,7 @@ namespace NorbeNor.SynView
 
             // Matrix must be non-null, because its field is read directly.
             i = LvImgProcDll.LvipApply3x3Convolution(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Apply3x3Convolution", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -592,7 +592,7 @@ namespace NorbeNor.SynView
             // whether that is acceptable.
             i = LvImgProcDll.LvipApplyShadingCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (BlackRefImage != null ? BlackRefImage.m_pImgInfo : (LvipImgInfo*)0), (WhiteRefImage != null ? WhiteRefImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyShadingCorrection", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -608,7 +608,7 @@ namespace NorbeNor.SynView
             // The format is cast to uint for the native call.
             i = LvImgProcDll.LvipBdShowMosaic(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdShowMosaic", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -621,7 +621,7 @@ namespace NorbeNor.SynView
             int i;
 
             i = LvImgProcDll.LvipBdGreenToGreyscale(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdGreenToGreyscale", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -640,7 +640,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBdNearestNeighbour(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdNearestNeighbour", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -654,7 +654,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBdBilinearInterpolation(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdBilinearInterpolation", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -667,7 +667,7 @@ namespace NorbeNor.SynView
             int i;
 
             i = LvImgProcDll.LvipBdBilinearColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdBilinearColorCorrection", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -681,7 +681,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBdVariableGradients(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdVariableGradients", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -700,7 +700,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBdPixelGrouping(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdPixelGrouping", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -714,7 +714,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipBdEncodeToBayer(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdEncodeToBayer", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -737,7 +737,7 @@ namespace NorbeNor.SynView
             i = LvImgProcDll.LvipConvertToWinBmpCompatibleFormat(m_pImgInfo, (ConvImage != null ? ConvImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, &Needed);
             ConversionNeeded = (Needed != 0);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ConvertToWinBmpCompatibleFormat", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -831,10 +831,10 @@ namespace NorbeNor.SynView
             if (Disposing && m_pImgInfo != null)
             {
                 LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
-                Module1.delete((void*)m_pImgInfo);
+                LvGlobals.delete((void*)m_pImgInfo);
                 if (m_pReverseLineBuffer != null)
                 {
-                    Module1.delete((void*)m_pReverseLineBuffer);
+                    LvGlobals.delete((void*)m_pReverseLineBuffer);
                 }
                 m_pImgInfo = null;
                 m_pReverseLineBuffer = null;

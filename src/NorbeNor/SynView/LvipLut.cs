@@ -24,9 +24,9 @@ namespace NorbeNor.SynView
 
             // The native call fills temporary unmanaged buffers of 256 bytes per channel, so it
             // never writes into managed memory.
-            pBufferRed = (byte*)Module1.@new(256);
-            pBufferGreen = (byte*)Module1.@new(256);
-            pBufferBlue = (byte*)Module1.@new(256);
+            pBufferRed = (byte*)LvGlobals.@new(256);
+            pBufferGreen = (byte*)LvGlobals.@new(256);
+            pBufferBlue = (byte*)LvGlobals.@new(256);
 
             iReturn = LvImgProcDll.LvipGet8BitLut(m_hLut, pBufferRed, pBufferGreen, pBufferBlue);
 
@@ -56,13 +56,13 @@ namespace NorbeNor.SynView
                 }
             }
 
-            Module1.delete(pBufferRed);
-            Module1.delete(pBufferGreen);
-            Module1.delete(pBufferBlue);
+            LvGlobals.delete(pBufferRed);
+            LvGlobals.delete(pBufferGreen);
+            LvGlobals.delete(pBufferBlue);
 
             // The error check comes after the copy and the frees, so a throw here does not leak
             // the temporary buffers.
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvipLut::Get8BitLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -83,9 +83,9 @@ namespace NorbeNor.SynView
             ushort* pBufferBlue;
 
             // 1024 * 2 = 2048 bytes per channel, which is one ushort per 10-bit input level.
-            pBufferRed = (ushort*)Module1.@new(1024 * 2);
-            pBufferGreen = (ushort*)Module1.@new(1024 * 2);
-            pBufferBlue = (ushort*)Module1.@new(1024 * 2);
+            pBufferRed = (ushort*)LvGlobals.@new(1024 * 2);
+            pBufferGreen = (ushort*)LvGlobals.@new(1024 * 2);
+            pBufferBlue = (ushort*)LvGlobals.@new(1024 * 2);
 
             iReturn = LvImgProcDll.LvipGet10BitLut(m_hLut, pBufferRed, pBufferGreen, pBufferBlue);
 
@@ -113,11 +113,11 @@ namespace NorbeNor.SynView
                 }
             }
 
-            Module1.delete(pBufferRed);
-            Module1.delete(pBufferGreen);
-            Module1.delete(pBufferBlue);
+            LvGlobals.delete(pBufferRed);
+            LvGlobals.delete(pBufferGreen);
+            LvGlobals.delete(pBufferBlue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvipLut::Get10BitLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -136,9 +136,9 @@ namespace NorbeNor.SynView
             ushort* pBufferGreen;
             ushort* pBufferBlue;
 
-            pBufferRed = (ushort*)Module1.@new(4096 * 2);
-            pBufferGreen = (ushort*)Module1.@new(4096 * 2);
-            pBufferBlue = (ushort*)Module1.@new(4096 * 2);
+            pBufferRed = (ushort*)LvGlobals.@new(4096 * 2);
+            pBufferGreen = (ushort*)LvGlobals.@new(4096 * 2);
+            pBufferBlue = (ushort*)LvGlobals.@new(4096 * 2);
 
             iReturn = LvImgProcDll.LvipGet12BitLut(m_hLut, pBufferRed, pBufferGreen, pBufferBlue);
 
@@ -166,11 +166,11 @@ namespace NorbeNor.SynView
                 }
             }
 
-            Module1.delete(pBufferRed);
-            Module1.delete(pBufferGreen);
-            Module1.delete(pBufferBlue);
+            LvGlobals.delete(pBufferRed);
+            LvGlobals.delete(pBufferGreen);
+            LvGlobals.delete(pBufferBlue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvipLut::Get12BitLut" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }

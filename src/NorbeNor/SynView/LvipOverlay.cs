@@ -56,7 +56,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipPaintOverlay(m_hOverlay, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), XPos, YPos);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::Paint", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -70,7 +70,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipWipeOverlay(m_hOverlay, ColorRGB);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::Wipe", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -84,7 +84,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipSetOverlayTransparentColor(m_hOverlay, ColorRGB);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::SetTransparentColor", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -111,7 +111,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipReleaseOverlayDc(m_hOverlay);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::ReleaseDc", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -129,7 +129,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipSetOverlayTextParams(m_hOverlay, Font, Size, Color, OutlineColor, (uint)Attributes, CharSet);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::SetTextParams", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -143,7 +143,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipWriteTextToOverlay(m_hOverlay, Text, XOffset, YOffset);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::WriteText", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -168,16 +168,16 @@ namespace NorbeNor.SynView
 
             // Native buffer of 1200 bytes that CopyToBmpInfo fills with the bitmap header; it must
             // outlive the native put call.
-            void* pBitmapInfo = Module1.@new(1200u);
+            void* pBitmapInfo = LvGlobals.@new(1200u);
             Source.CopyToBmpInfo(new IntPtr(pBitmapInfo));
             i = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, new IntPtr(pBitmapInfo), (byte*)Source.m_pImgInfo->pData, XOffset, YOffset);
 
             // The header buffer and Img are freed before the error check, so a thrown LvException
             // does not leak them.
-            Module1.delete(pBitmapInfo);
+            LvGlobals.delete(pBitmapInfo);
             Img.Dispose();
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmap", LvLibrary.GetLastErrorMessage()), i);
             }
@@ -191,7 +191,7 @@ namespace NorbeNor.SynView
 
             i = LvImgProcDll.LvipPutBitmapToOverlayFromBmpFile(m_hOverlay, FileName, XOffset, YOffset);
 
-            if (Module1.g_bThrowErrorEnabled && i != 0)
+            if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmapFromBmpFile", LvLibrary.GetLastErrorMessage()), i);
             }

@@ -12,8 +12,6 @@ namespace NorbeNor.SynView
 
 	class SynViewDll
 	{
-		public const Int32 LVSTATUS_OK = LvStatus.LVSTATUS_OK;
-
 		//-------------------------------------------------
 		// Library Methods
 		//-------------------------------------------------
@@ -422,12 +420,6 @@ namespace NorbeNor.SynView
 		
 		[DllImport("sv.synview.x64.dll", CharSet = CharSet.Ansi)]
 		public static extern Int32 LvGetEnumStrByVal(UInt32 hModule, UInt32 Feature, UInt32 Value, StringBuilder pSymbolicName, UInt64 SymbolicNameSize, IntPtr pFtrAccess);
-		
-		/// <summary>
-		/// The same entry for callers that pass the null pointer as the number 0.
-		/// </summary>
-		[DllImport("sv.synview.x64.dll", CharSet = CharSet.Ansi)]
-		public static extern Int32 LvGetEnumStrByVal(UInt32 hModule, UInt32 Feature, UInt32 Value, StringBuilder pSymbolicName, UInt64 SymbolicNameSize, UInt64 pFtrAccess);
 		
 		[DllImport("sv.synview.x64.dll", CharSet = CharSet.Ansi)]
 		public static extern Int32 LvCmdExecute(UInt32 hModule, UInt32 Feature, UInt32 Timeout);
