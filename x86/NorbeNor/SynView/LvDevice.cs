@@ -10,10 +10,10 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionStart(m_hModule, Options);
 
-        // Returns the native status whenever throwing is off. When Module1.g_bThrowErrorEnabled is
+        // Returns the native status whenever throwing is off. When LvGlobals.g_bThrowErrorEnabled is
         // set, any status other than LVSTATUS_OK becomes an LvException that carries that code.
         // The parameterless overloads follow the same rule and pass 0 for Options.
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStart", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -26,7 +26,7 @@ public partial class LvDevice : LvModule, IDisposable
         // Same as AcquisitionStart(uint) with Options set to 0.
         int dwRetVal = SynViewDll.LvDeviceAcquisitionStart(m_hModule, 0);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStart", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -38,7 +38,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionStop(m_hModule, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStop", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -50,7 +50,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionStop(m_hModule, 0);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionStop", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -62,7 +62,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionAbort(m_hModule, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionAbort", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -74,7 +74,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionAbort(m_hModule, 0);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionAbort", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -86,7 +86,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionArm(m_hModule, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionArm", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -98,7 +98,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceAcquisitionArm(m_hModule, 0);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::AcquisitionArm", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -110,7 +110,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceSaveSettings(m_hModule, Id, FileName, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SaveSettings", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -122,7 +122,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceLoadSettings(m_hModule, Id, FileName, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::LoadSettings", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -164,7 +164,7 @@ public partial class LvDevice : LvModule, IDisposable
                 // pointer past the call.
                 Marshal.FreeHGlobal((IntPtr)pLUT);
 
-                if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+                if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
                 {
                     throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
                 }
@@ -175,9 +175,9 @@ public partial class LvDevice : LvModule, IDisposable
         // Reached for any Size other than 1024 or 4096. The failure is written to the log before
         // it is returned or thrown.
         string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
-        LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+        LvLogger.lvlog_WriteString(LvGlobals.g_dwLogId, 2, "", FunctionStr);
 
-        if (Module1.g_bThrowErrorEnabled)
+        if (LvGlobals.g_bThrowErrorEnabled)
         {
             // 1280 is the status code used here for a rejected Size. It is returned or thrown
             // without calling into the device, so the message text comes from whatever error the
@@ -200,9 +200,9 @@ public partial class LvDevice : LvModule, IDisposable
         if (Size != 256)
         {
             string FunctionStr = String.Format("{0} - LVSTATUS_PARAMETER_INVALID - Size={1}", "NorbeNor::SynView::LvDevice::UniSetLut", Size);
-            LvLogger.lvlog_WriteString(Module1.g_dwLogId, 2, "", FunctionStr);
+            LvLogger.lvlog_WriteString(LvGlobals.g_dwLogId, 2, "", FunctionStr);
             
-            if (Module1.g_bThrowErrorEnabled)
+            if (LvGlobals.g_bThrowErrorEnabled)
             {
                 throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), 1280);
             }
@@ -229,7 +229,7 @@ public partial class LvDevice : LvModule, IDisposable
             // The buffer is freed before any throw, just as in the 16-bit overload.
             Marshal.FreeHGlobal((IntPtr)pLUT);
 
-            if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+            if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
             {
                 throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
             }
@@ -256,7 +256,7 @@ public partial class LvDevice : LvModule, IDisposable
     {        
         int dwRetVal = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pLUT.ToPointer(), Size, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -286,7 +286,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvDeviceUniGetLut(m_hModule, (uint)Selector, pLUT.ToPointer(), Size, Options);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniGetLut", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -307,7 +307,7 @@ public partial class LvDevice : LvModule, IDisposable
         // buffer contains, possibly an empty string.
         FilePattern = StringBuilderObject.ToString();
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::FwGetFilePattern", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -319,7 +319,7 @@ public partial class LvDevice : LvModule, IDisposable
     {
         int dwRetVal = SynViewDll.LvFwLoad(m_hModule, Which, FilePath);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::FwLoad", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -428,7 +428,7 @@ public partial class LvDevice
         // Converts the bool to 1 or 0 for the native interface.
         int dwRetVal = SynViewDll.LvSetBool(m_hModule, (uint)Feature, (Value ? 1 : 0));
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)            
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)            
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetBool", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -440,7 +440,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt32", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -452,7 +452,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt64", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -464,7 +464,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetInt", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -476,7 +476,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetFloat", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -488,7 +488,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetString", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -500,7 +500,7 @@ public partial class LvDevice
     {
         int buffer = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-        if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetBuffer", LvLibrary.GetLastErrorMessage()), buffer);
         }
@@ -512,7 +512,7 @@ public partial class LvDevice
     {
         int buffer = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-        if (Module1.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetBuffer", LvLibrary.GetLastErrorMessage()), buffer);
         }
@@ -524,7 +524,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetPtr", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -536,7 +536,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetEnum", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -556,7 +556,7 @@ public partial class LvDevice
         // before an exception is thrown.
         SymbolicName = StringBuilderObject.ToString();        
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetEnumStr", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -568,7 +568,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::SetEnumStr", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -585,7 +585,7 @@ public partial class LvDevice
         // Set before the status check, just as in GetEnumStr.
         SymbolicName = StringBuilderObject.ToString();
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::GetEnumStrByVal", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -597,7 +597,7 @@ public partial class LvDevice
     {
         int dwRetVal = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::CmdExecute", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -610,7 +610,7 @@ public partial class LvDevice
         // A Timeout of 0 is passed.
         int dwRetVal = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0);
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::CmdExecute", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }
@@ -634,7 +634,7 @@ public partial class LvDevice
             dwRetVal = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
         }
 
-        if (Module1.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
+        if (LvGlobals.g_bThrowErrorEnabled && dwRetVal != (int)LvStatus.LVSTATUS_OK)
         {
             throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), dwRetVal);
         }

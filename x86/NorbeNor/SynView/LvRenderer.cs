@@ -20,7 +20,7 @@ namespace NorbeNor.SynView
             // thrown, so callers must check the return value themselves.
             iReturn = SynViewDll.LvRendererSetWindow(m_hModule, hWnd);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 // The error text is read from the library's last error right after the failing
                 // call, so another native call in between could replace the message.
@@ -45,7 +45,7 @@ namespace NorbeNor.SynView
             // form with 0.
             iReturn = SynViewDll.LvRendererCanDisplayImage(m_hModule, hBuffer, 0);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::CanDisplayImage" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -62,7 +62,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvRendererCanDisplayImage(m_hModule, hBuffer, RenderFlags);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::CanDisplayImage" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -83,7 +83,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvRendererDisplayImage(m_hModule, hBuffer, 0);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::DisplayImage" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -100,7 +100,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvRendererDisplayImage(m_hModule, hBuffer, RenderFlags);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::DisplayImage" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -118,7 +118,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvRendererRepaint(m_hModule, 0);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::Repaint" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -132,7 +132,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvRendererRepaint(m_hModule, RenderFlags);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::Repaint" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -247,7 +247,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetBool(m_hModule, (uint)Feature, iTmpValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetBool" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -261,7 +261,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetInt32" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -275,7 +275,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetInt64" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -293,7 +293,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetInt" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -307,7 +307,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetFloat" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -321,7 +321,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetString" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -339,7 +339,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::GetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -353,7 +353,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetBuffer" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -371,7 +371,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetPtr" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -385,7 +385,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, (uint)Value);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetEnum" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -406,7 +406,7 @@ namespace NorbeNor.SynView
             // still receives whatever text the native side wrote, even on failure.
             SymbolicName = sbSymbolicName.ToString();
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::GetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -420,7 +420,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -438,7 +438,7 @@ namespace NorbeNor.SynView
 
             SymbolicName = sbSymbolicName.ToString();
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::GetEnumStrByVal" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -455,7 +455,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -469,7 +469,7 @@ namespace NorbeNor.SynView
 
             iReturn = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0);
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::CmdExecute" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }
@@ -493,7 +493,7 @@ namespace NorbeNor.SynView
                 iReturn = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
             }
 
-            if ((Module1.g_bThrowErrorEnabled == true) && (iReturn != 0))
+            if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {
                 throw new LvException("NorbeNor::SynView::LvRenderer::RegisterFeatureCallback" + ": " + LvLibrary.GetLastErrorMessage(), iReturn);
             }

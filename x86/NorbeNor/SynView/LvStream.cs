@@ -7,7 +7,7 @@ namespace NorbeNor.SynView
 {
 	/// <summary>
 	/// Wraps one native stream handle. Every status-returning method hands back the native code; it
-	/// throws LvException only when Module1.g_bThrowErrorEnabled is set, so with throwing off,
+	/// throws LvException only when LvGlobals.g_bThrowErrorEnabled is set, so with throwing off,
 	/// callers must check for a nonzero result themselves.
 	/// </summary>
 	public class LvStream : LvModule, IDisposable
@@ -26,7 +26,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamFlushQueue(this.m_hModule, (uint)QueueOperation);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::FlushQueue", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -39,7 +39,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)StartFlags, ImagesToAcquire);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::Start", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -55,7 +55,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)StartFlags, 4294967295u);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::Start", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -71,7 +71,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)0u, 4294967295u);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::Start", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -84,7 +84,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamStop(this.m_hModule, (uint)StopFlags);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::Stop", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -100,7 +100,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvStreamStop(this.m_hModule, 0u);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::Stop", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -216,7 +216,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetBool(this.m_hModule, (uint)Feature, value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetBool", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -229,7 +229,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetInt32(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetInt32", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -242,7 +242,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetInt64(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetInt64", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -255,7 +255,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetInt(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetInt", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -268,7 +268,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetFloat(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetFloat", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -281,7 +281,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetString(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetString", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -297,7 +297,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvGetBuffer(this.m_hModule, (uint)Feature, pBuffer, Size);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::GetBuffer", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -310,7 +310,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetBuffer(this.m_hModule, (uint)Feature, pBuffer, Size);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetBuffer", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -327,7 +327,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetPtr(this.m_hModule, (uint)Feature, pValue);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetPtr", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -340,7 +340,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetEnum(this.m_hModule, (uint)Feature, Value);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetEnum", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -360,7 +360,7 @@ namespace NorbeNor.SynView
 			SymbolicName = stringBuilder.ToString();
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::GetEnumStr", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -373,7 +373,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvSetEnumStr(this.m_hModule, (uint)Feature, SymbolicName);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::SetEnumStr", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -392,7 +392,7 @@ namespace NorbeNor.SynView
 			SymbolicName = stringBuilder.ToString();
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::GetEnumStrByVal", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -405,7 +405,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvCmdExecute(this.m_hModule, (uint)Feature, Timeout);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -421,7 +421,7 @@ namespace NorbeNor.SynView
 			int num = SynViewDll.LvCmdExecute(this.m_hModule, (uint)Feature, 0u);
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
 				}
@@ -447,7 +447,7 @@ namespace NorbeNor.SynView
 			}
 			checked
 			{
-				if (Module1.g_bThrowErrorEnabled && num != 0)
+				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvStream::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), num);
 				}

@@ -17,7 +17,7 @@ namespace NorbeNor.SynView
             // The info block is 0x2c (44) bytes: the first int holds its own size, then seven ints
             // at offsets 4..0x18 and four pointer-sized slots at 0x1c..0x28. The layout assumes
             // 4-byte pointers, so the slot at 40 ends exactly at 44 only in a 32-bit process.
-            void* pImgInfo = Module1.@new(0x2cu);
+            void* pImgInfo = LvGlobals.@new(0x2cu);
             this.m_pImgInfo = (LvipImgInfo*) pImgInfo;
             *((int*) pImgInfo) = 0x2c;
             *((int*) (((byte*) pImgInfo) + 4)) = 0;
@@ -52,12 +52,12 @@ namespace NorbeNor.SynView
             if (disposing && this.m_pImgInfo != null)
             {
                 LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
-                Module1.delete(this.m_pImgInfo);
+                LvGlobals.delete(this.m_pImgInfo);
                 // The scratch buffer exists only after ReverseLines has run at least once.
                 byte* mPReverseLineBuffer = this.m_pReverseLineBuffer;
                 if (mPReverseLineBuffer != null)
                 {
-                    Module1.delete(mPReverseLineBuffer);
+                    LvGlobals.delete(mPReverseLineBuffer);
                 }
                 // Cleared, so a second Dispose frees nothing.
                 this.m_pImgInfo = null;
@@ -100,7 +100,7 @@ namespace NorbeNor.SynView
             off = LvImgProcDll.LvipApplyLut(this.m_pImgInfo, ptr2, ptr, (uint) Options);
             // A non-short-circuit & is used, but both operands are plain values, so it behaves
             // like && here.
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyLut"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -116,7 +116,7 @@ namespace NorbeNor.SynView
         {
             IntPtr hLut = new IntPtr(0L);
             int off = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, null, Matrix.m_piMatrix, 0, hLut);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -157,7 +157,7 @@ namespace NorbeNor.SynView
             // Matrix is dereferenced with no null check, so a null Matrix raises
             // NullReferenceException before the native call.
             off = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -212,7 +212,7 @@ namespace NorbeNor.SynView
             // order; the locals are filled in the opposite order, so match them by name rather
             // than by position.
             off = LvImgProcDll.LvipApplyShadingCorrection(this.m_pImgInfo, ptr4, ptr3, ptr2, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyShadingCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -246,7 +246,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipApply3x3Convolution(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Apply3x3Convolution"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -266,7 +266,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipDeinterlace(this.m_pImgInfo, ptr, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Deinterlace"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -305,7 +305,7 @@ namespace NorbeNor.SynView
             }
             // The managed bools become 1 or 0 for the native flag parameters.
             off = LvImgProcDll.LvipMirror(this.m_pImgInfo, ptr2, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Mirror"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -334,7 +334,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipRotate90(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Rotate90"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -363,7 +363,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipRotate90AndMirror(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Rotate90AndMirror"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -390,9 +390,9 @@ namespace NorbeNor.SynView
                 pReverseLineBuffer = this.m_pReverseLineBuffer;
                 if (pReverseLineBuffer != null)
                 {
-                    Module1.delete(pReverseLineBuffer);
+                    LvGlobals.delete(pReverseLineBuffer);
                 }
-                pReverseLineBuffer = (byte*) Module1.@new(this.m_dwReverseLineBufferSize);
+                pReverseLineBuffer = (byte*) LvGlobals.@new(this.m_dwReverseLineBufferSize);
                 this.m_pReverseLineBuffer = pReverseLineBuffer;
             }
             if (DstImage != null)
@@ -406,7 +406,7 @@ namespace NorbeNor.SynView
             // The native call receives the scratch buffer; only its pointer is passed, and the
             // library must not need more than one line pitch of space.
             off = LvImgProcDll.LvipReverseLinesFast(this.m_pImgInfo, ptr, (void*) this.m_pReverseLineBuffer, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ReverseLines"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -434,7 +434,7 @@ namespace NorbeNor.SynView
             // becomes a very large unsigned count, for example -1 becomes 4294967295. The offsets
             // stay signed.
             off = LvImgProcDll.LvipCopyArea(this.m_pImgInfo, ptr, DstXOffset, DstYOffset, (uint) DstWidth, (uint) DstHeight, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyArea"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -454,7 +454,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipBdShowMosaic(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdShowMosaic"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -474,7 +474,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipBdGreenToGreyscale(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdGreenToGreyscale"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -508,7 +508,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipBdNearestNeighbour(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdNearestNeighbour"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -537,7 +537,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipBdBilinearInterpolation(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdBilinearInterpolation"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -557,7 +557,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipBdBilinearColorCorrection(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdBilinearColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -586,7 +586,7 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             off = LvImgProcDll.LvipBdVariableGradients(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdVariableGradients"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -611,7 +611,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipBdPixelGrouping(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdPixelGrouping"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -631,7 +631,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipBdEncodeToBayer(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::BdEncodeToBayer"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -666,7 +666,7 @@ namespace NorbeNor.SynView
         public int AllocateImageData()
         {
             int off = LvImgProcDll.LvipAllocateImageData(this.m_pImgInfo);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::AllocateImageData"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -679,7 +679,7 @@ namespace NorbeNor.SynView
         public int CopyFromBmpInfo(IntPtr pBmpInfo)
         {
             int off = LvImgProcDll.LvipBmpInfoToImgInfo(pBmpInfo, this.m_pImgInfo);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyFromBmpInfo"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -689,7 +689,7 @@ namespace NorbeNor.SynView
         public int CopyToBmpInfo(IntPtr pBmpInfo)
         {
             int off = LvImgProcDll.LvipImgInfoToBmpInfo(this.m_pImgInfo, pBmpInfo);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyToBmpInfo"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -699,7 +699,7 @@ namespace NorbeNor.SynView
         public int DeallocateImageData()
         {
             int off = LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::DeallocateImageData"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -719,7 +719,7 @@ namespace NorbeNor.SynView
         {
             // A trailing option value of zero is always passed.
             int off = LvImgProcDll.LvipFillWithColor(this.m_pImgInfo, Red, Green, Blue, 0);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::FillWithColor"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -729,7 +729,7 @@ namespace NorbeNor.SynView
         public int LoadFromBmp(string FileName, LvipOption Options)
         {
             int off = LvImgProcDll.LvipLoadFromBmp(FileName, this.m_pImgInfo, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromBmp"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -739,7 +739,7 @@ namespace NorbeNor.SynView
         public int LoadFromJpeg(string FileName, LvipOption Options)
         {
             int off = LvImgProcDll.LvipLoadFromJpeg(FileName, this.m_pImgInfo, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromJpeg"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -749,7 +749,7 @@ namespace NorbeNor.SynView
         public int LoadFromTiff(string FileName, LvipOption Options)
         {
             int off = LvImgProcDll.LvipLoadFromTiff(FileName, this.m_pImgInfo, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromTiff"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -759,7 +759,7 @@ namespace NorbeNor.SynView
         public int Initialize(uint Width, uint Height, LvPixelFormat PixelFormat, LvipImgAttr Attributes)
         {
             int off = LvImgProcDll.LvipInitImgInfo(this.m_pImgInfo, Width, Height, (uint) PixelFormat, (uint) Attributes);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::Initialize"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -769,7 +769,7 @@ namespace NorbeNor.SynView
         public int SaveToBmp(string FileName, LvipOption Options)
         {
             int off = LvImgProcDll.LvipSaveToBmp(FileName, this.m_pImgInfo, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToBmp"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -782,7 +782,7 @@ namespace NorbeNor.SynView
         public int SaveToJpeg(string FileName, uint QualityFactor)
         {
             int off = LvImgProcDll.LvipSaveToJpeg(FileName, this.m_pImgInfo, QualityFactor);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToJpeg"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -792,7 +792,7 @@ namespace NorbeNor.SynView
         public int SaveToTiff(string FileName, LvipOption Options)
         {
             int off = LvImgProcDll.LvipSaveToTiff(FileName, this.m_pImgInfo, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToTiff"}: {LvLibrary.GetLastErrorMessage()}", off);
             }
@@ -812,7 +812,7 @@ namespace NorbeNor.SynView
                 ptr = null;
             }
             off = LvImgProcDll.LvipConvertToPixelFormat(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (Module1.g_bThrowErrorEnabled & (off != 0))
+            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
             {
                 throw new LvException($"{"NorbeNor::SynView::LvipImage::ConvertToPixelFormat"}: {LvLibrary.GetLastErrorMessage()}", off);
             }

@@ -66,7 +66,7 @@ namespace NorbeNor.SynView
 			Result = LvImgProcDll.LvipPaintOverlay(m_hOverlay, pDstImgInfo, XPos, YPos);
 			// Errors are thrown only when g_bThrowErrorEnabled is set; otherwise the nonzero
 			// native code is returned to the caller.
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::Paint", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -77,7 +77,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipWipeOverlay(m_hOverlay, ColorRGB);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::Wipe", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -88,7 +88,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipSetOverlayTransparentColor(m_hOverlay, ColorRGB);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::SetTransparentColor", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -112,7 +112,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipReleaseOverlayDc(m_hOverlay);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::ReleaseDc", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -123,7 +123,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipSetOverlayTextParams(m_hOverlay, Font, Size, Color, OutlineColor, (uint)Attributes, CharSet);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::SetTextParams", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -134,7 +134,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipWriteTextToOverlay(m_hOverlay, Text, XOffset, YOffset);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::WriteText", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -161,7 +161,7 @@ namespace NorbeNor.SynView
 			Image.ConvertToWinBmpCompatibleFormat(Img, LvipOption.ReallocateDst, ref bImgWasConverted);
 			// Native buffer of 1200 bytes that CopyToBmpInfo fills with the bitmap header; it must
 			// outlive the native put call.
-			pBitmapInfo = (void*)(Module1.@new(1200u));
+			pBitmapInfo = (void*)(LvGlobals.@new(1200u));
 			if (bImgWasConverted)
 			{
 				BitmapInfoForCopy = new IntPtr(pBitmapInfo);
@@ -181,14 +181,14 @@ namespace NorbeNor.SynView
 			}
 			// The bitmap header buffer is freed before the error check, so a thrown LvException
 			// does not leak it.
-			Module1.delete(pBitmapInfo);
+			LvGlobals.delete(pBitmapInfo);
 			// Img is disposed on both paths, whether or not ConvertToWinBmpCompatibleFormat
 			// produced pixel data in it.
 			if (Img != null)
 			{
 				((IDisposable)Img).Dispose();
 			}
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmap", LvLibrary.GetLastErrorMessage()), Result);
 			}
@@ -199,7 +199,7 @@ namespace NorbeNor.SynView
 		{
 			int Result;
 			Result = LvImgProcDll.LvipPutBitmapToOverlayFromBmpFile(m_hOverlay, FileName, XOffset, YOffset);
-			if ((Module1.g_bThrowErrorEnabled && Result != 0))
+			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmapFromBmpFile", LvLibrary.GetLastErrorMessage()), Result);
 			}
