@@ -13,3 +13,15 @@ internal struct _SECURITY_ATTRIBUTES
 {
     private long value;
 }
+
+/// <summary>
+/// Opaque 64-byte placeholder.
+/// </summary>
+[DebugInfoInPDB]
+[NativeCppClass]
+[MiscellaneousBits(65)]
+[StructLayout(LayoutKind.Sequential, Size = 64)]
+internal struct _TP_CALLBACK_ENVIRON_V1
+{
+    private long value;
+}
