@@ -9,7 +9,7 @@ using Xunit;
 
 namespace NorbeNor.SynView.Tests
 {
-    // Issue "Features": feature access, change notification, settings files, device LUTs, firmware.
+    // Feature access, change notification, settings files, device LUTs, firmware.
     public class FeatureTests
     {
         private const string LeftId = "SIM-DEV-0001";

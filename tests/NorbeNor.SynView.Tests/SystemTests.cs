@@ -4,7 +4,7 @@ using Xunit;
 
 namespace NorbeNor.SynView.Tests
 {
-    // Issue "The start": the library, the system, errors, finding and opening cameras.
+    // The library, the system, errors, finding and opening cameras.
     public class SystemTests
     {
         private const string LeftId = "SIM-DEV-0001";

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace NorbeNor.SynView
 {
-	// C++ TYPE: LvDevice
 	/// <summary>
 	/// <para>Device class for all communication with a Device.</para>
 	/// </summary>

@@ -8,8 +8,6 @@ namespace NorbeNor.SynView
 #pragma warning disable 0169
 
 
-	// ------ LVIP ------
-
 	class SynViewDll
 	{
 		//-------------------------------------------------
