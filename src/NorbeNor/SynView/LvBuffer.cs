@@ -38,8 +38,8 @@ namespace NorbeNor.SynView
 			LvBuffer buffer = new LvBuffer();
 			int index = Stream.AddBufferToList(buffer);
 			uint hBuffer = 0u;
-			int num = SynViewDll.LvBufferOpen(Stream.m_hModule, pDataPointer, DataSize, new IntPtr(index), Options, &hBuffer);
-			if (num == 0)
+			int result = SynViewDll.LvBufferOpen(Stream.m_hModule, pDataPointer, DataSize, new IntPtr(index), Options, &hBuffer);
+			if (result == 0)
 			{
 				buffer.m_hModule = hBuffer;
 				buffer.m_pParentStream = Stream;
@@ -50,11 +50,11 @@ namespace NorbeNor.SynView
 			{
 				Stream.RemoveBufferFromList(index);
 			}
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Open", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Open", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -63,8 +63,8 @@ namespace NorbeNor.SynView
 		internal unsafe static int Close(ref LvBuffer Buffer)
 		{
 			uint hBuffer = Buffer.m_hModule;
-			int num = SynViewDll.LvBufferClose(&hBuffer);
-			if (num == 0)
+			int result = SynViewDll.LvBufferClose(&hBuffer);
+			if (result == 0)
 			{
 				if (Buffer.m_pParentStream != null)
 				{
@@ -73,11 +73,11 @@ namespace NorbeNor.SynView
 				Buffer.m_hModule = hBuffer;
 				Buffer = null;
 			}
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Close", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Close", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -86,22 +86,22 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int AttachProcessBuffer(IntPtr pDataPointer, ulong DataSize)
 		{
-			int num = (int)SynViewDll.LvBufferAttachProcessBuffer(base.m_hModule, pDataPointer, DataSize);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferAttachProcessBuffer(base.m_hModule, pDataPointer, DataSize);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::AttachProcessBuffer", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::AttachProcessBuffer", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int Queue()
 		{
-			int num = (int)SynViewDll.LvBufferQueue(base.m_hModule);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferQueue(base.m_hModule);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Queue", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::Queue", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -110,32 +110,32 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int ParseChunkData([MarshalAs(UnmanagedType.U1)] bool UpdateLayout)
 		{
-			int num = (int)SynViewDll.LvBufferParseChunkData(base.m_hModule, (!UpdateLayout) ? 0u : 1u);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferParseChunkData(base.m_hModule, (!UpdateLayout) ? 0u : 1u);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int ParseChunkData()
 		{
-			int num = (int)SynViewDll.LvBufferParseChunkData(base.m_hModule, 0u);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferParseChunkData(base.m_hModule, 0u);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SaveImageToBmpFile(string FileName)
 		{
-			int num = (int)SynViewDll.LvBufferSaveImageToBmpFile(base.m_hModule, FileName);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferSaveImageToBmpFile(base.m_hModule, FileName);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToBmpFile", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToBmpFile", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -144,22 +144,22 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int SaveImageToJpgFile(string FileName, uint Quality)
 		{
-			int num = (int)SynViewDll.LvBufferSaveImageToJpgFile(base.m_hModule, FileName, Quality);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferSaveImageToJpgFile(base.m_hModule, FileName, Quality);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToJpgFile", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToJpgFile", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SaveImageToTifFile(string FileName, uint Options)
 		{
-			int num = (int)SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, Options);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, Options);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -167,12 +167,12 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int SaveImageToTifFile(string FileName)
 		{
-			int num = (int)SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, 0u);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferSaveImageToTifFile(base.m_hModule, FileName, 0u);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SaveImageToTifFile", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -181,22 +181,22 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public unsafe int GetLvipImage(ref LvipImage Image)
 		{
-			int num = (int)SynViewDll.LvBufferGetImgInfo(base.m_hModule, Image.m_pImgInfo, 0u);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferGetImgInfo(base.m_hModule, Image.m_pImgInfo, 0u);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetLvipImage", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetLvipImage", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int UniCalculateWhiteBalance()
 		{
-			int num = (int)SynViewDll.LvBufferUniCalculateWhiteBalance(base.m_hModule);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvBufferUniCalculateWhiteBalance(base.m_hModule);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::UniCalculateWhiteBalance", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::UniCalculateWhiteBalance", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -272,32 +272,32 @@ namespace NorbeNor.SynView
 		public int SetBool(LvBufferFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
 		{
 			// The bool is sent to native code as 1 or 0.
-			int num = (int)SynViewDll.LvSetBool(m_hModule, (uint)Feature, (!Value) ? 0 : 1);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, (!Value) ? 0 : 1);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBool", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBool", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetInt32(LvBufferFtr Feature, int Value)
 		{
-			int num = (int)SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt32", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt32", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetInt64(LvBufferFtr Feature, long Value)
 		{
-			int num = (int)SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt64", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt64", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -305,32 +305,32 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int SetInt(LvBufferFtr Feature, long Value)
 		{
-			int num = (int)SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetInt", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetFloat(LvBufferFtr Feature, double Value)
 		{
-			int num = (int)SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetFloat", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetFloat", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetString(LvBufferFtr Feature, string Value)
 		{
-			int num = (int)SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetString", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetString", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -339,12 +339,12 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int GetBuffer(LvBufferFtr Feature, IntPtr pBuffer, ulong Size)
 		{
-			int num = (int)SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetBuffer", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::GetBuffer", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -352,32 +352,32 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int SetBuffer(LvBufferFtr Feature, IntPtr pBuffer, ulong Size)
 		{
-			int num = (int)SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBuffer", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBuffer", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetPtr(LvBufferFtr Feature, IntPtr pValue)
 		{
-			int num = (int)SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetPtr", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetPtr", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int SetEnum(LvBufferFtr Feature, uint Value)
 		{
-			int num = (int)SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnum", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnum", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int GetEnumStr(LvBufferFtr Feature, ref string SymbolicName)
@@ -386,7 +386,7 @@ namespace NorbeNor.SynView
 			// The native call may write at most Capacity characters, which is 2048 here. A
 			// symbolic name longer than that cannot be returned in full.
 			StringBuilder stringBuilder = new StringBuilder(2048);
-			result = (int)SynViewDll.LvGetEnumStr(m_hModule, (uint)Feature, stringBuilder, (ulong)stringBuilder.Capacity);
+			result = SynViewDll.LvGetEnumStr(m_hModule, (uint)Feature, stringBuilder, (ulong)stringBuilder.Capacity);
 			// SymbolicName is assigned before the status check. On failure with throwing enabled,
 			// the ref argument has already been overwritten with whatever the builder holds.
 			SymbolicName = stringBuilder.ToString();
@@ -399,12 +399,12 @@ namespace NorbeNor.SynView
 
 		public int SetEnumStr(LvBufferFtr Feature, string SymbolicName)
 		{
-			int num = (int)SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnumStr", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetEnumStr", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public unsafe int GetEnumStrByVal(LvBufferFtr Feature, uint Value, ref string SymbolicName)
@@ -425,12 +425,12 @@ namespace NorbeNor.SynView
 
 		public int CmdExecute(LvBufferFtr Feature, uint Timeout)
 		{
-			int num = (int)SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>
@@ -438,12 +438,12 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int CmdExecute(LvBufferFtr Feature)
 		{
-			int num = (int)SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::CmdExecute", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		public int RegisterFeatureCallback(LvBufferFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Register, IntPtr pUserParam, IntPtr pFeatureParam)
@@ -451,12 +451,12 @@ namespace NorbeNor.SynView
 			// Registering passes m_pLvFeatureCallbackFunct and unregistering passes null. The
 			// delegate must stay referenced for as long as native code can call it, or the
 			// collector may free it while it is still registered.
-			int num = ((!Register) ? ((int)SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam)) : ((int)SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam)));
-			if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+			int result = !Register ? SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam) : SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam);
+			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
-				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), num);
+				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage()), result);
 			}
-			return num;
+			return result;
 		}
 
 		/// <summary>

@@ -22,19 +22,19 @@ public class LvRenderer : LvModule, IDisposable
 	internal unsafe static int Open(LvStream Stream, ref LvRenderer Renderer)
 	{
 		uint hRenderer = 0u;
-		int num = SynViewDll.LvRendererOpen(Stream.m_hModule, &hRenderer);
-		if (num == 0)
+		int result = SynViewDll.LvRendererOpen(Stream.m_hModule, &hRenderer);
+		if (result == 0)
 		{
 			Renderer = new LvRenderer();
 			Renderer.m_hModule = hRenderer;
 			Renderer.m_pParentStream = Stream;
 		}
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Open", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -43,18 +43,18 @@ public class LvRenderer : LvModule, IDisposable
 	internal unsafe static int Close(ref LvRenderer Renderer)
 	{
 		uint hRenderer = Renderer.m_hModule;
-		int num = SynViewDll.LvRendererClose(&hRenderer);
-		if (num == 0)
+		int result = SynViewDll.LvRendererClose(&hRenderer);
+		if (result == 0)
 		{
 			Renderer.m_hModule = hRenderer;
 			Renderer = null;
 		}
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Close", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -63,15 +63,15 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int SetWindow(IntPtr hWnd)
 	{
-		int num = SynViewDll.LvRendererSetWindow(m_hModule, hWnd);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvRendererSetWindow(m_hModule, hWnd);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			// The message prefixes the library's last error text with the fully qualified method
 			// name, and the native status code travels with the exception.
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetWindow", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -80,17 +80,17 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int CanDisplayImage(LvBuffer Buffer)
 	{
-		int num;
+		int result;
 		// Only the buffer's native handle crosses the boundary, so Buffer must not be null and
 		// must still hold a live handle.
 		uint hModule = Buffer.m_hModule;
-		num = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, 0u);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, 0u);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CanDisplayImage", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -99,15 +99,15 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int CanDisplayImage(LvBuffer Buffer, uint RenderFlags)
 	{
-		int num;
+		int result;
 		uint hModule = Buffer.m_hModule;
-		num = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, RenderFlags);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, RenderFlags);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CanDisplayImage", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -115,15 +115,15 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int DisplayImage(LvBuffer Buffer)
 	{
-		int num;
+		int result;
 		uint hModule = Buffer.m_hModule;
-		num = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, 0u);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		result = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, 0u);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::DisplayImage", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -131,15 +131,15 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int DisplayImage(LvBuffer Buffer, uint RenderFlags)
 	{
-		int num;
+		int result;
 		uint hModule = Buffer.m_hModule;
-		num = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, RenderFlags);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		result = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, RenderFlags);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::DisplayImage", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -147,13 +147,13 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int Repaint()
 	{
-		int num = SynViewDll.LvRendererRepaint(m_hModule, 0u);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvRendererRepaint(m_hModule, 0u);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Repaint", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -161,13 +161,13 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int Repaint(uint RenderFlags)
 	{
-		int num = SynViewDll.LvRendererRepaint(m_hModule, RenderFlags);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvRendererRepaint(m_hModule, RenderFlags);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::Repaint", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -190,91 +190,91 @@ public class LvRenderer : LvModule, IDisposable
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsImplemented(LvRendererFtr Feature)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsImplemented(m_hModule, (uint)Feature) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsImplementedByName(m_hModule, (uint)FtrGroup, Name) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsAvailable(LvRendererFtr Feature)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsAvailable(m_hModule, (uint)Feature) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsAvailableByName(m_hModule, (uint)FtrGroup, Name) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsReadable(LvRendererFtr Feature)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsReadable(m_hModule, (uint)Feature) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsWritable(LvRendererFtr Feature)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsWritable(m_hModule, (uint)Feature) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	/// <summary>
@@ -283,31 +283,31 @@ public class LvRenderer : LvModule, IDisposable
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsAvailableEnumEntry(LvRendererFtr Feature, uint EnumEntry)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsAvailableEnumEntry(m_hModule, (uint)Feature, EnumEntry) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public bool IsImplementedEnumEntry(LvRendererFtr Feature, uint EnumEntry)
 	{
-		int num;
+		int result;
 		if (SynViewDll.LvIsImplementedEnumEntry(m_hModule, (uint)Feature, EnumEntry) == 0)
 		{
-			num = 0;
+			result = 0;
 		}
 		else
 		{
-			num = 1;
+			result = 1;
 		}
-		return (byte)num != 0;
+		return (byte)result != 0;
 	}
 
 	public int SetBool(LvRendererFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
@@ -322,37 +322,37 @@ public class LvRenderer : LvModule, IDisposable
 		{
 			num2 = 1;
 		}
-		int num;
+		int result;
 		int num3 = num2;
-		num = SynViewDll.LvSetBool(m_hModule, (uint)Feature, num3);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, num3);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetBool", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetInt32(LvRendererFtr Feature, int Value)
 	{
-		int num = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetInt32(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetInt32", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetInt64(LvRendererFtr Feature, long Value)
 	{
-		int num = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetInt64(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetInt64", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -360,35 +360,35 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int SetInt(LvRendererFtr Feature, long Value)
 	{
-		int num = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetInt(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetInt", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetFloat(LvRendererFtr Feature, double Value)
 	{
-		int num = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetFloat(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetFloat", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetString(LvRendererFtr Feature, string Value)
 	{
-		int num = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetString", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -396,24 +396,24 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int GetBuffer(LvRendererFtr Feature, IntPtr pBuffer, ulong Size)
 	{
-		int num = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvGetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::GetBuffer", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetBuffer(LvRendererFtr Feature, IntPtr pBuffer, ulong Size)
 	{
-		int num = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetBuffer(m_hModule, (uint)Feature, pBuffer, Size);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetBuffer", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -422,68 +422,68 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int SetPtr(LvRendererFtr Feature, IntPtr pValue)
 	{
-		int num = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetPtr(m_hModule, (uint)Feature, pValue);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetPtr", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetEnum(LvRendererFtr Feature, uint Value)
 	{
-		int num = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetEnum", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int GetEnumStr(LvRendererFtr Feature, ref string SymbolicName)
 	{
-		int num;
+		int result;
 		// A fixed 2048-character buffer whose capacity is passed as the size limit, so a longer
 		// symbolic name cannot be returned in full.
 		StringBuilder stringBuilder = new StringBuilder(2048);
-		num = SynViewDll.LvGetEnumStr(m_hModule, (uint)Feature, stringBuilder, (ulong)stringBuilder.Capacity);
+		result = SynViewDll.LvGetEnumStr(m_hModule, (uint)Feature, stringBuilder, (ulong)stringBuilder.Capacity);
 		// SymbolicName is assigned before the error check, so the caller's variable is already
 		// overwritten when the exception is thrown.
 		SymbolicName = stringBuilder.ToString();
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::GetEnumStr", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int SetEnumStr(LvRendererFtr Feature, string SymbolicName)
 	{
-		int num = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetEnumStr", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int GetEnumStrByVal(LvRendererFtr Feature, uint Value, ref string SymbolicName)
 	{
-		int num;
+		int result;
 		StringBuilder stringBuilder = new StringBuilder(2048);
 		// The final argument is always passed as 0 by this wrapper.
-		num = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
+		result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
 		SymbolicName = stringBuilder.ToString();
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::GetEnumStrByVal", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -491,45 +491,45 @@ public class LvRenderer : LvModule, IDisposable
 	/// </summary>
 	public int CmdExecute(LvRendererFtr Feature, uint Timeout)
 	{
-		int num = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, Timeout);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CmdExecute", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int CmdExecute(LvRendererFtr Feature)
 	{
-		int num = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int result = SynViewDll.LvCmdExecute(m_hModule, (uint)Feature, 0u);
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CmdExecute", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	public int RegisterFeatureCallback(LvRendererFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Register, IntPtr pUserParam, IntPtr pFeatureParam)
 	{
-		int num;
+		int result;
 		// Registering passes the instance's callback delegate. Unregistering passes null for the
 		// same feature, with the same user and feature parameters still forwarded.
 		if (Register)
 		{
-			num = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam);
+			result = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, m_pLvFeatureCallbackFunct, pUserParam, pFeatureParam);
 		}
 		else
 		{
-			num = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
+			result = SynViewDll.LvRegisterFeatureCallback(m_hModule, (uint)Feature, null, pUserParam, pFeatureParam);
 		}
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::RegisterFeatureCallback", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, result);
 		}
-		return num;
+		return result;
 	}
 
 	private void ReleaseRenderer()

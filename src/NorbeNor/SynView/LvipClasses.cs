@@ -14,8 +14,7 @@ public partial class LvipLut : IDisposable
 	{
 		// The returned handle is stored without a check, and every later call passes it straight
 		// to the native library.
-		IntPtr num = LvImgProcDll.LvipAllocateLut((uint)LutType);
-		m_hLut = num;
+		m_hLut = LvImgProcDll.LvipAllocateLut((uint)LutType);
 	}
 
 	private void FreeLut()
@@ -25,13 +24,13 @@ public partial class LvipLut : IDisposable
 
 	public int ResetLut()
 	{
-		int num = LvImgProcDll.LvipResetLut(m_hLut);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipResetLut(m_hLut);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::ResetLut", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	/// <summary>
@@ -40,35 +39,35 @@ public partial class LvipLut : IDisposable
 	/// </summary>
 	public int Set8BitLutValue(uint LutSelector, uint Index, byte Value)
 	{
-		int num = LvImgProcDll.LvipSet8BitLutValue(m_hLut, LutSelector, Index, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipSet8BitLutValue(m_hLut, LutSelector, Index, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::Set8BitLutValue", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	public int Set10BitLutValue(uint LutSelector, uint Index, ushort Value)
 	{
-		int num = LvImgProcDll.LvipSet10BitLutValue(m_hLut, LutSelector, Index, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipSet10BitLutValue(m_hLut, LutSelector, Index, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::Set10BitLutValue", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	public int Set12BitLutValue(uint LutSelector, uint Index, ushort Value)
 	{
-		int num = LvImgProcDll.LvipSet12BitLutValue(m_hLut, LutSelector, Index, Value);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipSet12BitLutValue(m_hLut, LutSelector, Index, Value);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::Set12BitLutValue", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	/// <summary>
@@ -77,13 +76,13 @@ public partial class LvipLut : IDisposable
 	/// </summary>
 	public int AddGammaToLut(double Gamma)
 	{
-		int num = LvImgProcDll.LvipAddGammaToLut((uint)(Gamma * 1000.0), m_hLut);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipAddGammaToLut((uint)(Gamma * 1000.0), m_hLut);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::AddGammaToLut", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	/// <summary>
@@ -92,13 +91,13 @@ public partial class LvipLut : IDisposable
 	/// </summary>
 	public int AddWbToLut(double FactorRed, double FactorGreen, double FactorBlue)
 	{
-		int num = LvImgProcDll.LvipAddWbToLut((uint)(FactorRed * 1000.0), (uint)(FactorGreen * 1000.0), (uint)(FactorBlue * 1000.0), m_hLut);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipAddWbToLut((uint)(FactorRed * 1000.0), (uint)(FactorGreen * 1000.0), (uint)(FactorBlue * 1000.0), m_hLut);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::AddWbToLut", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	/// <summary>
@@ -106,13 +105,13 @@ public partial class LvipLut : IDisposable
 	/// </summary>
 	public int AddOffsetAndGainToLut(double Offset, double Gain)
 	{
-		int num = LvImgProcDll.LvipAddOffsetAndGainToLut((int)(Offset * 1000.0), (int)(Gain * 1000.0), m_hLut);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipAddOffsetAndGainToLut((int)(Offset * 1000.0), (int)(Gain * 1000.0), m_hLut);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::AddOffsetAndGainToLut", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	/// <summary>
@@ -120,13 +119,13 @@ public partial class LvipLut : IDisposable
 	/// </summary>
 	public int AddBrightnessAndContrastToLut(double Brightness, double Contrast)
 	{
-		int num = LvImgProcDll.LvipAddBrightnessAndContrastToLut((int)(Brightness * 1000.0), (int)(Contrast * 1000.0), m_hLut);
-		if (LvGlobals.g_bThrowErrorEnabled && num != 0)
+		int iReturn = LvImgProcDll.LvipAddBrightnessAndContrastToLut((int)(Brightness * 1000.0), (int)(Contrast * 1000.0), m_hLut);
+		if (LvGlobals.g_bThrowErrorEnabled && iReturn != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvipLut::AddBrightnessAndContrastToLut", LvLibrary.GetLastErrorMessage());
-			throw new LvException(pMessage, num);
+			throw new LvException(pMessage, iReturn);
 		}
-		return num;
+		return iReturn;
 	}
 
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
