@@ -30,9 +30,9 @@ namespace NorbeNor.SynView
             {
                 pdElement[0] = ((double)(piElement[0])) / 1000;
 
-                pdElement = (Double*)((byte*)pdElement + 8);
+                pdElement++;
 
-                piElement = (Int32*)((byte*)piElement + 4);
+                piElement++;
             }
 
             if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
@@ -49,7 +49,7 @@ namespace NorbeNor.SynView
             // rejects both ends. Out-of-range indices return 0.
             if ((((uint)i) <= 2) && (((uint)j) <= 2))
             {
-                return *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8));
+                return m_pdMatrix[i * 3 + j];
             }
             else
             {
@@ -65,8 +65,8 @@ namespace NorbeNor.SynView
         {
             if ((((uint)i) <= 2) && (((uint)j) <= 2))
             {
-                *(Double*)((byte*)m_pdMatrix + ((j + (i * 3)) * 8)) = Value;
-                *(Int32*)((byte*)m_piMatrix + ((j + (i * 3)) * 4)) = (int)(Value * 1000);
+                m_pdMatrix[i * 3 + j] = Value;
+                m_piMatrix[i * 3 + j] = (int)(Value * 1000);
             }
         }
     }

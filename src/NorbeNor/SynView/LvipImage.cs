@@ -31,16 +31,15 @@ namespace NorbeNor.SynView
             m_pReverseLineBuffer = null;
         }
 
-        // Standard destructor
         private void ReleaseImageInfo()
         {
             // The pixel data is released before the descriptor itself is deleted, because the
             // deallocation call still reads the descriptor to find that data.
             LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
-            LvGlobals.delete((void*)m_pImgInfo);
+            LvGlobals.delete(m_pImgInfo);
             if (m_pReverseLineBuffer != null)
             {
-                LvGlobals.delete((void*)m_pReverseLineBuffer);
+                LvGlobals.delete(m_pReverseLineBuffer);
             }
             m_pImgInfo = null;
             m_pReverseLineBuffer = null;
@@ -84,7 +83,7 @@ namespace NorbeNor.SynView
         {
             get
             {
-                return (IntPtr)(void*)m_pImgInfo;
+                return (IntPtr)m_pImgInfo;
             }
         }
 
@@ -273,7 +272,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (Lut != null ? Lut.m_hLut : new IntPtr(0)), (uint)Options);
+            i = LvImgProcDll.LvipApplyLut(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (Lut != null ? Lut.m_hLut : IntPtr.Zero), (uint)Options);
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyLut", LvLibrary.GetLastErrorMessage()), i);
@@ -314,7 +313,7 @@ namespace NorbeNor.SynView
 
             // A null DstImage is sent as a null pointer, and the native side decides how to treat
             // it.
-            i = LvImgProcDll.LvipDeinterlace(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options);
+            i = LvImgProcDll.LvipDeinterlace(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -329,7 +328,7 @@ namespace NorbeNor.SynView
             int i;
 
             // The bools are converted to 1 or 0 for the native int parameters.
-            i = LvImgProcDll.LvipRotate90(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipRotate90(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (ClockWise ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -343,7 +342,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -357,7 +356,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipRotate90AndMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (ClockWise ? 1 : 0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipRotate90AndMirror(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (ClockWise ? 1 : 0), (TopBottomMirror ? 1 : 0), (LeftRightMirror ? 1 : 0), (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Rotate90AndMirror", LvLibrary.GetLastErrorMessage()), i);
@@ -384,12 +383,12 @@ namespace NorbeNor.SynView
                 m_dwReverseLineBufferSize = m_pImgInfo->LinePitch;
                 if (m_pReverseLineBuffer != null)
                 {
-                    LvGlobals.delete((void*)m_pReverseLineBuffer);
+                    LvGlobals.delete(m_pReverseLineBuffer);
                 }
                 m_pReverseLineBuffer = (byte*)LvGlobals.@new(m_dwReverseLineBufferSize);
             }
 
-            i = LvImgProcDll.LvipReverseLinesFast(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (void*)m_pReverseLineBuffer, (uint)Options);
+            i = LvImgProcDll.LvipReverseLinesFast(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), m_pReverseLineBuffer, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -405,7 +404,7 @@ namespace NorbeNor.SynView
 
             // The width and height are cast from int to uint without a check, so a negative value
             // becomes a very large unsigned number.
-            i = LvImgProcDll.LvipCopyArea(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), DstXOffset, DstYOffset, (uint)DstWidth, (uint)DstHeight, (uint)Options);
+            i = LvImgProcDll.LvipCopyArea(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), DstXOffset, DstYOffset, (uint)DstWidth, (uint)DstHeight, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -506,7 +505,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipConvertToPixelFormat(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipConvertToPixelFormat(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -522,11 +521,10 @@ namespace NorbeNor.SynView
         public int ApplyRgbColorCorrection(LvipColorCorrectionMatrix Matrix)
         {
             int i;
-            var Lut = new System.IntPtr(0);
 
             // Matrix is dereferenced without a null check, so passing null throws
             // NullReferenceException before any native call is made.
-            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, null, Matrix.m_piMatrix, 0U, Lut);
+            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, null, Matrix.m_piMatrix, 0U, IntPtr.Zero);
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection", LvLibrary.GetLastErrorMessage()), i);
@@ -550,7 +548,7 @@ namespace NorbeNor.SynView
             int i;
 
             // Matrix must be non-null. DstImage and Lut may be null.
-            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipApplyRgbColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -570,7 +568,7 @@ namespace NorbeNor.SynView
             int i;
 
             // Matrix must be non-null, because its field is read directly.
-            i = LvImgProcDll.LvipApply3x3Convolution(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipApply3x3Convolution(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), Matrix.m_piMatrix, (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::Apply3x3Convolution", LvLibrary.GetLastErrorMessage()), i);
@@ -590,7 +588,7 @@ namespace NorbeNor.SynView
 
             // Each null reference image is sent as a null pointer, and the native side decides
             // whether that is acceptable.
-            i = LvImgProcDll.LvipApplyShadingCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (BlackRefImage != null ? BlackRefImage.m_pImgInfo : (LvipImgInfo*)0), (WhiteRefImage != null ? WhiteRefImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipApplyShadingCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (BlackRefImage != null ? BlackRefImage.m_pImgInfo : null), (WhiteRefImage != null ? WhiteRefImage.m_pImgInfo : null), (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -606,7 +604,7 @@ namespace NorbeNor.SynView
 
             // The Bd* methods take a target pixel format as well as an optional destination image.
             // The format is cast to uint for the native call.
-            i = LvImgProcDll.LvipBdShowMosaic(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipBdShowMosaic(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -620,7 +618,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdGreenToGreyscale(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipBdGreenToGreyscale(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdGreenToGreyscale", LvLibrary.GetLastErrorMessage()), i);
@@ -638,7 +636,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdNearestNeighbour(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipBdNearestNeighbour(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -652,7 +650,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdBilinearInterpolation(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipBdBilinearInterpolation(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -666,7 +664,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdBilinearColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipBdBilinearColorCorrection(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
                 throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipImage::BdBilinearColorCorrection", LvLibrary.GetLastErrorMessage()), i);
@@ -679,7 +677,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdVariableGradients(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : new IntPtr(0)));
+            i = LvImgProcDll.LvipBdVariableGradients(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options, (Lut != null ? Lut.m_hLut : IntPtr.Zero));
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -698,7 +696,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdPixelGrouping(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipBdPixelGrouping(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -712,7 +710,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipBdEncodeToBayer(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), (uint)DstPixelFormat, (uint)Options);
+            i = LvImgProcDll.LvipBdEncodeToBayer(m_pImgInfo, (DstImage != null ? DstImage.m_pImgInfo : null), (uint)DstPixelFormat, (uint)Options);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
@@ -734,7 +732,7 @@ namespace NorbeNor.SynView
             int i;
             int Needed = 0;
 
-            i = LvImgProcDll.LvipConvertToWinBmpCompatibleFormat(m_pImgInfo, (ConvImage != null ? ConvImage.m_pImgInfo : (LvipImgInfo*)0), (uint)Options, &Needed);
+            i = LvImgProcDll.LvipConvertToWinBmpCompatibleFormat(m_pImgInfo, (ConvImage != null ? ConvImage.m_pImgInfo : null), (uint)Options, &Needed);
             ConversionNeeded = (Needed != 0);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
@@ -831,10 +829,10 @@ namespace NorbeNor.SynView
             if (Disposing && m_pImgInfo != null)
             {
                 LvImgProcDll.LvipDeallocateImageData(m_pImgInfo);
-                LvGlobals.delete((void*)m_pImgInfo);
+                LvGlobals.delete(m_pImgInfo);
                 if (m_pReverseLineBuffer != null)
                 {
-                    LvGlobals.delete((void*)m_pReverseLineBuffer);
+                    LvGlobals.delete(m_pReverseLineBuffer);
                 }
                 m_pImgInfo = null;
                 m_pReverseLineBuffer = null;
