@@ -26,9 +26,9 @@ internal class ModuleUninitializer : Stack
     {
         // One delegate serves both events, so a handler can run twice if the domain unloads and
         // then the process exits.
-        EventHandler value = (object source, EventArgs arguments) => { SingletonDomainUnload(source, arguments); };
-        AppDomain.CurrentDomain.DomainUnload += value;
-        AppDomain.CurrentDomain.ProcessExit += value;
+        EventHandler handler = SingletonDomainUnload;
+        AppDomain.CurrentDomain.DomainUnload += handler;
+        AppDomain.CurrentDomain.ProcessExit += handler;
     }
 
     [System.Security.SecuritySafeCritical]

@@ -536,13 +536,13 @@ public class LvRenderer : LvModule, IDisposable
 	{
 	}
 
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 	}
 
 	public void Dispose()
 	{
-		Dispose(i: true);
+		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 }

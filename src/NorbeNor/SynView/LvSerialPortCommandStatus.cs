@@ -1,7 +1,7 @@
 namespace NorbeNor.SynView
 {
 	/// <summary>
-	/// Success is 0 and Timeout is 1, even though Timeout is listed after Success.
+	/// Success is 0x50490000 and Timeout 0x50490001; the error codes above them count down.
 	/// </summary>
 	public enum LvSerialPortCommandStatus : uint
 	{

@@ -128,10 +128,10 @@ public partial class LvipLut : IDisposable
 		return iReturn;
 	}
 
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool Disposing)
 	{
 		// The table is freed only on an explicit Dispose call, and only once.
-		if (i && m_hLut != IntPtr.Zero)
+		if (Disposing && m_hLut != IntPtr.Zero)
 		{
 			LvImgProcDll.LvipFreeLut(m_hLut);
 			m_hLut = IntPtr.Zero;
@@ -140,7 +140,7 @@ public partial class LvipLut : IDisposable
 
 	public void Dispose()
 	{
-		Dispose(i: true);
+		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 }
@@ -167,10 +167,10 @@ public partial class LvipColorCorrectionMatrix : IDisposable
 		Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
 	}
 
-	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
+	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool Disposing)
 	{
 		// Both buffers are released only when disposing explicitly.
-		if (i)
+		if (Disposing)
 		{
 			Marshal.FreeHGlobal(new IntPtr(m_piMatrix));
 			Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
@@ -182,7 +182,7 @@ public partial class LvipColorCorrectionMatrix : IDisposable
 
 	public void Dispose()
 	{
-		Dispose(i: true);
+		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 }
@@ -209,9 +209,9 @@ public partial class LvipConvolutionMatrix : IDisposable
 		Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
 	}
 
-	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool i)
+	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool Disposing)
 	{
-		if (i)
+		if (Disposing)
 		{
 			Marshal.FreeHGlobal(new IntPtr(m_piMatrix));
 			Marshal.FreeHGlobal(new IntPtr(m_pdMatrix));
@@ -223,7 +223,7 @@ public partial class LvipConvolutionMatrix : IDisposable
 
 	public void Dispose()
 	{
-		Dispose(i: true);
+		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 }

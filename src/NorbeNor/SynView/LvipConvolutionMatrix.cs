@@ -11,16 +11,12 @@ namespace NorbeNor.SynView
     {
         public int Set3x3Sharpening(double Factor, [MarshalAs(UnmanagedType.U1)] Boolean Full)
         {
-            int iTmpValue;
-
-            if (Full == false) iTmpValue = 0; else iTmpValue = 1;
-            
             int iReturn;
             uint uiIndex;
 
             // Factor is passed in hundredths, for example 0.8 becomes 80. Full is converted to 0
             // or 1 for the native flag.
-            iReturn = LvImgProcDll.LvipSet3x3MatrixSharpening((int)(Factor * 100), m_piMatrix, (uint)iTmpValue);
+            iReturn = LvImgProcDll.LvipSet3x3MatrixSharpening((int)(Factor * 100), m_piMatrix, Full ? 1u : 0u);
 
             Double* pdElement;
             Int32* piElement;

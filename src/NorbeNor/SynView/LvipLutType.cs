@@ -1,8 +1,8 @@
 namespace NorbeNor.SynView
 {
 	/// <summary>
-	/// The low byte is the bit depth and the 0x0010 and 0x0001 bits mark Bayer variants, so
-	/// Type12BitBayer16 is 0x0001000C.
+	/// The low byte is the bit depth; 0x00010000 marks the Bayer variants and 0x00100000 those
+	/// without the 16 suffix, so Type12BitBayer16 is 0x0001000C.
 	/// </summary>
 	public enum LvipLutType : uint
 	{

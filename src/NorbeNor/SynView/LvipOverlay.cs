@@ -14,11 +14,9 @@ namespace NorbeNor.SynView
         {
             // A failed creation is not turned into an exception. Later calls simply pass the
             // returned handle along.
-            IntPtr pOverlay = LvImgProcDll.LvipCreateOverlay(Width, Height, (uint)PixelFormat);
-            m_hOverlay = pOverlay;
+            m_hOverlay = LvImgProcDll.LvipCreateOverlay(Width, Height, (uint)PixelFormat);
         }
 
-        // my standard destructor
         private void ReleaseOverlay()
         {
             LvImgProcDll.LvipDeleteOverlay(m_hOverlay);
@@ -54,7 +52,7 @@ namespace NorbeNor.SynView
         {
             int i;
 
-            i = LvImgProcDll.LvipPaintOverlay(m_hOverlay, (DstImage != null ? DstImage.m_pImgInfo : (LvipImgInfo*)0), XPos, YPos);
+            i = LvImgProcDll.LvipPaintOverlay(m_hOverlay, (DstImage != null ? DstImage.m_pImgInfo : null), XPos, YPos);
 
             if (LvGlobals.g_bThrowErrorEnabled && i != 0)
             {
