@@ -35,16 +35,16 @@ namespace NorbeNor.SynView
 		/// </summary>
 		internal unsafe static int Open(LvStream Stream, IntPtr pDataPointer, ulong DataSize, IntPtr pUserPointer, uint Options, ref LvBuffer Buffer)
 		{
-			LvBuffer buffer = new LvBuffer();
-			int index = Stream.AddBufferToList(buffer);
+			LvBuffer NewBuffer = new LvBuffer();
+			int index = Stream.AddBufferToList(NewBuffer);
 			uint hBuffer = 0u;
 			int result = SynViewDll.LvBufferOpen(Stream.m_hModule, pDataPointer, DataSize, new IntPtr(index), Options, &hBuffer);
 			if (result == 0)
 			{
-				buffer.m_hModule = hBuffer;
-				buffer.m_pParentStream = Stream;
-				buffer.m_pUserPointer = pUserPointer;
-				Buffer = buffer;
+				NewBuffer.m_hModule = hBuffer;
+				NewBuffer.m_pParentStream = Stream;
+				NewBuffer.m_pUserPointer = pUserPointer;
+				Buffer = NewBuffer;
 			}
 			else
 			{
@@ -110,7 +110,7 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int ParseChunkData([MarshalAs(UnmanagedType.U1)] bool UpdateLayout)
 		{
-			int result = SynViewDll.LvBufferParseChunkData(base.m_hModule, (!UpdateLayout) ? 0u : 1u);
+			int result = SynViewDll.LvBufferParseChunkData(base.m_hModule, UpdateLayout ? 1u : 0u);
 			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::ParseChunkData", LvLibrary.GetLastErrorMessage()), result);
@@ -272,7 +272,7 @@ namespace NorbeNor.SynView
 		public int SetBool(LvBufferFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
 		{
 			// The bool is sent to native code as 1 or 0.
-			int result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, (!Value) ? 0 : 1);
+			int result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value ? 1 : 0);
 			if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvBuffer::SetBool", LvLibrary.GetLastErrorMessage()), result);
@@ -407,11 +407,11 @@ namespace NorbeNor.SynView
 			return result;
 		}
 
-		public unsafe int GetEnumStrByVal(LvBufferFtr Feature, uint Value, ref string SymbolicName)
+		public int GetEnumStrByVal(LvBufferFtr Feature, uint Value, ref string SymbolicName)
 		{
 			int result;
 			StringBuilder stringBuilder = new StringBuilder(2048);
-			// The trailing 0 is passed as a fixed last argument. The output is bounded by the same
+			// The feature's access is not asked for. The output is bounded by the same
 			// 2048-character capacity as GetEnumStr.
 			result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
 			// As in GetEnumStr, the out string is written even when the call fails.
@@ -470,8 +470,8 @@ namespace NorbeNor.SynView
 		public void Dispose()
 		{
 			Dispose(true);
-			// With no finalizer shown, suppressing finalization has no effect. It keeps the
-			// standard dispose pattern for subclasses that add one.
+			// LvBuffer has no finalizer, so this has no effect. It keeps the standard dispose
+			// pattern for subclasses that add one.
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -218,19 +218,19 @@ namespace NorbeNor.SynView
 
 					// The length passed is in bytes (Size * 2), not in entries, unlike the IntPtr
 					// overload, which passes Size through unchanged.
-					int buffer = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, Size * 2, Options);
+					int nRet = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, Size * 2, Options);
 
 					// Freed right after the call and before the status check, so the block is released
 					// whether or not an exception is thrown next. The native side must not keep this
 					// pointer past the call.
 					Marshal.FreeHGlobal((IntPtr)pLUT);
 
-					if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+					if (LvGlobals.g_bThrowErrorEnabled && nRet != LvStatus.LVSTATUS_OK)
 					{
-						throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
+						throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), nRet);
 					}
 
-					return buffer;
+					return nRet;
 			}
 
 			// Reached for any Size other than 1024 or 4096. The failure is written to the log before
@@ -283,17 +283,17 @@ namespace NorbeNor.SynView
 					pData = pLUT;
 				}
 
-				int buffer = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, 256, Options);
+				int nRet = SynViewDll.LvDeviceUniSetLut(m_hModule, (uint)Selector, pData, 256, Options);
 
 				// The buffer is freed before any throw, just as in the 16-bit overload.
 				Marshal.FreeHGlobal((IntPtr)pLUT);
 
-				if (LvGlobals.g_bThrowErrorEnabled && buffer != (int)LvStatus.LVSTATUS_OK)
+				if (LvGlobals.g_bThrowErrorEnabled && nRet != LvStatus.LVSTATUS_OK)
 				{
-					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), buffer);
+					throw new LvException(String.Format("{0}: {1}", "NorbeNor::SynView::LvDevice::UniSetLut", LvLibrary.GetLastErrorMessage()), nRet);
 				}
 
-				return buffer;
+				return nRet;
 			}
 		}
 
@@ -413,8 +413,8 @@ namespace NorbeNor.SynView
 			// The native side receives the builder's capacity as its size limit. Raising or
 			// lowering 1024 here changes the longest path that can be returned.
 			System.Text.StringBuilder FilePatternTmp = new System.Text.StringBuilder(1024);
-			// The capacity is passed as ulong to match the native size parameter. With the default
-			// capacity the limit sent is 1024.
+			// The capacity is passed as ulong to match the native size parameter, so the limit sent
+			// is 1024.
 			nRet = SynViewDll.LvFwGetFilePattern(m_hModule, Which, FilePatternTmp, (ulong)FilePatternTmp.Capacity);
 			// The out string is assigned before the status check. FilePattern therefore changes
 			// even when the call fails, whether the failure is only returned or also thrown, and
@@ -881,12 +881,11 @@ namespace NorbeNor.SynView
 		/// <summary>
 		/// <para>Returns the symbolic name for the given enumeration features value in this module.</para>
 		/// </summary>
-		public unsafe int GetEnumStrByVal(NorbeNor.SynView.LvDeviceFtr Feature, uint Value, ref string SymbolicName)
+		public int GetEnumStrByVal(NorbeNor.SynView.LvDeviceFtr Feature, uint Value, ref string SymbolicName)
 		{
 			int nRet = 0;
 			System.Text.StringBuilder SymbolicNameTmp = new System.Text.StringBuilder(2048);
-			// The trailing 0L is a fixed value for the last native parameter, which this overload
-			// does not expose to callers.
+			// The feature's access, the last native parameter, is not asked for here.
 			nRet = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, SymbolicNameTmp, (ulong)SymbolicNameTmp.Capacity, IntPtr.Zero);
 			SymbolicName = SymbolicNameTmp.ToString();
 			if (LvGlobals.g_bThrowErrorEnabled && nRet != NorbeNor.SynView.LvStatus.LVSTATUS_OK)

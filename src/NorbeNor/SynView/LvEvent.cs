@@ -1,11 +1,6 @@
-#define NET
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
-
-/// <summary>
-/// LvEvent class
-/// </summary>
 
 namespace NorbeNor.SynView
 {
@@ -294,9 +289,7 @@ namespace NorbeNor.SynView
         {
             // Any nonzero native result counts as true. Callback code is expected to poll this and
             // return promptly once it is true.
-            bool retVal = ((SynViewDll.LvEventCallbackMustExit(m_hModule) == 0) ? false : true);
-
-            return retVal;
+            return SynViewDll.LvEventCallbackMustExit(m_hModule) != 0;
         }
 
         public UInt32 GetHandle()
@@ -322,49 +315,49 @@ namespace NorbeNor.SynView
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsImplemented(LvEventFtr Feature)
         {
-            return (((SynViewDll.LvIsImplemented(m_hModule, (UInt32)Feature) == 0) ? false : true));
+            return SynViewDll.LvIsImplemented(m_hModule, (UInt32)Feature) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (((SynViewDll.LvIsImplementedByName(m_hModule, (UInt32)FtrGroup, Name) == 0) ? false : true));
+            return SynViewDll.LvIsImplementedByName(m_hModule, (UInt32)FtrGroup, Name) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsAvailable(LvEventFtr Feature)
         {
-            return (((SynViewDll.LvIsAvailable(m_hModule, (UInt32)Feature) == 0) ? false : true));
+            return SynViewDll.LvIsAvailable(m_hModule, (UInt32)Feature) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (((SynViewDll.LvIsAvailableByName(m_hModule, (UInt32)FtrGroup, Name) == 0) ? false : true));
+            return SynViewDll.LvIsAvailableByName(m_hModule, (UInt32)FtrGroup, Name) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsReadable(LvEventFtr Feature)
         {
-            return (((SynViewDll.LvIsReadable(m_hModule, (UInt32)Feature) == 0) ? false : true));
+            return SynViewDll.LvIsReadable(m_hModule, (UInt32)Feature) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsWritable(LvEventFtr Feature)
         {
-            return (((SynViewDll.LvIsWritable(m_hModule, (UInt32)Feature) == 0) ? false : true));
+            return SynViewDll.LvIsWritable(m_hModule, (UInt32)Feature) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsAvailableEnumEntry(LvEventFtr Feature, UInt32 EnumEntry)
         {
-            return (((SynViewDll.LvIsAvailableEnumEntry(m_hModule, (UInt32)Feature, EnumEntry) == 0) ? false : true));
+            return SynViewDll.LvIsAvailableEnumEntry(m_hModule, (UInt32)Feature, EnumEntry) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsImplementedEnumEntry(LvEventFtr Feature, UInt32 EnumEntry)
         {
-            return ((SynViewDll.LvIsImplementedEnumEntry(m_hModule, (UInt32)Feature, EnumEntry) == 0) ? false : true);
+            return SynViewDll.LvIsImplementedEnumEntry(m_hModule, (UInt32)Feature, EnumEntry) != 0;
         }
 
         public int SetBool(LvEventFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
@@ -523,13 +516,13 @@ namespace NorbeNor.SynView
             return retVal;
         }
 
-        public unsafe int GetEnumStrByVal(LvEventFtr Feature, UInt32 Value, ref string SymbolicName)
+        public int GetEnumStrByVal(LvEventFtr Feature, UInt32 Value, ref string SymbolicName)
         {
             int retVal;
 
             StringBuilder _SymbolicName = new StringBuilder(2048);
 
-            // The trailing 0 is a fixed extra argument. Only the 2048-character capacity bounds
+            // The feature's access is not asked for. Only the 2048-character capacity bounds
             // the result.
             retVal = SynViewDll.LvGetEnumStrByVal(m_hModule, (UInt32)Feature, Value, _SymbolicName, (UInt64)_SymbolicName.Capacity, IntPtr.Zero);
 
@@ -655,8 +648,7 @@ namespace NorbeNor.SynView
                 // The pUserPointer handed to handlers is the one stored on the managed LvBuffer,
                 // not the raw index that came from the native side. It is IntPtr.Zero when no
                 // buffer matched.
-                IntPtr lp = (Buffer != null) ? Buffer.m_pUserPointer : IntPtr.Zero;
-                m_pNewBufferEventArgs.pUserPointer = lp;
+                m_pNewBufferEventArgs.pUserPointer = (Buffer != null) ? Buffer.m_pUserPointer : IntPtr.Zero;
             }
 
             m_pNewBufferEventArgs.pUserParam = pUserParam;
@@ -683,8 +675,7 @@ namespace NorbeNor.SynView
         public void Dispose()
         {
             Dispose(true);
-            // SuppressFinalize has no effect on cleanup unless a finalizer exists elsewhere in the
-            // partial class.
+            // LvEvent has no finalizer, so this only keeps the standard dispose pattern.
             GC.SuppressFinalize(this);
         }
         #endregion

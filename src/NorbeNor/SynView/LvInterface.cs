@@ -235,9 +235,7 @@ namespace NorbeNor
 			public int SetBool(LvInterfaceFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
 			{
 				// The native setter takes an int, so the flag is mapped to exactly 0 or 1.
-				int i_iValue = (Value == false) ? 0 : 1;
-				
-				int i_nRes = SynViewDll.LvSetBool(m_hModule, (uint)Feature, i_iValue);
+				int i_nRes = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value ? 1 : 0);
 				if(LvGlobals.g_bThrowErrorEnabled && (i_nRes != LvStatus.LVSTATUS_OK))
 				{
 					throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvInterface::SetBool", LvLibrary.GetLastErrorMessage()), i_nRes);
@@ -390,12 +388,9 @@ namespace NorbeNor
 				int i_nRes = 0;
 				
 				System.Text.StringBuilder i_cSymbolicName = new StringBuilder(2048);
-				unsafe
-				{
-					// Capacity is passed as the buffer size so the native side is bounded by the
-					// 2048 characters allocated above.
-					i_nRes = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, i_cSymbolicName, (ulong)i_cSymbolicName.Capacity, IntPtr.Zero);
-				}
+				// Capacity is passed as the buffer size so the native side is bounded by the
+				// 2048 characters allocated above.
+				i_nRes = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, i_cSymbolicName, (ulong)i_cSymbolicName.Capacity, IntPtr.Zero);
 				
 				// As in GetEnumStr, the output is assigned before the error check and is therefore
 				// replaced even when the call fails.

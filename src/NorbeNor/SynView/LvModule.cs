@@ -46,42 +46,41 @@ namespace NorbeNor.SynView
         protected bool IsImplemented(UInt32 Feature)
         {
             // The native call returns an integer flag; any non-zero value counts as true.
-            return (SynViewDll.LvIsImplemented(m_hModule, Feature) != 0) ? true : false;
+            return SynViewDll.LvIsImplemented(m_hModule, Feature) != 0;
         }
         protected bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (SynViewDll.LvIsImplementedByName(m_hModule, (UInt32)FtrGroup, Name) != 0) ? true : false;
+            return SynViewDll.LvIsImplementedByName(m_hModule, (UInt32)FtrGroup, Name) != 0;
         }
         protected bool IsAvailable(UInt32 Feature)
         {
-            return (SynViewDll.LvIsAvailable(m_hModule, Feature) != 0) ? true : false;
+            return SynViewDll.LvIsAvailable(m_hModule, Feature) != 0;
         }
         protected bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (SynViewDll.LvIsAvailableByName(m_hModule, (UInt32)FtrGroup, Name) != 0) ? true : false;
+            return SynViewDll.LvIsAvailableByName(m_hModule, (UInt32)FtrGroup, Name) != 0;
         }
         protected bool IsReadable(UInt32 Feature)
         {
-            return (SynViewDll.LvIsReadable(m_hModule, Feature) != 0) ? true : false;
+            return SynViewDll.LvIsReadable(m_hModule, Feature) != 0;
         }
         protected bool IsWritable(UInt32 Feature)
         {
-            return (SynViewDll.LvIsWritable(m_hModule, Feature) != 0) ? true : false;
+            return SynViewDll.LvIsWritable(m_hModule, Feature) != 0;
         }
         protected bool IsAvailableEnumEntry(UInt32 Feature, UInt32 EnumEntry)
         {
-            return (SynViewDll.LvIsAvailableEnumEntry(m_hModule, Feature, EnumEntry) != 0) ? true : false;
+            return SynViewDll.LvIsAvailableEnumEntry(m_hModule, Feature, EnumEntry) != 0;
         }
         protected bool IsImplementedEnumEntry(UInt32 Feature, UInt32 EnumEntry)
         {
-            return (SynViewDll.LvIsImplementedEnumEntry(m_hModule, Feature, EnumEntry) != 0) ? true : false;
+            return SynViewDll.LvIsImplementedEnumEntry(m_hModule, Feature, EnumEntry) != 0;
         }
         protected Int32 SetBool(UInt32 Feature, bool Value)
         {
             Int32 Result;
             // The native side takes an integer, so true is passed as 1 and false as 0.
-            Int32 Value1 = (Value == false) ? 0 : 1;
-            Result = SynViewDll.LvSetBool(m_hModule, Feature, Value1);
+            Result = SynViewDll.LvSetBool(m_hModule, Feature, Value ? 1 : 0);
             // With g_bThrowErrorEnabled off, failures are reported only through the non-zero
             // return code, and callers must check it; the same rule holds for every setter and
             // command below.
@@ -187,11 +186,11 @@ namespace NorbeNor.SynView
                 throw new LvException(("NorbeNor::SynView::LvModule::SetEnumStr" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
         }
-        protected unsafe Int32 GetEnumStrByVal(UInt32 Feature, UInt32 Value, ref string SymbolicName)
+        protected Int32 GetEnumStrByVal(UInt32 Feature, UInt32 Value, ref string SymbolicName)
         {
             Int32 Result;
             StringBuilder SymbolicName_ = new StringBuilder(2048);
-            // The trailing 0 is an extra native argument that this wrapper always passes as zero.
+            // The feature's access, the last native argument, is not asked for.
             Result = SynViewDll.LvGetEnumStrByVal(m_hModule, Feature, Value, SymbolicName_, (UInt64)SymbolicName_.Capacity, IntPtr.Zero);
             SymbolicName = SymbolicName_.ToString();
             if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)

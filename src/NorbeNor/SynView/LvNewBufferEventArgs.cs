@@ -28,12 +28,12 @@ namespace NorbeNor.SynView
         /// </summary>
         public IntPtr pUserPointer { get; internal set; }
 
-        internal void Init(LvEvent Event, uint _hBuffer)
+        internal void Init(LvEvent Event, uint hBuffer)
         {
             // The base fields are filled first, and the handle is then wrapped on the event's
             // device.
             base.Init(Event.Device, IntPtr.Zero, 0);
-            m_Buffer = new LvBuffer(Event.Device, _hBuffer);
+            m_Buffer = new LvBuffer(Event.Device, hBuffer);
         }
     }
 }

@@ -83,8 +83,7 @@ public class LvRenderer : LvModule, IDisposable
 		int result;
 		// Only the buffer's native handle crosses the boundary, so Buffer must not be null and
 		// must still hold a live handle.
-		uint hModule = Buffer.m_hModule;
-		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, 0u);
+		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, Buffer.m_hModule, 0u);
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CanDisplayImage", LvLibrary.GetLastErrorMessage());
@@ -100,8 +99,7 @@ public class LvRenderer : LvModule, IDisposable
 	public int CanDisplayImage(LvBuffer Buffer, uint RenderFlags)
 	{
 		int result;
-		uint hModule = Buffer.m_hModule;
-		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, hModule, RenderFlags);
+		result = SynViewDll.LvRendererCanDisplayImage(m_hModule, Buffer.m_hModule, RenderFlags);
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::CanDisplayImage", LvLibrary.GetLastErrorMessage());
@@ -116,8 +114,7 @@ public class LvRenderer : LvModule, IDisposable
 	public int DisplayImage(LvBuffer Buffer)
 	{
 		int result;
-		uint hModule = Buffer.m_hModule;
-		result = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, 0u);
+		result = SynViewDll.LvRendererDisplayImage(m_hModule, Buffer.m_hModule, 0u);
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::DisplayImage", LvLibrary.GetLastErrorMessage());
@@ -132,8 +129,7 @@ public class LvRenderer : LvModule, IDisposable
 	public int DisplayImage(LvBuffer Buffer, uint RenderFlags)
 	{
 		int result;
-		uint hModule = Buffer.m_hModule;
-		result = SynViewDll.LvRendererDisplayImage(m_hModule, hModule, RenderFlags);
+		result = SynViewDll.LvRendererDisplayImage(m_hModule, Buffer.m_hModule, RenderFlags);
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::DisplayImage", LvLibrary.GetLastErrorMessage());
@@ -312,19 +308,8 @@ public class LvRenderer : LvModule, IDisposable
 
 	public int SetBool(LvRendererFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
 	{
-		int num2;
 		// The native side takes an int, so the bool is sent as exactly 0 or 1.
-		if (!Value)
-		{
-			num2 = 0;
-		}
-		else
-		{
-			num2 = 1;
-		}
-		int result;
-		int num3 = num2;
-		result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, num3);
+		int result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value ? 1 : 0);
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
 		{
 			string pMessage = string.Format("{0}: {1}", "NorbeNor::SynView::LvRenderer::SetBool", LvLibrary.GetLastErrorMessage());
@@ -475,7 +460,7 @@ public class LvRenderer : LvModule, IDisposable
 	{
 		int result;
 		StringBuilder stringBuilder = new StringBuilder(2048);
-		// The final argument is always passed as 0 by this wrapper.
+		// The feature's access, the final argument, is not asked for.
 		result = SynViewDll.LvGetEnumStrByVal(m_hModule, (uint)Feature, Value, stringBuilder, (ulong)stringBuilder.Capacity, IntPtr.Zero);
 		SymbolicName = stringBuilder.ToString();
 		if (LvGlobals.g_bThrowErrorEnabled && result != 0)
@@ -530,10 +515,6 @@ public class LvRenderer : LvModule, IDisposable
 			throw new LvException(pMessage, result);
 		}
 		return result;
-	}
-
-	private void ReleaseRenderer()
-	{
 	}
 
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -191,7 +191,7 @@ namespace NorbeNor.SynView
 
         public bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
         {
-            return ((SynViewDll.LvIsImplementedByName(m_hModule, (uint)FtrGroup, (String)Name)) != 0);
+            return ((SynViewDll.LvIsImplementedByName(m_hModule, (uint)FtrGroup, Name)) != 0);
         }
 
         public bool IsAvailable(LvStreamFtr Feature)
@@ -201,7 +201,7 @@ namespace NorbeNor.SynView
 
         public bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
         {
-            return ((SynViewDll.LvIsAvailableByName(m_hModule, (uint)FtrGroup, (String)Name)) != 0);
+            return ((SynViewDll.LvIsAvailableByName(m_hModule, (uint)FtrGroup, Name)) != 0);
         }
 
         public bool IsReadable(LvStreamFtr Feature)
@@ -228,9 +228,7 @@ namespace NorbeNor.SynView
         {
             int Result;
             // The native side takes the flag as an int, 1 for true and 0 for false.
-            int pValue = Value ? 1 : 0;
-
-            Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, pValue);
+            Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value ? 1 : 0);
 
             if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
@@ -290,7 +288,7 @@ namespace NorbeNor.SynView
 
         public int SetString(LvStreamFtr Feature, string Value)
         {
-            int Result = SynViewDll.LvSetString(m_hModule, (uint)Feature, (String)Value);
+            int Result = SynViewDll.LvSetString(m_hModule, (uint)Feature, Value);
 
             if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {
@@ -371,7 +369,7 @@ namespace NorbeNor.SynView
 
         public int SetEnumStr(LvStreamFtr Feature, string SymbolicName)
         {
-            int Result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, (String)SymbolicName);
+            int Result = SynViewDll.LvSetEnumStr(m_hModule, (uint)Feature, SymbolicName);
 
             if ((LvGlobals.g_bThrowErrorEnabled == true) && (Result != 0))
             {

@@ -22,12 +22,12 @@ namespace NorbeNor.SynView
             return Result;
         }
         /// <summary>
-        /// 0xFFFFFFFF is the largest UInt32 value and is passed as the timeout when none is given.
+        /// uint.MaxValue is passed as the timeout when none is given.
         /// </summary>
         public Int32 UpdateInterfaceList()
         {
             int Result;
-            Result = SynViewDll.LvSystemUpdateInterfaceList(m_hModule, 0xFFFFFFFF);
+            Result = SynViewDll.LvSystemUpdateInterfaceList(m_hModule, uint.MaxValue);
             if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::UpdateInterfaceList" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
@@ -49,10 +49,6 @@ namespace NorbeNor.SynView
         public LvSystem()
             : base()
         {
-        }
-        private void system_Destroy()
-        {
-
         }
         /// <summary>
         /// Opens the system named by SystemId (the empty id opens the one system); the native
@@ -127,42 +123,41 @@ namespace NorbeNor.SynView
         /// </summary>
         public bool IsImplemented(LvSystemFtr Feature)
         {
-            return (SynViewDll.LvIsImplemented(m_hModule, (uint)Feature) != 0) ? true : false;
+            return SynViewDll.LvIsImplemented(m_hModule, (uint)Feature) != 0;
         }
         public bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (SynViewDll.LvIsImplementedByName(m_hModule, (uint)FtrGroup, Name) != 0) ? true : false;
+            return SynViewDll.LvIsImplementedByName(m_hModule, (uint)FtrGroup, Name) != 0;
         }
         public bool IsAvailable(LvSystemFtr Feature)
         {
-            return (SynViewDll.LvIsAvailable(m_hModule, (uint)Feature) != 0) ? true : false;
+            return SynViewDll.LvIsAvailable(m_hModule, (uint)Feature) != 0;
         }
         public bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
         {
-            return (SynViewDll.LvIsAvailableByName(m_hModule, (uint)FtrGroup, Name) != 0) ? true : false;
+            return SynViewDll.LvIsAvailableByName(m_hModule, (uint)FtrGroup, Name) != 0;
         }
         public bool IsReadable(LvSystemFtr Feature)
         {
-            return (SynViewDll.LvIsReadable(m_hModule, (uint)Feature) != 0) ? true : false;
+            return SynViewDll.LvIsReadable(m_hModule, (uint)Feature) != 0;
         }
         public bool IsWritable(LvSystemFtr Feature)
         {
-            return (SynViewDll.LvIsWritable(m_hModule, (uint)Feature) != 0) ? true : false;
+            return SynViewDll.LvIsWritable(m_hModule, (uint)Feature) != 0;
         }
         public bool IsAvailableEnumEntry(LvSystemFtr Feature, uint EnumEntry)
         {
-            return (SynViewDll.LvIsAvailableEnumEntry(m_hModule, (uint)Feature, EnumEntry) != 0) ? true : false;
+            return SynViewDll.LvIsAvailableEnumEntry(m_hModule, (uint)Feature, EnumEntry) != 0;
         }
         public bool IsImplementedEnumEntry(LvSystemFtr Feature, uint EnumEntry)
         {
-            return (SynViewDll.LvIsImplementedEnumEntry(m_hModule, (uint)Feature, EnumEntry) != 0) ? true : false;
+            return SynViewDll.LvIsImplementedEnumEntry(m_hModule, (uint)Feature, EnumEntry) != 0;
         }
         public Int32 SetBool(LvSystemFtr Feature, bool Value)
         {
             Int32 Result;
             // True is sent as 1, false as 0.
-            Int32 Value1 = (Value == false) ? 0 : 1;
-            Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value1);
+            Result = SynViewDll.LvSetBool(m_hModule, (uint)Feature, Value ? 1 : 0);
             if (LvGlobals.g_bThrowErrorEnabled == true && Result != 0)
                 throw new LvException(("NorbeNor::SynView::LvSystem::SetBool" + ": " + LvLibrary.GetLastErrorMessage()), Result);
             return Result;
@@ -258,9 +253,9 @@ namespace NorbeNor.SynView
             return Result;
         }
         /// <summary>
-        /// The trailing 0 is passed to the native call unchanged, as in the base class.
+        /// The feature's access is not asked for, as in the base class.
         /// </summary>
-        public unsafe Int32 GetEnumStrByVal(LvSystemFtr Feature, UInt32 Value, ref string SymbolicName)
+        public Int32 GetEnumStrByVal(LvSystemFtr Feature, UInt32 Value, ref string SymbolicName)
         {
             Int32 Result;
             System.Text.StringBuilder SymbolicName_ = new StringBuilder(2048);
