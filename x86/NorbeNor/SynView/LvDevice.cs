@@ -645,11 +645,7 @@ public partial class LvDevice
 
 public partial class LvDevice
 {
-    private void dw()
-    {
-    }
-
-    protected virtual void Dispose(bool i)
+    protected virtual void Dispose(bool disposing)
     {
     }
 

@@ -81,9 +81,9 @@ public enum LvDeviceFtr : uint
 	GevDeviceIPAddress = 0x2300002,
 	DeviceType = 0x2300001,
 	/// <summary>
-	/// The 0x33xxxxx band is listed from the highest value down, with gaps at 0x3300015, 0x3300086,
-	/// 0x3300099, 0x330009A and 0x3300120 to 0x3300121. Keep new entries off numbers that are
-	/// already used.
+	/// The 0x33xxxxx band is listed from the highest value down, with gaps at 0x3300015, 0x330006A,
+	/// 0x330006D, 0x330007B, 0x330007D to 0x330007E, 0x3300086, 0x3300099 to 0x330009A and 0x3300120
+	/// to 0x3300121. Keep new entries off numbers that are already used.
 	/// </summary>
 	LvDeviceTemperatureMin = 0x330018C,
 	LvDeviceTemperatureMax = 0x330018B,

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// P/Invoke bindings to the native logging library; strings are marshalled as ANSI.
@@ -10,18 +9,15 @@ internal class LvLogger
 	/// A nonzero return means logging is enabled for this log id at the given level.
 	/// </summary>
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_Enabled", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static int lvlog_Enabled(uint dwLogId, uint dwLogLevel);
 
 	/// <summary>
 	/// The returned id is what the other functions take as dwLogId.
 	/// </summary>
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_Register", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static uint lvlog_Register(string pszLogId, string pszParentLogId, uint dwEnabledByDefault);
 
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_WriteString", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_WriteString(uint dwLogId, uint dwLogLevel, string pszUserId, string pszMessage);
 
 	/// <summary>
@@ -29,29 +25,23 @@ internal class LvLogger
 	/// correctly.
 	/// </summary>
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_IncIndent", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_IncIndent();
 
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_DecIndent", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_DecIndent();
 
 	/// <summary>
 	/// Pairs with lvlog_EndBlock for the same log id.
 	/// </summary>
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_BeginBlock", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_BeginBlock(uint dwLogId);
 
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_EndBlock", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_EndBlock(uint dwLogId);
 
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_DiscoverReceiver", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_DiscoverReceiver();
 
 	[DllImport("sv.log.dll", EntryPoint = "lvlog_WriteLoggerInfo", CharSet = CharSet.Ansi)]
-	[MethodImplAttribute(MethodImplOptions.ForwardRef)]
 	public extern static void lvlog_WriteLoggerInfo();
 }

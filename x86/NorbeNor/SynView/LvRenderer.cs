@@ -219,7 +219,7 @@ namespace NorbeNor.SynView
         [return: MarshalAs(UnmanagedType.U1)]
         public Boolean IsAvailableEnumEntry(LvRendererFtr Feature, uint EnumEntry)
         {
-            if (SynViewDll.LvIsAvailableEnumEntry(m_hModule, (uint)Feature, (uint)EnumEntry) == 0)
+            if (SynViewDll.LvIsAvailableEnumEntry(m_hModule, (uint)Feature, EnumEntry) == 0)
                 return false;
             else
                 return true;
@@ -228,7 +228,7 @@ namespace NorbeNor.SynView
         [return: MarshalAs(UnmanagedType.U1)]
         public Boolean IsImplementedEnumEntry(LvRendererFtr Feature, uint EnumEntry)
         {
-            if (SynViewDll.LvIsImplementedEnumEntry(m_hModule, (uint)Feature, (uint)EnumEntry) == 0)
+            if (SynViewDll.LvIsImplementedEnumEntry(m_hModule, (uint)Feature, EnumEntry) == 0)
                 return false;
             else
                 return true;
@@ -383,7 +383,7 @@ namespace NorbeNor.SynView
         {
             int iReturn;
 
-            iReturn = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, (uint)Value);
+            iReturn = SynViewDll.LvSetEnum(m_hModule, (uint)Feature, Value);
 
             if ((LvGlobals.g_bThrowErrorEnabled == true) && (iReturn != 0))
             {

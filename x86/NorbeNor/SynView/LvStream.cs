@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -52,7 +51,7 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int Start(LvStreamStartFlags StartFlags)
 		{
-			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)StartFlags, 4294967295u);
+			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)StartFlags, uint.MaxValue);
 			checked
 			{
 				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
@@ -68,7 +67,7 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int Start()
 		{
-			int num = SynViewDll.LvStreamStart(this.m_hModule, (uint)0u, 4294967295u);
+			int num = SynViewDll.LvStreamStart(this.m_hModule, 0u, uint.MaxValue);
 			checked
 			{
 				if (LvGlobals.g_bThrowErrorEnabled && num != 0)
@@ -162,49 +161,49 @@ namespace NorbeNor.SynView
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsImplemented(LvStreamFtr Feature)
 		{
-			return checked(SynViewDll.LvIsImplemented(this.m_hModule, (uint)Feature) != 0u);
+			return SynViewDll.LvIsImplemented(this.m_hModule, (uint)Feature) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsImplementedByName(LvFtrGroup FtrGroup, string Name)
 		{
-			return checked(SynViewDll.LvIsImplementedByName(this.m_hModule, (uint)FtrGroup, Name) != 0u);
+			return SynViewDll.LvIsImplementedByName(this.m_hModule, (uint)FtrGroup, Name) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsAvailable(LvStreamFtr Feature)
 		{
-			return checked(SynViewDll.LvIsAvailable(this.m_hModule, (uint)Feature) != 0u);
+			return SynViewDll.LvIsAvailable(this.m_hModule, (uint)Feature) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsAvailableByName(LvFtrGroup FtrGroup, string Name)
 		{
-			return checked(SynViewDll.LvIsAvailableByName(this.m_hModule, (uint)FtrGroup, Name) != 0u);
+			return SynViewDll.LvIsAvailableByName(this.m_hModule, (uint)FtrGroup, Name) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsReadable(LvStreamFtr Feature)
 		{
-			return checked(SynViewDll.LvIsReadable(this.m_hModule, (uint)Feature) != 0u);
+			return SynViewDll.LvIsReadable(this.m_hModule, (uint)Feature) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsWritable(LvStreamFtr Feature)
 		{
-			return checked(SynViewDll.LvIsWritable(this.m_hModule, (uint)Feature) != 0u);
+			return SynViewDll.LvIsWritable(this.m_hModule, (uint)Feature) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsAvailableEnumEntry(LvStreamFtr Feature, uint EnumEntry)
 		{
-			return checked(SynViewDll.LvIsAvailableEnumEntry(this.m_hModule, (uint)Feature, EnumEntry) != 0u);
+			return SynViewDll.LvIsAvailableEnumEntry(this.m_hModule, (uint)Feature, EnumEntry) != 0u;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsImplementedEnumEntry(LvStreamFtr Feature, uint EnumEntry)
 		{
-			return checked(SynViewDll.LvIsImplementedEnumEntry(this.m_hModule, (uint)Feature, EnumEntry) != 0u);
+			return SynViewDll.LvIsImplementedEnumEntry(this.m_hModule, (uint)Feature, EnumEntry) != 0u;
 		}
 
 		/// <summary>
@@ -212,8 +211,7 @@ namespace NorbeNor.SynView
 		/// </summary>
 		public int SetBool(LvStreamFtr Feature, [MarshalAs(UnmanagedType.U1)] bool Value)
 		{
-			int value = Value ? 1 : 0;
-			int num = SynViewDll.LvSetBool(this.m_hModule, (uint)Feature, value);
+			int num = SynViewDll.LvSetBool(this.m_hModule, (uint)Feature, Value ? 1 : 0);
 			checked
 			{
 				if (LvGlobals.g_bThrowErrorEnabled && num != 0)

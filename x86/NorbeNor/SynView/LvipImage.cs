@@ -3,7 +3,6 @@ namespace NorbeNor.SynView
     using System;
     using System.Drawing;
     using System.Drawing.Imaging;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
     public unsafe partial class LvipImage : IDisposable
@@ -14,7 +13,7 @@ namespace NorbeNor.SynView
 
         public LvipImage()
         {
-            // The info block is 0x2c (44) bytes: the first int holds its own size, then seven ints
+            // The info block is 0x2c (44) bytes: the first int holds its own size, then six ints
             // at offsets 4..0x18 and four pointer-sized slots at 0x1c..0x28. The layout assumes
             // 4-byte pointers, so the slot at 40 ends exactly at 44 only in a 32-bit process.
             void* pImgInfo = LvGlobals.@new(0x2cu);
@@ -28,14 +27,10 @@ namespace NorbeNor.SynView
             *((int*) (((byte*) pImgInfo) + 0x18)) = 0;
             // The four pointer slots start out null, so LvipDeallocateImageData in Dispose has no
             // data pointer to act on when nothing was ever allocated.
-            IntPtr ptr = new IntPtr(0L);
-            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x1c)) = ptr;
-            ptr = new IntPtr(0L);
-            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x20)) = ptr;
-            ptr = new IntPtr(0L);
-            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x24)) = ptr;
-            ptr = new IntPtr(0L);
-            *((IntPtr*) (((byte*) this.m_pImgInfo) + 40)) = ptr;
+            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x1c)) = IntPtr.Zero;
+            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x20)) = IntPtr.Zero;
+            *((IntPtr*) (((byte*) this.m_pImgInfo) + 0x24)) = IntPtr.Zero;
+            *((IntPtr*) (((byte*) this.m_pImgInfo) + 40)) = IntPtr.Zero;
             // The reverse-line scratch buffer is created lazily by ReverseLines; size zero with a
             // null pointer marks "not yet allocated".
             this.m_dwReverseLineBufferSize = 0;
@@ -54,10 +49,9 @@ namespace NorbeNor.SynView
                 LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
                 LvGlobals.delete(this.m_pImgInfo);
                 // The scratch buffer exists only after ReverseLines has run at least once.
-                byte* mPReverseLineBuffer = this.m_pReverseLineBuffer;
-                if (mPReverseLineBuffer != null)
+                if (this.m_pReverseLineBuffer != null)
                 {
-                    LvGlobals.delete(mPReverseLineBuffer);
+                    LvGlobals.delete(this.m_pReverseLineBuffer);
                 }
                 // Cleared, so a second Dispose frees nothing.
                 this.m_pImgInfo = null;
@@ -78,7 +72,7 @@ namespace NorbeNor.SynView
         /// </summary>
         public int ApplyLut(LvipImage DstImage, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -87,7 +81,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -97,14 +91,12 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipApplyLut(this.m_pImgInfo, ptr2, ptr, (uint) Options);
-            // A non-short-circuit & is used, but both operands are plain values, so it behaves
-            // like && here.
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipApplyLut(this.m_pImgInfo, ptr2, ptr, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyLut"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ApplyLut: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -114,13 +106,12 @@ namespace NorbeNor.SynView
         /// </summary>
         public int ApplyRgbColorCorrection(LvipColorCorrectionMatrix Matrix)
         {
-            IntPtr hLut = new IntPtr(0L);
-            int off = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, null, Matrix.m_piMatrix, 0, hLut);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, null, Matrix.m_piMatrix, 0, IntPtr.Zero);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int ApplyRgbColorCorrection(LvipColorCorrectionMatrix Matrix, LvipLut Lut)
@@ -135,7 +126,7 @@ namespace NorbeNor.SynView
 
         public int ApplyRgbColorCorrection(LvipImage DstImage, LvipColorCorrectionMatrix Matrix, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -144,7 +135,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -156,12 +147,12 @@ namespace NorbeNor.SynView
             }
             // Matrix is dereferenced with no null check, so a null Matrix raises
             // NullReferenceException before the native call.
-            off = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipApplyRgbColorCorrection(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ApplyRgbColorCorrection: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int ApplyShadingCorrection(LvipImage DstImage, LvipImage BlackRefImage, LvipImage WhiteRefImage, LvipOption Options)
@@ -171,7 +162,7 @@ namespace NorbeNor.SynView
 
         public int ApplyShadingCorrection(LvipImage DstImage, LvipImage BlackRefImage, LvipImage WhiteRefImage, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             LvipImgInfo* ptr3;
@@ -182,7 +173,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (WhiteRefImage != null)
             {
@@ -211,12 +202,12 @@ namespace NorbeNor.SynView
             // The native call takes destination, black reference and white reference in that
             // order; the locals are filled in the opposite order, so match them by name rather
             // than by position.
-            off = LvImgProcDll.LvipApplyShadingCorrection(this.m_pImgInfo, ptr4, ptr3, ptr2, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipApplyShadingCorrection(this.m_pImgInfo, ptr4, ptr3, ptr2, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ApplyShadingCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ApplyShadingCorrection: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int Apply3x3Convolution(LvipImage DstImage, LvipConvolutionMatrix Matrix, LvipOption Options)
@@ -226,7 +217,7 @@ namespace NorbeNor.SynView
 
         public int Apply3x3Convolution(LvipImage DstImage, LvipConvolutionMatrix Matrix, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -235,7 +226,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -245,17 +236,17 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipApply3x3Convolution(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipApply3x3Convolution(this.m_pImgInfo, ptr2, Matrix.m_piMatrix, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Apply3x3Convolution"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Apply3x3Convolution: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int Deinterlace(LvipImage DstImage, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -265,12 +256,12 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipDeinterlace(this.m_pImgInfo, ptr, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipDeinterlace(this.m_pImgInfo, ptr, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Deinterlace"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Deinterlace: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -284,7 +275,7 @@ namespace NorbeNor.SynView
 
         public int Mirror(LvipImage DstImage, [MarshalAs(UnmanagedType.U1)] bool TopBottomMirror, [MarshalAs(UnmanagedType.U1)] bool LeftRightMirror, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -293,7 +284,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -304,17 +295,17 @@ namespace NorbeNor.SynView
                 ptr2 = null;
             }
             // The managed bools become 1 or 0 for the native flag parameters.
-            off = LvImgProcDll.LvipMirror(this.m_pImgInfo, ptr2, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipMirror(this.m_pImgInfo, ptr2, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Mirror"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Mirror: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int Rotate90(LvipImage DstImage, [MarshalAs(UnmanagedType.U1)] bool ClockWise, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -323,7 +314,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -333,17 +324,17 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipRotate90(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipRotate90(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Rotate90"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Rotate90: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int Rotate90AndMirror(LvipImage DstImage, [MarshalAs(UnmanagedType.U1)] bool ClockWise, [MarshalAs(UnmanagedType.U1)] bool TopBottomMirror, [MarshalAs(UnmanagedType.U1)] bool LeftRightMirror, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -352,7 +343,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -362,12 +353,12 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipRotate90AndMirror(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipRotate90AndMirror(this.m_pImgInfo, ptr2, ClockWise ? 1 : 0, TopBottomMirror ? 1 : 0, LeftRightMirror ? 1 : 0, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Rotate90AndMirror"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Rotate90AndMirror: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -378,22 +369,19 @@ namespace NorbeNor.SynView
         /// </summary>
         public int ReverseLines(LvipImage DstImage, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
-            byte* pReverseLineBuffer;
             uint num2 = (uint) *((int*) (((byte*) this.m_pImgInfo) + 0x18));
             if (this.m_dwReverseLineBufferSize < num2)
             {
                 // The size is recorded before the new allocation. If the allocation throws, the
                 // recorded size no longer matches the buffer that was just deleted.
                 this.m_dwReverseLineBufferSize = num2;
-                pReverseLineBuffer = this.m_pReverseLineBuffer;
-                if (pReverseLineBuffer != null)
+                if (this.m_pReverseLineBuffer != null)
                 {
-                    LvGlobals.delete(pReverseLineBuffer);
+                    LvGlobals.delete(this.m_pReverseLineBuffer);
                 }
-                pReverseLineBuffer = (byte*) LvGlobals.@new(this.m_dwReverseLineBufferSize);
-                this.m_pReverseLineBuffer = pReverseLineBuffer;
+                this.m_pReverseLineBuffer = (byte*) LvGlobals.@new(this.m_dwReverseLineBufferSize);
             }
             if (DstImage != null)
             {
@@ -405,12 +393,12 @@ namespace NorbeNor.SynView
             }
             // The native call receives the scratch buffer; only its pointer is passed, and the
             // library must not need more than one line pitch of space.
-            off = LvImgProcDll.LvipReverseLinesFast(this.m_pImgInfo, ptr, (void*) this.m_pReverseLineBuffer, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipReverseLinesFast(this.m_pImgInfo, ptr, this.m_pReverseLineBuffer, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ReverseLines"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ReverseLines: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int ReverseLines()
@@ -420,7 +408,7 @@ namespace NorbeNor.SynView
 
         public int CopyArea(LvipImage DstImage, int DstXOffset, int DstYOffset, int DstWidth, int DstHeight, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -433,17 +421,17 @@ namespace NorbeNor.SynView
             // Width and height are reinterpreted as uint with no range check, so a negative value
             // becomes a very large unsigned count, for example -1 becomes 4294967295. The offsets
             // stay signed.
-            off = LvImgProcDll.LvipCopyArea(this.m_pImgInfo, ptr, DstXOffset, DstYOffset, (uint) DstWidth, (uint) DstHeight, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipCopyArea(this.m_pImgInfo, ptr, DstXOffset, DstYOffset, (uint) DstWidth, (uint) DstHeight, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyArea"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::CopyArea: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdShowMosaic(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -453,17 +441,17 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipBdShowMosaic(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdShowMosaic(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdShowMosaic"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdShowMosaic: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdGreenToGreyscale(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -473,12 +461,12 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipBdGreenToGreyscale(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdGreenToGreyscale(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdGreenToGreyscale"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdGreenToGreyscale: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdNearestNeighbour(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
@@ -488,7 +476,7 @@ namespace NorbeNor.SynView
 
         public int BdNearestNeighbour(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -497,7 +485,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -507,17 +495,17 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipBdNearestNeighbour(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdNearestNeighbour(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdNearestNeighbour"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdNearestNeighbour: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdBilinearInterpolation(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -526,7 +514,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -536,17 +524,17 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipBdBilinearInterpolation(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdBilinearInterpolation(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdBilinearInterpolation"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdBilinearInterpolation: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdBilinearColorCorrection(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -556,17 +544,17 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipBdBilinearColorCorrection(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdBilinearColorCorrection(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdBilinearColorCorrection"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdBilinearColorCorrection: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdVariableGradients(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options, LvipLut Lut)
         {
-            int off;
+            int i;
             IntPtr ptr;
             LvipImgInfo* ptr2;
             if (Lut != null)
@@ -575,7 +563,7 @@ namespace NorbeNor.SynView
             }
             else
             {
-                ptr = new IntPtr(0L);
+                ptr = IntPtr.Zero;
             }
             if (DstImage != null)
             {
@@ -585,12 +573,12 @@ namespace NorbeNor.SynView
             {
                 ptr2 = null;
             }
-            off = LvImgProcDll.LvipBdVariableGradients(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdVariableGradients(this.m_pImgInfo, ptr2, (uint) DstPixelFormat, (uint) Options, ptr);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdVariableGradients"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdVariableGradients: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdVariableGradients(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
@@ -600,7 +588,7 @@ namespace NorbeNor.SynView
 
         public int BdPixelGrouping(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -610,17 +598,17 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipBdPixelGrouping(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdPixelGrouping(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdPixelGrouping"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdPixelGrouping: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int BdEncodeToBayer(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -630,12 +618,12 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipBdEncodeToBayer(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipBdEncodeToBayer(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::BdEncodeToBayer"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::BdEncodeToBayer: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -665,12 +653,12 @@ namespace NorbeNor.SynView
         /// </summary>
         public int AllocateImageData()
         {
-            int off = LvImgProcDll.LvipAllocateImageData(this.m_pImgInfo);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipAllocateImageData(this.m_pImgInfo);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::AllocateImageData"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::AllocateImageData: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -678,32 +666,32 @@ namespace NorbeNor.SynView
         /// </summary>
         public int CopyFromBmpInfo(IntPtr pBmpInfo)
         {
-            int off = LvImgProcDll.LvipBmpInfoToImgInfo(pBmpInfo, this.m_pImgInfo);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipBmpInfoToImgInfo(pBmpInfo, this.m_pImgInfo);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyFromBmpInfo"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::CopyFromBmpInfo: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int CopyToBmpInfo(IntPtr pBmpInfo)
         {
-            int off = LvImgProcDll.LvipImgInfoToBmpInfo(this.m_pImgInfo, pBmpInfo);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipImgInfoToBmpInfo(this.m_pImgInfo, pBmpInfo);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::CopyToBmpInfo"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::CopyToBmpInfo: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int DeallocateImageData()
         {
-            int off = LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::DeallocateImageData"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::DeallocateImageData: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -718,62 +706,62 @@ namespace NorbeNor.SynView
         public int FillWithColor(byte Red, byte Green, byte Blue)
         {
             // A trailing option value of zero is always passed.
-            int off = LvImgProcDll.LvipFillWithColor(this.m_pImgInfo, Red, Green, Blue, 0);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipFillWithColor(this.m_pImgInfo, Red, Green, Blue, 0);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::FillWithColor"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::FillWithColor: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int LoadFromBmp(string FileName, LvipOption Options)
         {
-            int off = LvImgProcDll.LvipLoadFromBmp(FileName, this.m_pImgInfo, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipLoadFromBmp(FileName, this.m_pImgInfo, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromBmp"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::LoadFromBmp: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int LoadFromJpeg(string FileName, LvipOption Options)
         {
-            int off = LvImgProcDll.LvipLoadFromJpeg(FileName, this.m_pImgInfo, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipLoadFromJpeg(FileName, this.m_pImgInfo, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromJpeg"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::LoadFromJpeg: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int LoadFromTiff(string FileName, LvipOption Options)
         {
-            int off = LvImgProcDll.LvipLoadFromTiff(FileName, this.m_pImgInfo, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipLoadFromTiff(FileName, this.m_pImgInfo, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::LoadFromTiff"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::LoadFromTiff: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int Initialize(uint Width, uint Height, LvPixelFormat PixelFormat, LvipImgAttr Attributes)
         {
-            int off = LvImgProcDll.LvipInitImgInfo(this.m_pImgInfo, Width, Height, (uint) PixelFormat, (uint) Attributes);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipInitImgInfo(this.m_pImgInfo, Width, Height, (uint) PixelFormat, (uint) Attributes);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::Initialize"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::Initialize: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int SaveToBmp(string FileName, LvipOption Options)
         {
-            int off = LvImgProcDll.LvipSaveToBmp(FileName, this.m_pImgInfo, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipSaveToBmp(FileName, this.m_pImgInfo, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToBmp"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::SaveToBmp: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         /// <summary>
@@ -781,27 +769,27 @@ namespace NorbeNor.SynView
         /// </summary>
         public int SaveToJpeg(string FileName, uint QualityFactor)
         {
-            int off = LvImgProcDll.LvipSaveToJpeg(FileName, this.m_pImgInfo, QualityFactor);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipSaveToJpeg(FileName, this.m_pImgInfo, QualityFactor);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToJpeg"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::SaveToJpeg: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int SaveToTiff(string FileName, LvipOption Options)
         {
-            int off = LvImgProcDll.LvipSaveToTiff(FileName, this.m_pImgInfo, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            int i = LvImgProcDll.LvipSaveToTiff(FileName, this.m_pImgInfo, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::SaveToTiff"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::SaveToTiff: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public int ConvertToPixelFormat(LvipImage DstImage, LvPixelFormat DstPixelFormat, LvipOption Options)
         {
-            int off;
+            int i;
             LvipImgInfo* ptr;
             if (DstImage != null)
             {
@@ -811,12 +799,12 @@ namespace NorbeNor.SynView
             {
                 ptr = null;
             }
-            off = LvImgProcDll.LvipConvertToPixelFormat(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
-            if (LvGlobals.g_bThrowErrorEnabled & (off != 0))
+            i = LvImgProcDll.LvipConvertToPixelFormat(this.m_pImgInfo, ptr, (uint) DstPixelFormat, (uint) Options);
+            if (LvGlobals.g_bThrowErrorEnabled && (i != 0))
             {
-                throw new LvException($"{"NorbeNor::SynView::LvipImage::ConvertToPixelFormat"}: {LvLibrary.GetLastErrorMessage()}", off);
+                throw new LvException($"NorbeNor::SynView::LvipImage::ConvertToPixelFormat: {LvLibrary.GetLastErrorMessage()}", i);
             }
-            return off;
+            return i;
         }
 
         public LvipImgAttr Attributes
@@ -868,7 +856,7 @@ namespace NorbeNor.SynView
         {
             get
             {
-                return (IntPtr) (void*) this.m_pImgInfo;
+                return (IntPtr) this.m_pImgInfo;
             }
         }
 
@@ -917,10 +905,9 @@ namespace NorbeNor.SynView
                 // When the pitch changes, the existing pixel data is freed first, because its size
                 // was computed for the old pitch. Setting the same value keeps the data. After a
                 // change, AllocateImageData has to be called again before the pixels are used.
-                LvipImgInfo* mPImgInfo = this.m_pImgInfo;
-                if (*((int*) (((byte*) mPImgInfo) + 0x18)) != (int) value)
+                if (*((int*) (((byte*) this.m_pImgInfo) + 0x18)) != (int) value)
                 {
-                    LvImgProcDll.LvipDeallocateImageData(mPImgInfo);
+                    LvImgProcDll.LvipDeallocateImageData(this.m_pImgInfo);
                 }
                 *((int*) (((byte*) this.m_pImgInfo) + 0x18)) = (int) value;
             }

@@ -13,9 +13,7 @@ namespace NorbeNor.SynView
 
 		public LvipOverlay(uint Width, uint Height, LvPixelFormat PixelFormat)
 		{
-			IntPtr zero;
-			zero = LvImgProcDll.LvipCreateOverlay(Width, Height, (uint)PixelFormat);
-			m_hOverlay = zero;
+			m_hOverlay = LvImgProcDll.LvipCreateOverlay(Width, Height, (uint)PixelFormat);
 		}
 
 		private void DeleteOverlay()
@@ -61,7 +59,7 @@ namespace NorbeNor.SynView
 			}
 			else
 			{
-				pDstImgInfo = default(LvipImgInfo*);
+				pDstImgInfo = null;
 			}
 			Result = LvImgProcDll.LvipPaintOverlay(m_hOverlay, pDstImgInfo, XPos, YPos);
 			// Errors are thrown only when g_bThrowErrorEnabled is set; otherwise the nonzero
@@ -150,9 +148,7 @@ namespace NorbeNor.SynView
 			void* pBitmapInfo;
 			LvipImage Img;
 			int Result;
-			IntPtr BitmapInfoForCopy;
 			IntPtr ConvertedPixelData;
-			IntPtr BitmapInfoForCall;
 			IntPtr PixelData;
 			bool bImgWasConverted = false;
 			Img = new LvipImage();
@@ -161,33 +157,26 @@ namespace NorbeNor.SynView
 			Image.ConvertToWinBmpCompatibleFormat(Img, LvipOption.ReallocateDst, ref bImgWasConverted);
 			// Native buffer of 1200 bytes that CopyToBmpInfo fills with the bitmap header; it must
 			// outlive the native put call.
-			pBitmapInfo = (void*)(LvGlobals.@new(1200u));
+			pBitmapInfo = LvGlobals.@new(1200u);
 			if (bImgWasConverted)
 			{
-				BitmapInfoForCopy = new IntPtr(pBitmapInfo);
-				Img.CopyToBmpInfo(BitmapInfoForCopy);
+				Img.CopyToBmpInfo(new IntPtr(pBitmapInfo));
 				// Offset 28 in the image info block holds the pixel data pointer read here.
 				ConvertedPixelData = Marshal.ReadIntPtr((IntPtr)Img.m_pImgInfo, 28);
-				BitmapInfoForCall = new IntPtr(pBitmapInfo);
-				Result = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, BitmapInfoForCall, (byte*)ConvertedPixelData.ToPointer(), XOffset, YOffset);
+				Result = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, new IntPtr(pBitmapInfo), (byte*)ConvertedPixelData.ToPointer(), XOffset, YOffset);
 			}
 			else
 			{
-				BitmapInfoForCopy = new IntPtr(pBitmapInfo);
-				Image.CopyToBmpInfo(BitmapInfoForCopy);
+				Image.CopyToBmpInfo(new IntPtr(pBitmapInfo));
 				PixelData = Marshal.ReadIntPtr((IntPtr)Image.m_pImgInfo, 28);
-				BitmapInfoForCall = new IntPtr(pBitmapInfo);
-				Result = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, BitmapInfoForCall, (byte*)PixelData.ToPointer(), XOffset, YOffset);
+				Result = LvImgProcDll.LvipPutBitmapToOverlay(m_hOverlay, new IntPtr(pBitmapInfo), (byte*)PixelData.ToPointer(), XOffset, YOffset);
 			}
 			// The bitmap header buffer is freed before the error check, so a thrown LvException
 			// does not leak it.
 			LvGlobals.delete(pBitmapInfo);
 			// Img is disposed on both paths, whether or not ConvertToWinBmpCompatibleFormat
 			// produced pixel data in it.
-			if (Img != null)
-			{
-				((IDisposable)Img).Dispose();
-			}
+			Img.Dispose();
 			if ((LvGlobals.g_bThrowErrorEnabled && Result != 0))
 			{
 				throw new LvException(string.Format("{0}: {1}", "NorbeNor::SynView::LvipOverlay::PutBitmap", LvLibrary.GetLastErrorMessage()), Result);

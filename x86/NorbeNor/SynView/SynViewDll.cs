@@ -303,11 +303,4 @@ internal class SynViewDll
     public static extern Int32 LvRendererDisplayImage(UInt32 hRenderer, UInt32 hBuffer, UInt32 RenderFlags);
     [DllImport("sv.synview.dll", CharSet = CharSet.Ansi)]
     public static extern Int32 LvRendererRepaint(UInt32 hRenderer, UInt32 RenderFlags);
-
-    /// <summary>
-    /// The class only exposes static entry points, and an instance carries no state.
-    /// </summary>
-    public SynViewDll()
-    {
-    }
 }
